@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Core.Profiles
+{
+    public class F650Window
+    {
+        public string name = "-";
+        public PointF position = new PointF(0.0f, 0.0f);
+        public List<string> functions = new List<string>();
+        public SizeF size = new SizeF(100.0f, 100.0f);
+        public int functionCode;
+
+        public F650Window()
+        {
+            functions.Add("HW");
+        }
+    }
+}

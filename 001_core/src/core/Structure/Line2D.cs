@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+namespace Core.Structure
+{
+    public class Line2D : System.Collections.Generic.List<Vertex2D>
+    {
+
+        public void applyMedian()
+        {
+            List<Single> list = new List<Single>();
+            int n = Count / 100;
+            if (n == 0)
+                return;
+            for (int i = n; i < Count - n; i++)
+            {
+                list.Clear();
+                for (int k = -n; k < n; k++)
+                {
+                    list.Add(this[i + k].Y);
+                }
+                list.Sort();
+                this[i].Y = list[n];
+            }
+        }
+
+        public Line2D()
+            : base()
+        {
+
+        }
+    }
+}

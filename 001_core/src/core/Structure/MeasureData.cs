@@ -1,0 +1,8 @@
+namespace Core.io
+{
+    public struct MeasureData
+    {
+        public byte direction;
+        public ushort measure; 
+    }
+}

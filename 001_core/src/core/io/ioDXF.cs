@@ -1,0 +1,9 @@
+namespace Core.io
+{
+    public class ioDXF
+    {
+        public ioDXF()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Core.io
+{
+    public class ioRFS
+    {
+      
+    }
+}
