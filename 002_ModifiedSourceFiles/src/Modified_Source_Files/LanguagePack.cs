@@ -179,7 +179,7 @@ namespace LanguagePack
 
             CreateXMLSensor(ref sensor_lang);
 
-            loadXmlLang("LangPack\\lang.xml", ref sensor_lang);
+            loadXmlLang(Path.Combine("LangPack", "lang.xml"), ref sensor_lang);
         }
         #endregion
 
@@ -307,7 +307,7 @@ namespace LanguagePack
 
         public void CreateXMLSensor(ref LannoVel_lang sensor_lang)
         {
-            String name = "LangPack\\lang.xml";
+            String name = Path.Combine("LangPack", "lang.xml");
             using (XmlWriter writer = XmlWriter.Create(name))
             {
                 writer.WriteStartElement("LanguagePack");

@@ -12,7 +12,6 @@ using System.Runtime.CompilerServices;
 using System.IO;
 using Core.io;
 using System.Collections;
-using Core.algorithms;
 
 namespace Scanner.Collection
 {

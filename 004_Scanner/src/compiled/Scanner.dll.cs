@@ -626,7 +626,7 @@ public class UCRF620SettingsForm : System.Windows.Forms.Form
 		private System.ComponentModel.IContainer components;
 		private RFProfiler_UC.UCRF620Settings ucrF620Settings1;
 
-		public UCRF620SettingsForm(Scanner.RF620 sensor)
+		public UCRF620SettingsForm(RF620 sensor)
 		{
 			InitializeComponent();
 			if (sensor.socket == 0)

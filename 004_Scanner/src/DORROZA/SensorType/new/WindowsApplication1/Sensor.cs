@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using IpCameraBox;
 using System.Runtime.InteropServices;
 using Core.Profiles;
 using Core.Structure;
