@@ -122,7 +122,7 @@ namespace Scanner
                 DateTime dt = DateTime.Now;
                 it1 = dt.ToFileTimeUtc();
 
-                Profile profile = new Profile();
+                Profile profile = this.profile;
                 if (isWriteThread)
                 {
                     profile.setCapacity(0xFFFFFFFF);

@@ -1501,7 +1501,7 @@ namespace Scanner
                     {
                         if (par.mul != 1 || par.div != 1)
                         {
-                            par.value = ((uint)(val.ToInt32() * par.mul)) / par.div;
+                            par.value = ((uint)(val.ToInt32() * par.mul + par.div / 2)) / par.div;
                         }
                         else
                         {
@@ -2111,7 +2111,7 @@ namespace Scanner
                                     Marshal.Copy(sucka, i * 3, lpHandle, 3);
                                     Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
-                                    sum += SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)value.wMeasure / (float)16384;
+                                    sum += ha.wDeviceSerial * (float)value.wMeasure / (float)16384;
                                 
 
                                     if ((value.wMeasure>0)&&(value.bStatus>0))
@@ -2125,7 +2125,7 @@ namespace Scanner
                                         if (this.sensorMeasureThread != null)
                                         {
 
-                                            this.sensorMeasureThread(SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)value.wMeasure / (float)16384, new EventArgs());
+                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / (float)16384, new EventArgs());
 
                                         }
                                     }
@@ -2174,7 +2174,7 @@ namespace Scanner
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384, new EventArgs());
+                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384, new EventArgs());
 
                                     }
                                 }
@@ -2193,7 +2193,7 @@ namespace Scanner
                                 {
                                     
                                     float y;
-                                    y = SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)valstrArray[j].wMeasure / (float)16384;
+                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / (float)16384;
 
                                     if ((valstrArray[j].wMeasure>0)&&(valstrArray[j].bStatus>0))
                                     {
@@ -2382,7 +2382,7 @@ namespace Scanner
 
 
                         
-                            float yyy = SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
+                            float yyy = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
 
 
                             kkkk.AddPoint(new Point2D((float)kkkk.points.Count, yyy, 0));
@@ -2559,7 +2559,7 @@ namespace Scanner
 
 
 
-                val1 = (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)vall / (float)16384;
+                val1 = (float)ha.wDeviceSerial * (float)vall / (float)16384;
 
 
 
