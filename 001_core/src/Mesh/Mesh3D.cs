@@ -56,7 +56,7 @@ namespace Core.Structure {
       }
 
       public void clearDublicated() {
-         vertices.Sort();
+         vertices.Sort((a, b) => a.X != b.X ? a.X.CompareTo(b.X) : a.Y != b.Y ? a.Y.CompareTo(b.Y) : a.Z.CompareTo(b.Z));
          for(Int32 i = 0; i < vertices.Count - 1; i++)
             for(Int32 j = 1; j < vertices.Count-i; j--, j++) {
                if(!(vertices[i] == vertices[i + j])) {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using ZedGraph;
@@ -253,7 +254,7 @@ namespace Core.Profiles
                     return -0f;
                 }
                 
-                if ((y2 - y1) < 0.000001f)
+                if (Math.Abs(y2 - y1) < 0.000001f)
                 {
                     return y1;
                 }
@@ -480,7 +481,7 @@ namespace Core.Profiles
             capacity = 0;
             foreach (string lin in lines)
             {
-                string line = lin.Replace(".", ",");
+                string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                 float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
 
                 AddPoint(new Point2D(capacity, y, 0));
@@ -509,7 +510,7 @@ namespace Core.Profiles
             capacity = 0;
             foreach (string lin in lines)
             {
-                string line = lin.Replace(".", ",");
+                string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                 float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
 
                 AddPoint(new Point2D(((float)capacity)*mul2, y*mul / 16384, 0));
@@ -563,8 +564,8 @@ namespace Core.Profiles
             if (res == DialogResult.OK)
             {
                 list.Clear();
-                maxPoint.Y = float.MinValue;
-                minPoint.Y = float.MaxValue;
+                maxPoint = new Point2D(0f, float.MinValue, 0f);
+                minPoint = new Point2D(0f, float.MaxValue, 0f);
                 points.Clear();
 
                 if (File.Exists(open.FileName))
@@ -588,7 +589,7 @@ namespace Core.Profiles
 
                         foreach (string lin in lines)
                         {
-                            string line = lin.Replace(".", ",");
+                            string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
 
                             float x = float.Parse(line.Substring(0, line.IndexOf('\t')));
                             float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
@@ -671,8 +672,8 @@ namespace Core.Profiles
         public void Load(string profileName)
         {
             this.list.Clear();
-            this.maxPoint.Y = float.MinValue;
-            this.minPoint.Y = float.MaxValue;
+            this.maxPoint = new Point2D(0f, float.MinValue, 0f);
+            this.minPoint = new Point2D(0f, float.MaxValue, 0f);
             this.points.Clear();
             if (File.Exists(profileName))
             {
@@ -694,7 +695,7 @@ namespace Core.Profiles
                     this.capacity = 0;
                     foreach (string lin in lines)
                     {
-                        string line = lin.Replace(".", ",");
+                        string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
 
                         float x = float.Parse(line.Substring(0, line.IndexOf('\t')));
                         float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
@@ -803,8 +804,8 @@ namespace Core.Profiles
         {
             if (this.points.Count == 0)
                 this.specSavePos = 0;
-            else if (this.specSavePos >= this.points.Count)
-                this.specSavePos = this.points.Count - 1;
+            else if (this.specSavePos > this.points.Count)
+                this.specSavePos = this.points.Count;
             
             string fileName = "temporary.profile";
             BinaryWriter writer = new BinaryWriter(File.Open(fileName, FileMode.Append));
@@ -816,7 +817,7 @@ namespace Core.Profiles
             writer.Close();
 
             if (this.points.Count > 0)
-                this.specSavePos = this.points.Count - 1;
+                this.specSavePos = this.points.Count;
             else
                 this.specSavePos = 0;
         }
@@ -893,8 +894,8 @@ namespace Core.Profiles
         {
             this.list.Clear();
             this.points.Clear();
-            this.maxPoint.Y = float.MinValue;
-            this.minPoint.Y = float.MaxValue;
+            this.maxPoint = new Point2D(0f, float.MinValue, 0f);
+            this.minPoint = new Point2D(0f, float.MaxValue, 0f);
             this.isSelected = false;
         }
 
@@ -1158,12 +1159,12 @@ namespace Core.Profiles
 
         public float getMin(FWindow fWnd)
         {
-            return getMinY();
+            return getProfile(fWnd).getMinY();
         }
 
         public float getMax(FWindow fWnd)
         {
-            return getMaxY();
+            return getProfile(fWnd).getMaxY();
         }
 
         private float getDistance(Line l, Point2D p)
@@ -1781,7 +1782,7 @@ namespace Core.Profiles
             float k = (y - count * b) / x;
 
             res = (float)Math.Atan(k);
-            res = res * 180 / 3.14f;
+            res = res * 180 / (float)Math.PI;
 
             return res;
         }

@@ -71,7 +71,7 @@ namespace Core.Structure
                 while ((s = sr.ReadLine()) != null)
                 {
                     test = parseVertex(s);
-                    if (lastVertex == null)
+                    if ((object)lastVertex == null)
                         lastVertex = test;
                     if (test.Y == lastVertex.Y)
                         line.Add(test);

@@ -136,6 +136,7 @@ namespace Core.io
             }
             catch(Exception){ }
             String anord;
+            String ds = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
             Normal n = null;
             Vertex3D V1 = null;
             Vertex3D V2 = null;
@@ -149,11 +150,11 @@ namespace Core.io
                 {
                     Match m = Regex.Match(anord, @"^(?:\s*\w+\s+\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                     float _v1 = 0;
-                    float.TryParse(m.Groups["v1"].Value.Replace(".", ","), out _v1);
+                    float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                     float _v2 = 0;
-                    float.TryParse(m.Groups["v2"].Value.Replace(".", ","), out _v2);
+                    float.TryParse(m.Groups["v2"].Value.Replace(".", ds), out _v2);
                     float _v3 = 0;
-                    float.TryParse(m.Groups["v3"].Value.Replace(".", ","), out _v3);
+                    float.TryParse(m.Groups["v3"].Value.Replace(".", ds), out _v3);
 
                     float e1 = 0;
                     float.TryParse(m.Groups["e1"].Value, out e1);
@@ -181,11 +182,11 @@ namespace Core.io
                     {
                         m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                          _v1 = 0;
-                        float.TryParse(m.Groups["v1"].Value.Replace(".", ","), out _v1);
+                        float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                          _v2 = 0;
-                        float.TryParse(m.Groups["v2"].Value.Replace(".", ","), out _v2);
+                        float.TryParse(m.Groups["v2"].Value.Replace(".", ds), out _v2);
                         _v3 = 0;
-                        float.TryParse(m.Groups["v3"].Value.Replace(".", ","), out _v3);
+                        float.TryParse(m.Groups["v3"].Value.Replace(".", ds), out _v3);
 
                         e1 = 0;
                         float.TryParse(m.Groups["e1"].Value, out e1);
@@ -207,13 +208,13 @@ namespace Core.io
                         m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                         _v1 = 0;
 
-                        float.TryParse(m.Groups["v1"].Value.Replace(".", ","), out _v1);
+                        float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                         _v2 = 0;
 
-                        float.TryParse(m.Groups["v2"].Value.Replace(".", ","), out _v2);
+                        float.TryParse(m.Groups["v2"].Value.Replace(".", ds), out _v2);
                         _v3 = 0;
 
-                        float.TryParse(m.Groups["v3"].Value.Replace(".", ","), out _v3);
+                        float.TryParse(m.Groups["v3"].Value.Replace(".", ds), out _v3);
 
                         e1 = 0;
                         float.TryParse(m.Groups["e1"].Value, out e1);
@@ -233,11 +234,11 @@ namespace Core.io
 
                         m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                         _v1 = 0;
-                        float.TryParse(m.Groups["v1"].Value.Replace(".", ","), out _v1);
+                        float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                         _v2 = 0;
-                        float.TryParse(m.Groups["v2"].Value.Replace(".", ","), out _v2);
+                        float.TryParse(m.Groups["v2"].Value.Replace(".", ds), out _v2);
                         _v3 = 0;
-                        float.TryParse(m.Groups["v3"].Value.Replace(".", ","), out _v3);
+                        float.TryParse(m.Groups["v3"].Value.Replace(".", ds), out _v3);
 
                         e1 = 0;
                         float.TryParse(m.Groups["e1"].Value, out e1);
@@ -345,6 +346,11 @@ namespace Core.io
 
                     bw.Write(attribute);
                 }
+            }
+            using (BinaryWriter bw = new BinaryWriter(File.Open(fileName, System.IO.FileMode.Open)))
+            {
+                bw.Seek(80, SeekOrigin.Begin);
+                bw.Write((int)((bw.BaseStream.Length - 84) / 50));
             }
         }
 
