@@ -476,6 +476,7 @@ namespace Scanner.Collection
         public void startScan(string dFName_)
         {
             dFName = dFName_;
+            inscan = true;
             Thread th = new Thread(getData);
             th.Priority = ThreadPriority.Lowest;
             th.Start();
@@ -484,6 +485,7 @@ namespace Scanner.Collection
         public void startScanMovently(string dFName_)
         {
             dFName = dFName_;
+            inscan = true;
             Thread th = new Thread(getDataMovently);
             th.Priority = ThreadPriority.Lowest;
             th.Start();
@@ -601,7 +603,7 @@ namespace Scanner.Collection
                     sFileName = dFName;
                     if (sFileName == "")
                     {
-                        sFileName = "D://test.pal";
+                        sFileName = "test.pal";
                     }
                     using (var outFile = new BinaryWriter(File.Open(sFileName, FileMode.Create)))
                     {
@@ -758,7 +760,7 @@ namespace Scanner.Collection
                     sFileName = dFName;
                     if (sFileName == "")
                     {
-                        sFileName = "D://test.pal";
+                        sFileName = "test.pal";
                     }
                     using (var outFile = new BinaryWriter(File.Open(sFileName, FileMode.Create)))
                     {

@@ -91,6 +91,7 @@ namespace Scanner
         //состояние
         public bool connected;
         private IntPtr hRF65x;
+        private byte address = 1;
         private bool isMeasureThread;
 
         public Core.Profiles.Profile p1;
@@ -203,15 +204,15 @@ namespace Scanner
 
             bool flag = true;
 
-            RF65x_StopStream(RF650.Instance.hRF65x, 1);
+            RF65x_StopStream(RF650.Instance.hRF65x, address);
             System.Threading.Thread.Sleep(200);
-            RF65x_StartStream(RF650.Instance.hRF65x, 1);
+            RF65x_StartStream(RF650.Instance.hRF65x, address);
             System.Threading.Thread.Sleep(200);
-            RF65x_StopStream(RF650.Instance.hRF65x, 1);
+            RF65x_StopStream(RF650.Instance.hRF65x, address);
             System.Threading.Thread.Sleep(200);
 
             RF650.Instance.startMove();
-            if (RF65x_StartStream(RF650.Instance.hRF65x, 1))
+            if (RF65x_StartStream(RF650.Instance.hRF65x, address))
             {
                 while (isMeasureThread)
                 {
@@ -239,16 +240,16 @@ namespace Scanner
                     if (itter >= 100000) isMeasureThread = false;
                     if (itter2 > 5)
                     {
-                        RF65x_StopStream(RF650.Instance.hRF65x, 1);
-                        RF65x_StartStream(RF650.Instance.hRF65x, 1);
+                        RF65x_StopStream(RF650.Instance.hRF65x, address);
+                        RF65x_StartStream(RF650.Instance.hRF65x, address);
                         itter2 = 0;
                         itterK++;
                     }
                     if (itterK > 3) isMeasureThread = false;
                 }
-                RF65x_StopStream(RF650.Instance.hRF65x, 1);
+                RF65x_StopStream(RF650.Instance.hRF65x, address);
             }
-            RF65x_StopStream(RF650.Instance.hRF65x, 1);
+            RF65x_StopStream(RF650.Instance.hRF65x, address);
             p1.removeNulls();
             p1.inverse();
             p2.removeNulls();
@@ -282,7 +283,7 @@ namespace Scanner
         }
         public void scanMeasureStop()
         {
-            RF65x_StopStream(RF650.Instance.hRF65x, 1);
+            RF65x_StopStream(RF650.Instance.hRF65x, address);
 
             if (MeasureThread != null)
             {
@@ -313,6 +314,7 @@ namespace Scanner
 
             if (RF65x_OpenPort(com_, speed_, ref RF650.Instance.hRF65x) == true)
             {
+                address = addr_;
 
                 if (RF65x_HelloCmd(RF650.Instance.hRF65x, addr_, ref RF650.Instance.ha) == true)
                 {
@@ -328,7 +330,7 @@ namespace Scanner
 
         public bool hello()
         {
-            if (RF65x_HelloCmd(RF650.Instance.hRF65x, 1, ref ha) == true)
+            if (RF65x_HelloCmd(RF650.Instance.hRF65x, address, ref ha) == true)
             {
                 connected = true;
                 return true;
@@ -340,16 +342,16 @@ namespace Scanner
         public bool readSettings()
         {
             IntPtr hIsContL = new IntPtr();
-            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, 1, 3, 1, ref hIsContL);
+            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, address, 3, 1, ref hIsContL);
             int isContL = hIsContL.ToInt32();
 
-            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, 1, 6, 1, ref hIsContL);
+            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, address, 6, 1, ref hIsContL);
             int isContA = hIsContL.ToInt32();
 
-            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, 1, 17, 1, ref hIsContL);
+            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, address, 17, 1, ref hIsContL);
             int D1 = hIsContL.ToInt32();
 
-            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, 1, 18, 1, ref hIsContL);
+            RF65x_ReadCustomParameter(RF650.Instance.hRF65x, address, 18, 1, ref hIsContL);
             int D2 = hIsContL.ToInt32();
 
             return true;
@@ -363,12 +365,12 @@ namespace Scanner
             Marshal.WriteByte(hIsContL, 0);
 
             uint lpdwValue = (uint)(0xC);
-            RF65x_WriteParameter(RF650.Instance.hRF65x, 1, 262, lpdwValue);
+            RF65x_WriteParameter(RF650.Instance.hRF65x, address, 262, lpdwValue);
             int isContL = hIsContL.ToInt32();
 
 
             IntPtr hIsContL2 = new IntPtr();
-            RF65x_ReadParameter(RF650.Instance.hRF65x, 1, 262, ref lpdwValue);
+            RF65x_ReadParameter(RF650.Instance.hRF65x, address, 262, ref lpdwValue);
             int isContA = hIsContL2.ToInt32();
 
             return true;
