@@ -688,9 +688,9 @@ namespace LannoVel
             SensorCollection.Instance.sensorMeasureThreadStop -= new SensorCollection.SensorMeasureThreadStop(this.SensorCollection_sensorMeasureThreadStop);
             SensorCollection.Instance.sensorMeasureThreadSN -= new SensorCollection.SensorMeasureThreadSN(this.SensorCollection_sensorMeasureThreadSN);
             this.startMeasureThreadBtn.Text = RFLanguage.Instance.sensor_lang.MeasureStream;
-            if (this.profile.points.Count <= 2)
+            if (profile.points.Count <= 2)
             {
-                this.profile.Clear();
+                profile.Clear();
             }
             if (this.isWriteThread)
             {
@@ -698,7 +698,7 @@ namespace LannoVel
                 {
                     try
                     {
-                        this.profile.LoadSpecial();
+                        profile.LoadSpecial();
                     }
                     catch (IOException)
                     {

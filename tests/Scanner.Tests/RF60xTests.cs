@@ -154,6 +154,7 @@ public class RF60xTests
             Assert.Equal(50, range);
             Assert.InRange(speed, 4.5f, 5.5f);
             AssertMm((float)first);
+            profile.LoadSpecial();
             Assert.InRange(profile.points.Count, 5000, 8000);
             profile.points.ForEach(p => AssertMm(p.Y));
         }

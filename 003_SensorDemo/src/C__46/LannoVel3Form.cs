@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.IO.Ports;
 using System.IO;
 using ZedGraph;
-using RF603;
 using Scanner;
 
 using System.Xml;
@@ -19,8 +18,6 @@ using Core.Profiles;
 using System.Globalization;
 
 using Microsoft.Win32;
-using Core.Scanner.Drivers.OptocontCANDriver;
-using Core.Scanner.Drivers.SensorEventArgs;
 
 namespace LannoVel
 {
@@ -172,6 +169,7 @@ namespace LannoVel
             FileStream fs = new FileStream(dict[m.Text], FileMode.Open);
 
             sensor = (Sensor)xs.Deserialize(fs);
+            fs.Close();
             
             SensorCollection.Instance.currentSensor.analogOut = sensor.analogOut;			
             SensorCollection.Instance.currentSensor.averagedMode = sensor.averagedMode;	
@@ -239,8 +237,7 @@ namespace LannoVel
             FileStream fs = new FileStream(dict[m.Text], FileMode.Open);
 
             sensor = (Sensor)xs.Deserialize(fs);
-            SensorCollection.Instance.currentSensor.speed = sensor.speed;
-            SensorCollection.Instance.currentSensor.address = sensor.address;
+            fs.Close();
             SensorCollection.Instance.currentSensor.analogOut = sensor.analogOut;
             SensorCollection.Instance.currentSensor.averagedMode = sensor.averagedMode;
             SensorCollection.Instance.currentSensor.averagedValue = sensor.averagedValue;
@@ -323,8 +320,8 @@ namespace LannoVel
                 this.detach();
                 RF603Set rs = (RF603Set)m.Tag;
                 comPort.Text = rs.port;
-                baudRate.Text = rs.speed.ToString();
-                comAddress.Text = rs.address.ToString();
+                br2.Text = rs.speed.ToString();
+                ca2.Text = rs.address.ToString();
             }
         }
         
@@ -439,7 +436,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((ParameterInfo)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
             if (SensorCollection.Instance.currentSensor != null)
@@ -449,7 +446,7 @@ namespace LannoVel
                     SensorCollection.Instance.measureCurrent();
                     object ob = (object)SensorCollection.Instance.currentSensor.currentMeasure;
                     cpnt = SensorCollection.Instance.currentSensor.currentMeasure;
-                    SensorCollection.Instance.currentSensor.writeParameter((ParameterInfo)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                    SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                     ThreadPool.QueueUserWorkItem(new WaitCallback(measureCurrentThread));
                 }
             }
@@ -462,7 +459,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((ParameterInfo)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
         }
@@ -551,6 +548,8 @@ namespace LannoVel
                 string url = "rf603_belveren.pdf";
                 Process process = new Process();
                 process.StartInfo.FileName = url;
+                if (Environment.OSVersion.Platform == PlatformID.Unix && File.Exists(url))
+                    process.StartInfo = new ProcessStartInfo("xdg-open", url);
                 process.StartInfo.UseShellExecute = true;
                 process.Start();
             }

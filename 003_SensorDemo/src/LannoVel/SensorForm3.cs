@@ -253,7 +253,7 @@ namespace LannoVel
                     Directory.CreateDirectory("SettingSets");
                 }
                 dict.Clear();
-                string[] paths = Directory.GetFiles("SettingSets\\");
+                string[] paths = Directory.GetFiles("SettingSets");
                 foreach (string s in paths)
                 {
                     if (s.EndsWith("setting"))
@@ -334,6 +334,7 @@ namespace LannoVel
 
 
             capacityText.Text = Settings.Default.capacity.ToString();
+            Height = Settings.Default.height;
 
             #region init events
 

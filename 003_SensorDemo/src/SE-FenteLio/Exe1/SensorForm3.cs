@@ -196,7 +196,7 @@ namespace LannoVel
                         valx2 = profile.points[profile.points.Count - 1].X;
 
                     if (profile != null)
-                        profile.AddPointRange(ccnt, values, (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial, 16384f);
+                        profile.AddPoint(new Point2D((float)valx2 + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
                     tRes2 = (float)values[0].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
 
                     if (ccnt == 0)

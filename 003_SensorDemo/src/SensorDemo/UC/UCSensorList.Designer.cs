@@ -381,6 +381,7 @@ namespace LannoVel.UC
             this.ucConnect.Size = new System.Drawing.Size(552, 281);
             this.ucConnect.TabIndex = 0;
             this.ucConnect.Load += new System.EventHandler(this.ucConnect_Load);
+            this.ucConnect.additionalInterfaceChanged += new UCConnect.AdditionalInterfaceChanged(this.ucConnect_additionalInterfaceChanged);
             // 
             // ucSettings
             // 

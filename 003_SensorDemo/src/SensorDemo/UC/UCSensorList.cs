@@ -352,19 +352,19 @@ namespace LannoVel.UC
                    new Scanner.Sensor.SensorMeasureThread(currentSensor_sensorMeasureThread);
                 return;
             }
-            SensorForm.profile.Clear();
+            SensorForm3.profile.Clear();
             Scanner.SensorCollection.Instance.currentSensor.sensorMeasureThread +=
                new Scanner.Sensor.SensorMeasureThread(currentSensor_sensorMeasureThread);
-            Scanner.SensorCollection.Instance.currentSensor.startMeasureThread(LannoVel.SensorForm.profile);
+            Scanner.SensorCollection.Instance.currentSensor.startMeasureThread(LannoVel.SensorForm3.profile);
         }
 
         void currentSensor_sensorMeasureThread(double res, EventArgs args)
         {
             int x = 0;
-            if (LannoVel.SensorForm.profile.points.Count > 0)
-                x = (int)LannoVel.SensorForm.profile.points[LannoVel.SensorForm.profile.points.Count - 1].X;
+            if (LannoVel.SensorForm3.profile.points.Count > 0)
+                x = (int)LannoVel.SensorForm3.profile.points[LannoVel.SensorForm3.profile.points.Count - 1].X;
 
-            LannoVel.SensorForm.profile.AddPoint(new Core.Structure.Point2D(x + 1, (float)res, 0f));
+            LannoVel.SensorForm3.profile.AddPoint(new Core.Structure.Point2D(x + 1, (float)res, 0f));
             return;
         }
 

@@ -122,7 +122,7 @@ namespace Scanner
                 DateTime dt = DateTime.Now;
                 it1 = dt.ToFileTimeUtc();
 
-                Profile profile = this.profile;
+                Profile profile = new Profile();
                 if (isWriteThread)
                 {
                     profile.setCapacity(0xFFFFFFFF);
