@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace ZedGraph
 {
-    public enum SymbolType { Circle, None }
+    public enum SymbolType { Circle }
 
     public enum FillType { None, Solid }
 
@@ -33,8 +33,6 @@ namespace ZedGraph
     public class PointPairList
     {
         private readonly List<PointPair> points = new List<PointPair>();
-
-        public int Count { get { lock (points) return points.Count; } }
 
         public void Add(double x, double y) { lock (points) points.Add(new PointPair(x, y)); }
 
@@ -122,7 +120,6 @@ namespace ZedGraph
 
     public class LineItem
     {
-        public string Label;
         public PointPairList Points;
         public Color Color;
         public Symbol Symbol = new Symbol();
@@ -130,7 +127,6 @@ namespace ZedGraph
 
         public LineItem(string label, PointPairList points, Color color, SymbolType symbolType)
         {
-            Label = label;
             Points = points;
             Color = color;
             Symbol.Type = symbolType;

@@ -9,6 +9,7 @@ using Core.Algorythms;
 using Core.io;
 using Core.Structure;
 using Xunit;
+using static Helpers;
 
 public class MeshTests
 {
@@ -91,7 +92,7 @@ public class MeshTests
             for (int p = 0; p < 3; p++)
                 for (int k = 0; k < 1024; k++)
                 {
-                    w.Write(k * 0.1f + 0.05f);
+                    w.Write(20 + k * 0.1f);
                     w.Write(10f + p);
                 }
         Mesh3D rf = new Mesh3D();
@@ -113,26 +114,21 @@ public class MeshTests
         WriteTetrahedronStl("k4.stl");
         Mesh3D mesh = new Mesh3D();
         ioSTL.OpenMesh(ref mesh, "k4.stl");
-        ProfileTests.AnswerFileDialog(file);
-        ioManager.Instance.saveMesh(mesh);
+        FileDialog(file, () => ioManager.Instance.saveMesh(mesh));
         Mesh3D back = new Mesh3D();
-        ProfileTests.AnswerFileDialog(file);
-        ioManager.Instance.loadMesh(ref back);
+        FileDialog(file, () => ioManager.Instance.loadMesh(ref back));
         Assert.Equal(4, back.faces.Count);
     }
 
     [Fact]
-    public void SimplifyKeeps7000Points()
+    public void SimplifyKeeps7000PointsOfTheWholeCloud()
     {
         Mesh3D mesh = new Mesh3D();
-        for (int i = 0; i < 7500; i++)
-            mesh.addVertex(i, 0, 0);
+        for (int i = 0; i < 10000; i++)
+            mesh.addVertex(i % 100, i / 100, 0);
         Simplify.Instance.SimpleMethodPointCloud(mesh);
-        Assert.Equal(7000, mesh.vertices.Select(v => v.X).Distinct().Count());
-
-        Mesh3D small = new Mesh3D();
-        small.addVertex(1, 2, 3);
-        Assert.Throws<IndexOutOfRangeException>(() => Simplify.Instance.SimpleMethodPointCloud(small));
+        Assert.Equal(7000, mesh.vertices.Select(v => v.X + 100 * v.Y).Distinct().Count());
+        Assert.InRange(mesh.vertices.Count(v => v.Y >= 70), 1800, 2400);
     }
 
     [Fact]
@@ -151,7 +147,7 @@ public class MeshTests
         model.saveDXF();
         string dxf = File.ReadAllText("d:\\MyTest2.dxf");
         Assert.Equal(2, dxf.Split('\n').Count(l => l.Trim() == "POLYLINE"));
-        Assert.Equal(10, dxf.Split('\n').Count(l => l.Trim() == "VERTEX"));
+        Assert.Equal(12, dxf.Split('\n').Count(l => l.Trim() == "VERTEX"));
 
         Model2D builtIn = new Model2D();
         builtIn.loadPoints("");

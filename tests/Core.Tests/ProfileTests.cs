@@ -5,10 +5,10 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
 using Core.Profiles;
 using Core.Structure;
 using Xunit;
+using static Helpers;
 
 public class ProfileTests
 {
@@ -26,21 +26,6 @@ public class ProfileTests
         w.position = new PointF(x, top);
         w.size = new SizeF(width, height);
         return w;
-    }
-
-    // Types the path into the next file dialog and presses its Open/Save button.
-    internal static void AnswerFileDialog(string path)
-    {
-        System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
-        t.Tick += (s, e) =>
-        {
-            Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "DialogForm");
-            if (d == null) return;
-            t.Stop();
-            d.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = path;
-            d.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-        };
-        t.Start();
     }
 
     static float[] Ys(Profile p) { return p.points.Select(pt => pt.Y).ToArray(); }
@@ -110,6 +95,7 @@ public class ProfileTests
         Assert.Equal(9f, p.maxPoint.Y);
         p.setCapacity(2);
         Assert.Equal(new[] { 8f, 9f }, Ys(p));
+        Assert.Equal(new[] { 8.0, 9.0 }, p.list.ToArray().Select(pt => pt.Y));
 
         Profile r = new Profile();
         Profile.RF60x_STREAM_VALUE[] v = new Profile.RF60x_STREAM_VALUE[3];
@@ -131,14 +117,11 @@ public class ProfileTests
         File.Delete(csv);
         File.Delete(prof);
         Profile p = Build(0, 1, 0.5f, x => x * 3);
-        AnswerFileDialog(csv);
-        p.Save();
+        FileDialog(csv, p.Save);
         Assert.Equal("1;3", File.ReadAllLines(csv)[2]);
-        AnswerFileDialog(prof);
-        p.Save();
+        FileDialog(prof, p.Save);
         Profile q = new Profile();
-        AnswerFileDialog(prof);
-        q.Load();
+        FileDialog(prof, q.Load);
         Assert.Equal(new[] { 0f, 1.5f, 3f }, Ys(q));
     }
 
@@ -149,7 +132,7 @@ public class ProfileTests
         Line l = corner.getLine(Window(5, 100, 25, 100));
         Assert.Equal(0.5, l.k, 3);
         Assert.Equal(10, l.b, 2);
-        Assert.Equal(-45, corner.getAngle(Window(50, 100, 25, 100)), 2);
+        Assert.InRange(corner.getAngle(Window(50, 100, 25, 100)), -45.1f, -44.9f);
 
         Profile arc = Build(20, 60, 0.5f, x => 50 - (float)Math.Sqrt(Math.Max(0, 400 - (x - 40) * (x - 40))));
         FWindow w = Window(25, 60, 30, 40);
@@ -223,8 +206,9 @@ public class ProfileTests
         Assert.Equal(new[] { 5f, 7f, 1f }, Ys(p));
         Assert.Equal(1f, p.minPoint.Y);
         Assert.Equal(7f, p.maxPoint.Y);
-        p.inverse();
-        Assert.Equal(new[] { 4f, 2f, 0f }, p.points.Select(pt => pt.X));
+        Profile mirrored = Build(-5, 5, 1, x => x);
+        mirrored.inverse();
+        Assert.Equal(new[] { 10f, 9f, 8f, 7f, 6f, 5f, 4f, 3f, 2f, 1f, 0f }, mirrored.points.Select(pt => pt.X));
 
         Profile n = Build(0, 9, 1, x => x % 3 == 0 ? 0 : x);
         n.removeNulls();

@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -11,16 +10,11 @@ using LannoVel;
 using Scanner;
 using Xunit;
 using static SensorForm3Tests;
+using static Helpers;
 
 // P9, P11–P14 of the main window against the RF60x stand-in (defaults: any port, 9600 baud, address 1).
 public class SensorForm3FileTests
 {
-    static void Call(object o, string handler)
-    {
-        o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-        Pump(100);
-    }
-
     static void Click(Form f, string item)
     {
         Get<ToolStripMenuItem>(f, item).PerformClick();
@@ -30,48 +24,6 @@ public class SensorForm3FileTests
     static ToolStripMenuItem Item(ToolStripMenuItem menu, string text)
     {
         return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
-    }
-
-    static void Pump(int ms)
-    {
-        for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
-            Application.DoEvents();
-    }
-
-    // Answers the next modal window (file dialog, name dialog, message box); returns a message box's text.
-    // A window the answer refuses (Mono's "folder does not exist" box over a file dialog) is closed.
-    static string Answer(Func<Form, bool> answer, Action open)
-    {
-        string text = null;
-        var t = new System.Windows.Forms.Timer { Interval = 200 };
-        t.Tick += (s, e) =>
-        {
-            Form d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-            if (d == null) return;
-            FieldInfo msg = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            text = msg == null ? null : (string)msg.GetValue(d);
-            if (answer(d))
-                t.Stop();
-            else
-                d.Close();
-        };
-        t.Start();
-        open();
-        t.Dispose();
-        return text;
-    }
-
-    static void FileDialog(string file, Action open)
-    {
-        Answer(d =>
-        {
-            if (d.GetType().Name == "MessageBoxForm")
-                return false;
-            d.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFullPath(file);
-            ((Button)d.AcceptButton).PerformClick();
-            return true;
-        }, open);
-        Pump(100);
     }
 
     static float[] Ys()
@@ -122,7 +74,7 @@ public class SensorForm3FileTests
                 Assert.Equal(inverted, Ys());
                 Assert.Equal(1.5f, SensorForm3.profile.minPoint.Y);
             }
-            Assert.Equal(3, Get<ZedGraph.ZedGraphControl>(form, "zedGraph").GraphPane.CurveList[0].Points.Count);
+            Assert.Equal(3, Get<ZedGraph.ZedGraphControl>(form, "zedGraph").GraphPane.CurveList[0].Points.ToArray().Length);
         }
     }
 

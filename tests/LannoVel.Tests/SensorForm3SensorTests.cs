@@ -12,23 +12,12 @@ using Scanner;
 using ZedGraph;
 using Xunit;
 using static SensorForm3Tests;
+using static Helpers;
 
 // P2–P8, P10 of the main window against the RF60x stand-in (defaults: any port, 9600 baud, address 1).
 public class SensorForm3SensorTests
 {
     static LannoVel_lang L { get { return RFLanguage.Instance.sensor_lang; } }
-
-    static void Call(object o, string handler)
-    {
-        o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-        Pump(100);
-    }
-
-    static void Pump(int ms)
-    {
-        for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
-            Application.DoEvents();
-    }
 
     static string T(Form f, string control)
     {
@@ -46,21 +35,6 @@ public class SensorForm3SensorTests
         return double.Parse(T(f, "measureLbl").Replace(L.mm, "").Replace(" ", ""));
     }
 
-    // Calls answer on each modal window opened while open runs.
-    static void Answer(Action<Form> answer, Action open)
-    {
-        var t = new System.Windows.Forms.Timer { Interval = 200 };
-        t.Tick += (s, e) =>
-        {
-            Form d = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-            if (d != null)
-                answer(d);
-        };
-        t.Start();
-        open();
-        t.Dispose();
-    }
-
     // A window on a disconnected sensor; handlers of windows closed by earlier tests dropped from the singleton.
     static SensorForm3 Fresh()
     {
@@ -69,9 +43,7 @@ public class SensorForm3SensorTests
             c.currentSensor.close();
         c.sensorsList.Clear();
         c.currentSensor = null;
-        foreach (FieldInfo f in typeof(SensorCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                f.SetValue(c, null);
+        DropHandlers(c);
         SensorForm3 form = Open();
         Set(form, "comPort", "/dev/ttyS0");
         Set(form, "br2", "9600");
@@ -100,7 +72,7 @@ public class SensorForm3SensorTests
 
     static int Points(Form f)
     {
-        return Get<ZedGraphControl>(f, "zedGraph").GraphPane.CurveList[0].Points.Count;
+        return Get<ZedGraphControl>(f, "zedGraph").GraphPane.CurveList[0].Points.ToArray().Length;
     }
 
     static double Hz(Form f)
@@ -154,13 +126,11 @@ public class SensorForm3SensorTests
                     if (d is MessageForm)
                     {
                         asked = T(d, "txtLbl");
-                        d.GetType().GetMethod("yesBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
+                        Call(d, "yesBtn_Click");
+                        return true;
                     }
-                    else
-                    {
-                        opened = d.GetType().Name;
-                        d.Close();
-                    }
+                    opened = d.GetType().Name;
+                    return false;
                 }, () => Call(form, "connectBtn_Click"));
                 Assert.Equal(L.MFTXT, asked);
                 Assert.Equal(L.stateLblST2, T(form, "statusLbl"));
@@ -183,13 +153,14 @@ public class SensorForm3SensorTests
                 if (range == null)
                 {
                     range = Get<NumericUpDown>(d, "addrEnd").Value + " " + T(d, "brEnd");
-                    d.GetType().GetMethod("searchBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
+                    Call(d, "searchBtn_Click");
                 }
                 else if (T(d, "resultLbl") != "" && Get<ProgressBar>(d, "progressBar1").Value == 100)
                 {
                     result = T(d, "resultLbl");
-                    d.Close();
+                    return false;
                 }
+                return true;
             }, () => Call(form, "discoverToolStripMenuItem_Click"));
             Assert.Equal("127 921600", range);
             Assert.Equal(L.DState2 + "1 (1234 : /dev/ttyS0 : 9600 : 1)", result);
@@ -316,6 +287,10 @@ public class SensorForm3SensorTests
             Assert.All(ys, y => Assert.InRange(y, 15.5f, 34.5f));
             Assert.Equal(ys.Max().ToString("0.000"), T(form, "MaxValLbl"));
             Assert.Equal((ys.Max() - ys.Min()).ToString("0.000"), T(form, "ppValLbl"));
+            Set(form, "capacityText", "100");
+            Call(form, "setCapacity_Click");
+            Assert.Equal(100, SensorForm3.profile.points.Count);
+            Assert.Equal(100, Points(form));
             Call(form, "clearBtn_Click");
             Assert.Equal(0, Points(form));
         }
@@ -339,11 +314,7 @@ public class SensorForm3SensorTests
             Assert.InRange(SensorForm3.profile.points.Count, saved, saved + 2);
             Assert.All(SensorForm3.profile.points, p => Assert.InRange(p.Y, 15.5f, 34.5f));
 
-            Answer(d =>
-            {
-                d.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFullPath("p7.profile");
-                ((Button)d.AcceptButton).PerformClick();
-            }, () => Call(form, "copyDataFileToolStripMenuItem_Click"));
+            FileDialog("p7.profile", () => Call(form, "copyDataFileToolStripMenuItem_Click"));
             Assert.Equal(File.ReadAllBytes("temporary.profile"), File.ReadAllBytes("p7.profile"));
         }
         finally

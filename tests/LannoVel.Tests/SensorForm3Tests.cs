@@ -56,7 +56,7 @@ public class SensorForm3Tests
             Assert.False(Get<Button>(form, "startMeasureThreadBtn").Enabled);
 
             GraphPane pane = Get<ZedGraphControl>(form, "zedGraph").GraphPane;
-            Assert.Equal(0, pane.CurveList[0].Points.Count);
+            Assert.Empty(pane.CurveList[0].Points.ToArray());
             Assert.True(pane.XAxis.MajorGrid.IsVisible && pane.YAxis.MajorGrid.IsVisible && pane.YAxis.MinorGrid.IsVisible);
             form.Close();
         }

@@ -10,6 +10,7 @@ using LannoVel;
 using LannoVel.UC;
 using Scanner;
 using Xunit;
+using static Helpers;
 
 // The control wired to SensorCollection as the library example wires it, against the RF60x stand-in (defaults).
 public class UCSensorListTests
@@ -31,25 +32,11 @@ public class UCSensorListTests
         ((Control)F(F(o, uc), name)).Text = text;
     }
 
-    static void Pump(int ms)
-    {
-        for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
-            Application.DoEvents();
-    }
-
-    // windows closed by other tests stay subscribed to the singleton (and this control to discoverInfo)
-    static void DropHandlers()
-    {
-        foreach (FieldInfo f in typeof(SensorCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                f.SetValue(SensorCollection.Instance, null);
-    }
-
     static void Run(Action<UCSensorList> job)
     {
         SensorForm3.profile = new Profile();
         SensorCollection c = SensorCollection.Instance;
-        DropHandlers();
+        DropHandlers(c);
         Form form = new Form();
         UCSensorList list = new UCSensorList();
         c.sensorNew += (s, e) => list.setParameters(s);
@@ -68,7 +55,7 @@ public class UCSensorListTests
             if (c.currentSensor != null)
                 c.currentSensor.close();
             c.setDefault();
-            DropHandlers();
+            DropHandlers(c);
             form.Close();
         }
     }
@@ -132,8 +119,7 @@ public class UCSensorListTests
             Assert.Equal("921600", Text(settings, "bRateEnd"));
             ((NumericUpDown)F(settings, "ipEnd")).Value = 5;
             ((Button)F(settings, "saveBtn")).PerformClick();
-            ApplicationSettingsBase st = (ApplicationSettingsBase)typeof(SensorForm3).Assembly
-                .GetType("LannoVel.Properties.Settings").GetProperty("Default").GetValue(null);
+            ApplicationSettingsBase st = SensorForm3Tests.Settings();
             st.Reload();
             Assert.Equal((byte)5, st["IPAddrEnd"]);
             Assert.False(settings.Visible);

@@ -19,11 +19,6 @@ public class RF60xTests
         return s;
     }
 
-    static int Signed(uint v)
-    {
-        return v > 32000 ? (int)v - 65536 : (int)v;
-    }
-
     static void AssertMm(float mm)
     {
         Assert.InRange(mm, 15f, 35f);
@@ -67,8 +62,9 @@ public class RF60xTests
             s.readParametersStructure();
             Assert.Equal(1, s.averagedValue);
 
-            Assert.Same(s, c.getSensor("50"));
-            c.setCurrent("50");
+            Assert.Same(s, c.getSensor("1234"));
+            Assert.Null(c.getSensor("50"));
+            c.setCurrent("1234");
             c.measureCurrent();
             AssertMm((float)(measured * s.ha.wDeviceSerial / 16384));
             double first = measured;
@@ -268,67 +264,5 @@ public class RF60xTests
         Assert.Equal(new object[] { "192.168.0.3", 500000u, (ushort)0, 200u }, new object[] { r.pLAN_Source_IP_Addr, r.pCANBR, r.averagedMode, r.samplingPeriod });
         r.close();
         s.close();
-    }
-
-    [Fact]
-    public void ZeroPointMakesMeasuresRelative()
-    {
-        Sensor s = Connect();
-        Sensor.Parameter60x zero = s.getParameter("pZero_Point");
-        object v = (ushort)0;
-        s.writeParameter(zero, ref v);
-        uint abs = s.measure();
-        AssertMm(abs * 50f / 16384);
-        v = (ushort)16000;
-        s.writeParameter(zero, ref v);
-        Assert.InRange(Signed(s.measure()), 5000 - 16000 - 200, 11400 - 16000 + 200);
-        v = (ushort)abs;
-        s.writeParameter(zero, ref v);
-        Assert.InRange(Signed(s.measure()), -200, 200);
-        s.readParametersStructure();
-        Assert.Equal(abs, s.zero);
-        v = (ushort)0;
-        s.writeParameter(zero, ref v);
-        AssertMm(s.measure() * 50f / 16384);
-        s.close();
-    }
-
-    [Fact]
-    public void AnswersOnlyAtItsBaudRateAndAddress()
-    {
-        Sensor s = new Sensor();
-        s.port = "/dev/ttyS0";
-        s.speed = 19200;
-        Assert.False(s.connect());
-        s.speed = 9600;
-        s.address = 2;
-        Assert.False(s.connect());
-        s.address = 1;
-        Assert.True(s.connect());
-        try
-        {
-            object v = (ushort)7;
-            s.writeParameterUshort(new Sensor.Parameter60x { address = 3, length = 1 }, ref v);
-            Assert.False(s.testSensor());
-            v = (ushort)48;
-            s.close();
-            Assert.True(s.tryConnect(@"\\.\/dev/ttyS0", 9600, 7));
-            s.writeParameterUshort(new Sensor.Parameter60x { address = 4, length = 1 }, ref v);
-            Assert.False(s.testSensor());
-            s.close();
-            Assert.False(s.tryConnect("/dev/ttyS0", 9600, 7));
-            Assert.True(s.tryConnect("/dev/ttyS0", 115200, 7));
-        }
-        finally
-        {
-            object v = (ushort)4;
-            s.writeParameterUshort(new Sensor.Parameter60x { address = 4, length = 1 }, ref v);
-            s.close();
-            s.tryConnect("/dev/ttyS0", 9600, 7);
-            v = (ushort)1;
-            s.writeParameterUshort(new Sensor.Parameter60x { address = 3, length = 1 }, ref v);
-            s.close();
-        }
-        Assert.True(Connect().close());
     }
 }

@@ -3,12 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using System.Windows.Forms;
 using Core.Profiles;
 using Core.Structure;
 using Scanner;
 using Scanner.Collection;
 using Xunit;
+using static Helpers;
 using S3 = Scanner.Scanner;
 
 public class RFS3Tests
@@ -24,7 +24,6 @@ public class RFS3Tests
     public void MovesMeasuresAndScans()
     {
         var s = S3.Instance;
-        Assert.Equal(0, s.connect(IPAddress.Parse(new Scanner.ScannerSettings().ipAddr).GetAddressBytes()).wSerial);
         var h = Connect();
         Assert.True(s.isConnected);
         Assert.Equal(25f, h.fSensorRange);
@@ -76,7 +75,7 @@ public class RFS3Tests
     public void CollectionScansRFS3()
     {
         var s = S3.Instance;
-        s.settings.fSensorRange = Connect().fSensorRange;
+        Connect();
         s.settings.xDistance = 5;
         s.settings.XSpeed = 50;
         s.settings.yDistance = 5;
@@ -159,23 +158,6 @@ public class RFS3Tests
         Assert.NotEmpty(c.profiles);
     }
 
-    static void Dialog(string file, Action open)
-    {
-        var t = new System.Windows.Forms.Timer { Interval = 200 };
-        t.Tick += (o, e) =>
-        {
-            Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-            if (f == null) return;
-            t.Stop();
-            var all = f.Controls.Cast<Control>().SelectMany(x => x.Controls.Cast<Control>().Prepend(x));
-            all.OfType<ComboBox>().First(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-            ((Button)f.AcceptButton).PerformClick();
-        };
-        t.Start();
-        open();
-        t.Dispose();
-    }
-
     [Fact]
     public void CollectionAddsSavesLoads()
     {
@@ -191,9 +173,9 @@ public class RFS3Tests
         Assert.Same(a, seen);
         c.windows.Add(new FWindow { name = "W", functionCode = 2, position = new System.Drawing.PointF(5, 6) });
         string f = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".profiles");
-        Dialog(f, c.Save);
+        FileDialog(f, c.Save);
         var d = new ProfileCollection();
-        Dialog(f, d.Load);
+        FileDialog(f, d.Load);
         File.Delete(f);
         Assert.Equal("Rail M 1 A", d.name + " " + d.masterProfile.name + " " + d.masterProfile.points[0].Y + " " + d.profiles.Single().name);
         Assert.Equal(new[] { 1.5f, 2.25f, 3, -4 }, d.profiles[0].points.SelectMany(p => new[] { p.X, p.Y }));

@@ -4,9 +4,6 @@ using System.Windows.Forms;
 
 namespace IpBox
 {
-    /// <summary>
-    /// IPv4 address entry: four octet fields separated by dots.
-    /// </summary>
     public class IpBox : UserControl
     {
         private NumericUpDown[] octets = new NumericUpDown[4];

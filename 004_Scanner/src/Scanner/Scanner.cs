@@ -228,6 +228,14 @@ namespace Scanner
                     if (Scanner.RFS3_Driver_Hello(ptr, ref bytesHello))
                     {
                         isConnected = true;
+                        settings.fWorkAreaWidth = bytesHello.fWorkAreaWidth;
+                        settings.fWorkAreaHeight = bytesHello.fWorkAreaHeight;
+                        settings.fSensorRange = bytesHello.fSensorRange;
+                        settings.fSensorBase = bytesHello.fSensorBase;
+                        settings.wSerial = bytesHello.wSerial;
+                        settings.bInfoSystem = bytesHello.bInfoSystem;
+                        settings.dwHardwareVersion = bytesHello.dwHardwareVersion;
+                        settings.dwSoftwareVersion = bytesHello.dwSoftwareVersion;
                         if (bytesHello.dwHardwareVersion == 1)
                         {
                             setMicroStepValue(0.00255688f, 0.0009549f);

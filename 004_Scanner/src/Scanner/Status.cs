@@ -1,8 +1,5 @@
 namespace Scanner
 {
-    /// <summary>
-    /// Scan states as Scanner.getStatus() returns them (the STATUS_SCAN_* codes).
-    /// </summary>
     public enum Status : byte
     {
         Waiting = 0,

@@ -3,10 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace Scanner
 {
-    /// <summary>
-    /// Device information block of rf620LanLib: RF_Search returns a list of them linked by pNext.
-    /// ucInfo bytes 0-19: protocol bits, serial, ranges, discrete value, error value, firmware.
-    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public unsafe struct UDP_DEVINFOBLOCK_PC
     {
@@ -17,9 +13,6 @@ namespace Scanner
         public IntPtr pNext;
     }
 
-    /// <summary>
-    /// RF620 parameters, as RF620.ReadParameters / WriteParameters map them on the 512-byte parameter memory.
-    /// </summary>
     public class RF620_Parameters
     {
         public byte level;

@@ -169,8 +169,8 @@ namespace CoreGraphs
             drawWindows(g);
             l1 = profile.getLine(fWindows[0]);
             l2 = profile.getLine(fWindows[1]);
-            float a1 = (float)Math.Atan(l1.k) * 180 / (float)Math.PI;
-            float a2 = (float)Math.Atan(l2.k) * 180 / (float)Math.PI;
+            float a1 = (float)Math.Atan(l1.k) * 180 / 3.14f;
+            float a2 = (float)Math.Atan(l2.k) * 180 / 3.14f;
             float v1 = (180 - (a1 - a2));
             if (v1 > 180)
             {
@@ -223,8 +223,8 @@ namespace CoreGraphs
             drawWindows(g);
             l1 = profile.getLine(fWindows[0]);
             l2 = profile.getLine(fWindows[1]);
-            float a1 = (float)Math.Atan(l1.k) * 180 / (float)Math.PI;
-            float a2 = (float)Math.Atan(l2.k) * 180 / (float)Math.PI;
+            float a1 = (float)Math.Atan(l1.k) * 180 / 3.14f;
+            float a2 = (float)Math.Atan(l2.k) * 180 / 3.14f;
             float v1 = (180 - (a1 - a2));
             if (v1 > 180)
             {
@@ -306,8 +306,8 @@ namespace CoreGraphs
             drawWindows(g);
             l1 = profile.getLine(fWindows[0]);
             l2 = profile.getLine(fWindows[1]);
-            float a1 = (float)Math.Atan(l1.k) * 180 / (float)Math.PI;
-            float a2 = (float)Math.Atan(l2.k) * 180 / (float)Math.PI;
+            float a1 = (float)Math.Atan(l1.k) * 180 / 3.14f;
+            float a2 = (float)Math.Atan(l2.k) * 180 / 3.14f;
             float v1 = (180 - (a1 - a2));
             if (v1 > 180)
             {
@@ -666,7 +666,7 @@ namespace CoreGraphs
                         {
                             Core.Structure.Line l = profile.getLine(fWindow);
                             drawLine(g, l);
-                            g.DrawString("Angle = " + ((float)Math.Atan(l.k) * 180 / (float)Math.PI).ToString("0.00"), fnt, myBrush, getX(fWindow.position.X) + 70, getY(fWindow.position.Y) + 10, sfmt);
+                            g.DrawString("Angle = " + ((float)Math.Atan(l.k) * 180 / 3.14f).ToString("0.00"), fnt, myBrush, getX(fWindow.position.X) + 70, getY(fWindow.position.Y) + 10, sfmt);
                             g.DrawString(fWindow.name, fnt1, b2, getX(fWindow.position.X) + 30, getY(fWindow.position.Y) - 8, sfmt);
                         }; break;
                     case 2:

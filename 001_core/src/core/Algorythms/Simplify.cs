@@ -85,12 +85,8 @@ namespace Core.Algorythms
         {
             int i, j, count;
             int index;
-            bool[] usedPoints = new bool[ny];
+            float[] swap;
             Random rnd = new Random();
-            for (i = 0; i <= ny - 1; i++)
-            {
-                usedPoints[i] = false;
-            }
             count = 0;
             y = new float[ny][];
             for (i = 0; i < ny; i++)
@@ -99,16 +95,15 @@ namespace Core.Algorythms
             }
             while (count < ny)
             {
-                index = rnd.Next(ny);
-                if (usedPoints[index] == false)
+                index = count + rnd.Next(nx - count);
+                swap = x[index];
+                x[index] = x[count];
+                x[count] = swap;
+                for (j = 0; j <= mx - 1; j++)
                 {
-                    usedPoints[index] = true;
-                    for (j = 0; j <= mx - 1; j++)
-                    {
-                        y[index][j] = x[count][j];
-                    }
-                    count++;
+                    y[count][j] = x[count][j];
                 }
+                count++;
             }
         }
     }

@@ -77,9 +77,10 @@ namespace Core.Profiles
 
         public void inverse()
         {
+            float maxX = this.getMaxX();
             for (int i = 0; i < points.Count; i++)
             {
-                points[i].X = this.getMaxX() - points[i].X;
+                points[i].X = maxX - points[i].X;
             }
         }
 
@@ -280,6 +281,7 @@ namespace Core.Profiles
                 while (points.Count > cap)
                 {
                     points.RemoveAt(0);
+                    list.RemoveAt(0);
                 }
             }
         }
@@ -1782,7 +1784,7 @@ namespace Core.Profiles
             float k = (y - count * b) / x;
 
             res = (float)Math.Atan(k);
-            res = res * 180 / (float)Math.PI;
+            res = res * 180 / 3.14f;
 
             return res;
         }

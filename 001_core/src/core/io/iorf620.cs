@@ -49,8 +49,8 @@ namespace Core.io
 
                 for (ff = 0; ff < pl.Count; ff++)
                 {
-                    if (minmaxX > pl[ff].getSizeX())
-                        minmaxX = pl[ff].getSizeX();
+                    if (minmaxX > pl[ff].getMaxX())
+                        minmaxX = pl[ff].getMaxX();
                     if (maxminX < pl[ff].getMinX())
                         maxminX = pl[ff].getMinX();
                 }

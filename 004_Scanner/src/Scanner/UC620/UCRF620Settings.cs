@@ -5,9 +5,6 @@ using Scanner;
 
 namespace RFProfiler_UC
 {
-    /// <summary>
-    /// Editor of an RF620 scanner's parameters (RF620_Parameters).
-    /// </summary>
     public class UCRF620Settings : UserControl
     {
         private RF620 scanner;

@@ -4,9 +4,6 @@ using Scanner;
 
 namespace RFProfiler_UC
 {
-    /// <summary>
-    /// Searches the LAN for RF620 scanners (RF620Collection.Search) and tells the finding through SearchEvent.
-    /// </summary>
     public class UCSearchRF620 : UserControl
     {
         public class SearchEventArgs : EventArgs

@@ -84,6 +84,8 @@ namespace Core.Structure
                     }
                     lastVertex = test;
                 }
+                add2DPoints(ref cloud, line);
+                pLines.Add(line);
             }
             add2DPointsLines(ref cloud, pLines);
             foreach (Point2D p in cloud.points)
