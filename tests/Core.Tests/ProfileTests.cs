@@ -136,7 +136,8 @@ public class ProfileTests
 
         Profile arc = Build(20, 60, 0.5f, x => 50 - (float)Math.Sqrt(Math.Max(0, 400 - (x - 40) * (x - 40))));
         FWindow w = Window(25, 60, 30, 40);
-        foreach (Circle c in new[] { arc.getRadius4(w), arc.getRadius2(w), arc.getRadius3(w) })
+        // getRadius3 samples point triples at random: a symmetric pair once gave an infinite radius
+        foreach (Circle c in new[] { arc.getRadius4(w), arc.getRadius2(w) }.Concat(Enumerable.Range(0, 200).Select(i => arc.getRadius3(w))))
         {
             Assert.Equal(20, c.R, 1);
             Assert.Equal(40, c.center.X, 1);

@@ -1672,7 +1672,7 @@ namespace Core.Profiles
             int n = 0;
             for (i = 0; i < p.points.Count; i++)
             {
-                if (circle[i, 0] == circle[i, 0] && circle[i, 1] == circle[i, 1] && circle[i, 2] == circle[i, 2])
+                if (circle[i, 0] == circle[i, 0] && circle[i, 1] == circle[i, 1] && circle[i, 2] == circle[i, 2] && !float.IsInfinity(circle[i, 2]))
                 {
                     x += circle[i, 0];
                     y += circle[i, 1];
