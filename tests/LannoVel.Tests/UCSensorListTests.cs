@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Core.Profiles;
 using LannoVel;
