@@ -177,7 +177,7 @@ namespace LanguagePack
         {
             if (!Directory.Exists("LangPack")) { Directory.CreateDirectory("LangPack"); }
 
-            CreateXMLSensor(ref sensor_lang);
+            if (!File.Exists(Path.Combine("LangPack", "lang.xml"))) { CreateXMLSensor(ref sensor_lang); }
 
             loadXmlLang(Path.Combine("LangPack", "lang.xml"), ref sensor_lang);
         }
@@ -280,7 +280,7 @@ namespace LanguagePack
                         sensor_lang.ms = reader.GetAttribute("ms");
                         sensor_lang.SerialNum = reader.GetAttribute("SerialNum");
                         sensor_lang.SetCapacity = reader.GetAttribute("SetCapacity");
-                        sensor_lang.CurrentSensorStatusString = reader.GetAttribute("CurrentSensorStatusString");
+                        sensor_lang.CurrentSensorStatus = reader.GetAttribute("CurrentSensorStatus");
                         sensor_lang.DFormName_ = reader.GetAttribute("DFormName_");
                         sensor_lang.DDiscoverGroup = reader.GetAttribute("DDiscoverGroup");
                         sensor_lang.DComPorts = reader.GetAttribute("DComPorts");
