@@ -129,6 +129,12 @@ public class MeshTests
         Simplify.Instance.SimpleMethodPointCloud(mesh);
         Assert.Equal(7000, mesh.vertices.Select(v => v.X + 100 * v.Y).Distinct().Count());
         Assert.InRange(mesh.vertices.Count(v => v.Y >= 70), 1800, 2400);
+
+        Mesh3D small = new Mesh3D();
+        for (int i = 0; i < 500; i++)
+            small.addVertex(i % 100, i / 100, 0);
+        Simplify.Instance.SimpleMethodPointCloud(small);
+        Assert.Equal(500, small.vertices.Select(v => v.X + 100 * v.Y).Distinct().Count());
     }
 
     [Fact]
@@ -142,17 +148,30 @@ public class MeshTests
         Model2D model = new Model2D();
         model.loadPoints("k7.txt");
         Assert.Equal(new[] { 10f, 30f, 11f, 29f }, model.points.Cast<Point2D>().Take(4).Select(p => p.X));
+        // the steps found across the rows follow those found along them
+        Assert.Equal(22, model.points.Count);
+        Assert.Equal(new[] { 10f, 1f }, new[] { ((Point2D)model.points[12]).X, ((Point2D)model.points[12]).Y });
         model.findPolyLinesFromPoints();
-        Assert.Equal(2, model.polyLines.Count);
+        Assert.Equal(3, model.polyLines.Count);
         model.saveDXF();
-        string dxf = File.ReadAllText("d:\\MyTest2.dxf");
-        Assert.Equal(2, dxf.Split('\n').Count(l => l.Trim() == "POLYLINE"));
-        Assert.Equal(12, dxf.Split('\n').Count(l => l.Trim() == "VERTEX"));
+        string dxf = File.ReadAllText("MyTest2.dxf");
+        Assert.Equal(3, dxf.Split('\n').Count(l => l.Trim() == "POLYLINE"));
+        Assert.Equal(22, dxf.Split('\n').Count(l => l.Trim() == "VERTEX"));
 
         Model2D builtIn = new Model2D();
         builtIn.loadPoints("");
         builtIn.findPolyLinesFromPoints();
-        builtIn.saveDXF();
-        Assert.Contains("CIRCLE", File.ReadAllText("d:\\MyTest2.dxf"));
+        CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            builtIn.saveDXF();
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = before;
+        }
+        Assert.Contains("CIRCLE", File.ReadAllText("MyTest2.dxf"));
+        Assert.Contains("\n541.125\n", File.ReadAllText("MyTest2.dxf").Replace("\r", ""));
     }
 }

@@ -33,7 +33,7 @@ namespace Core.Algorythms {
             x[iasd] = new float[3] {v.X, v.Y, v.Z};
             iasd++;
          }
-         const int ny0 = 1000;
+         int ny0 = Math.Min(1000, nx);
          const int mx = 3;
          const int ny1 = 1000;
          const int ny2 = 1000;
@@ -53,7 +53,8 @@ namespace Core.Algorythms {
       public  void voronoyDiagramBuilding(float[][] x, int nx, int mx, ref float[][] y, int ny, ref int[] knotForPoint, ref int[][] pointsForKnot, ref int[] powerOfVoronoyCellForKnot) {
          y = new float[ny][];
          for (int i3 = 0; i3 < ny; i3++) {
-            y[i3] = new float[3];
+            y[i3] = x[i3 * nx / ny];
+            pointsForKnot[i3] = new int[nx];
          }
          int i, j, s, k;
          for (int i8 = 0; i8 <= ny - 1; i8++)
@@ -65,17 +66,19 @@ namespace Core.Algorythms {
                if (eDistance(x[i], y[j], mx) < min) {
                   knotForPoint[i] = j;
                   min = eDistance(x[i], y[j], mx);
-                  pointsForKnot[j][powerOfVoronoyCellForKnot[j]] = i;
-                  powerOfVoronoyCellForKnot[j]++;
                }
             }
+            pointsForKnot[knotForPoint[i]][powerOfVoronoyCellForKnot[knotForPoint[i]]] = i;
+            powerOfVoronoyCellForKnot[knotForPoint[i]]++;
          }
       }
 
       public void edgeBuilding(float[][] x, int nx, int mx, ref float[][] y, int ny, int[] knotForPoint, int[][] pointsForKnot, int[] powerOfVoronoyCellForKnot, ref List<PairOfIntNumbers> edge, ref int numberOfEdges, ref bool[][] edgeForNot, ref int[][] adjacentKnotsForKnot, ref int[] numberOfAdjacentKnotsForKnot) {
          int i, j, k, l;
-         for (i = 0; i <= ny - 2; i++) {
+         for (i = 0; i <= ny - 1; i++) {
             numberOfAdjacentKnotsForKnot[i] = 0;
+            edgeForNot[i] = new bool[ny];
+            adjacentKnotsForKnot[i] = new int[ny];
          }
          float min = Single.MaxValue;
          for (i = 0; i <= ny - 2; i++) {
@@ -89,7 +92,7 @@ namespace Core.Algorythms {
             for (j = i + 1; j <= ny - 1; j++)
                for (k = 0; k <= powerOfVoronoyCellForKnot[i] - 1; k++)
                   for (l = 0; l <= powerOfVoronoyCellForKnot[j] - 1; l++) {
-                     if (eDistance(x[pointsForKnot[i][k]], x[pointsForKnot[j][l]], mx) < min / 2) {
+                     if (!edgeForNot[i][j] && eDistance(x[pointsForKnot[i][k]], x[pointsForKnot[j][l]], mx) < min / 2) {
                         edgeForNot[i][j] = true;
                         edgeForNot[j][i] = true;
                         edge.Add(new PairOfIntNumbers(0,0));
@@ -101,7 +104,7 @@ namespace Core.Algorythms {
                         numberOfAdjacentKnotsForKnot[i]++;
                         numberOfAdjacentKnotsForKnot[j]++;
                      }
-                     else {
+                     else if (!edgeForNot[i][j]) {
                         edgeForNot[i][j] = false;
                         edgeForNot[j][i] = false;
                      }

@@ -65,7 +65,7 @@ namespace Core.Algorythms {
                for (int i = 0; i < 100; i++) {
                   for (int t = 0; t < 180-1; t++) {
                      for (int r = 0; r < rhoMax; r++) {
-                        th = (double) t / (180 * Math.PI);
+                        th = (double) t * Math.PI / 180;
                         if (Math.Abs(((vkk.X - i) * Math.Sin(th)
                            + (vkk.Y - 0) * Math.Cos(th)) - r) < 1) {
                            a[t,r]++;

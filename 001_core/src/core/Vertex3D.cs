@@ -46,6 +46,8 @@ namespace Core
 
         public static bool operator ==(Vertex3D w, Vertex3D ver)
         {
+            if ((object)w == null || (object)ver == null)
+                return (object)w == (object)ver;
 
             if ((w.X == ver.X) && (w.Y == ver.Y) && (w.Z == ver.Z))
                 return true;
@@ -64,6 +66,8 @@ namespace Core
 
         public static bool operator !=(Vertex3D w, Vertex3D ver)
         {
+            if ((object)w == null || (object)ver == null)
+                return (object)w != (object)ver;
             if ((w.X != ver.X) || (w.Y != ver.Y) || (w.Z != ver.Z))
                 return true;
             else return false;
@@ -147,6 +151,8 @@ namespace Core
 
         public static bool operator ==(Vertex2D w, Vertex2D ver)
         {
+            if ((object)w == null || (object)ver == null)
+                return (object)w == (object)ver;
 
             if ((w.X == ver.X) && (w.Y == ver.Y))
                 return true;
@@ -165,6 +171,8 @@ namespace Core
 
         public static bool operator !=(Vertex2D w, Vertex2D ver)
         {
+            if ((object)w == null || (object)ver == null)
+                return (object)w != (object)ver;
             if ((w.X != ver.X) || (w.Y != ver.Y))
                 return true;
             else return false;

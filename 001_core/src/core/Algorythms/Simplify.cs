@@ -56,7 +56,7 @@ namespace Core.Algorythms
 
 
             int ny;
-            ny = 7000;
+            ny = Math.Min(7000, nx);
             float[][] rpoints = new float[ny][];
             simplification(points, nx, mx, ref rpoints, ny, 1);
             mesh.vertices.Clear();

@@ -81,6 +81,8 @@ namespace Core.Structure
             normal.Z = (v3.X - v2.X) * (v1.Y - v2.Y) - (v1.X - v2.X) * (v3.Y - v2.Y);
 
             float length = (float)Math.Sqrt(Math.Pow(normal.X, 2) + Math.Pow(normal.Y, 2) + Math.Pow(normal.Z, 2));
+            if (length == 0)
+                length = 1;
 
             normal.X = normal.X / length;
             normal.Y = normal.Y / length;

@@ -9,15 +9,16 @@ namespace Core.Structure
         public void applyMedian()
         {
             List<Single> list = new List<Single>();
+            List<Single> ys = ConvertAll(p => p.Y);
             int n = Count / 100;
             if (n == 0)
                 return;
             for (int i = n; i < Count - n; i++)
             {
                 list.Clear();
-                for (int k = -n; k < n; k++)
+                for (int k = -n; k <= n; k++)
                 {
-                    list.Add(this[i + k].Y);
+                    list.Add(ys[i + k]);
                 }
                 list.Sort();
                 this[i].Y = list[n];

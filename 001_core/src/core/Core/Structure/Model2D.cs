@@ -1,6 +1,7 @@
 using System;
 using Core.Structure;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 
 namespace Core.Structure
@@ -98,11 +99,9 @@ namespace Core.Structure
             if (iteration < 5)
                 iteration = ((ArrayList)lines[1]).Count;
 
-            iteration = -2;
-
-            for (int j = 1; j < iteration; j++)
+            for (int j = 1; j < lines.Count; j++)
             {
-                for (int i = 1; i < lines.Count; i++)
+                for (int i = 1; i < iteration && i < ((ArrayList)lines[j]).Count && i < ((ArrayList)lines[j - 1]).Count; i++)
                 {
                     if (((Vertex3D)((ArrayList)lines[j])[i]).Z > ((Vertex3D)((ArrayList)lines[j - 1])[i]).Z * 1.05 ||
                             ((Vertex3D)((ArrayList)lines[j])[i]).Z < ((Vertex3D)((ArrayList)lines[j - 1])[i]).Z * 0.95)
@@ -138,7 +137,7 @@ namespace Core.Structure
 
         public void saveDXF()
         {
-            String fileName = "d:\\MyTest2.dxf";
+            String fileName = "MyTest2.dxf";
             using (StreamWriter sr = File.CreateText(fileName))
             {
                 sr.WriteLine("0");
@@ -159,13 +158,13 @@ namespace Core.Structure
                         sr.WriteLine("8");
                         sr.WriteLine("0");
                         sr.WriteLine("10");
-                        sr.WriteLine(current.x0.ToString());
+                        sr.WriteLine(current.x0.ToString(CultureInfo.InvariantCulture));
                         sr.WriteLine("20");
-                        sr.WriteLine(current.y0.ToString());
+                        sr.WriteLine(current.y0.ToString(CultureInfo.InvariantCulture));
                         sr.WriteLine("30");
                         sr.WriteLine("0.0");
                         sr.WriteLine("40");
-                        sr.WriteLine(current.r.ToString());
+                        sr.WriteLine(current.r.ToString(CultureInfo.InvariantCulture));
                     }
                     else
                     {
@@ -201,9 +200,9 @@ namespace Core.Structure
                             sr.WriteLine("8");
                             sr.WriteLine("0");
                             sr.WriteLine("10");
-                            sr.WriteLine(((Point2D)points[i]).X.ToString());
+                            sr.WriteLine(((Point2D)points[i]).X.ToString(CultureInfo.InvariantCulture));
                             sr.WriteLine("20");
-                            sr.WriteLine(((Point2D)points[i]).Y.ToString());
+                            sr.WriteLine(((Point2D)points[i]).Y.ToString(CultureInfo.InvariantCulture));
                             sr.WriteLine("30");
                             sr.WriteLine("0.0");
                         }
@@ -272,7 +271,7 @@ namespace Core.Structure
             int erg = -1;
             for (int i = 0; i < points.Count; i++)
             {
-                if (i != index && !poly.contains(i) && ((Point2D)points[i]).zFactor == ((Point2D)points[index]).zFactor
+                if (i != index && !poly.contains(i) && !((Point2D)points[i]).inuse && ((Point2D)points[i]).zFactor == ((Point2D)points[index]).zFactor
                     && getDistance2D(index, i) < dist)
                 {
                     erg = i;
@@ -376,7 +375,7 @@ namespace Core.Structure
             do
             {
                 index = getNearestPoint((int)poly.pointLinks[poly.pointLinks.Count - 1], ref poly);
-                if (getAveragePolyLineLength(ref poly) > 3 * getDistance2D(index, poly.pointLinks.Count - 1))
+                if (getAveragePolyLineLength(ref poly) > 3 * getDistance2D(index, (int)poly.pointLinks[poly.pointLinks.Count - 1]))
                     index = -1;
                 if (index != -1)
                     poly.pointLinks.Add(index);
@@ -390,7 +389,7 @@ namespace Core.Structure
             {
                 erg += getDistance2D((int)poly.pointLinks[i - 1], (int)poly.pointLinks[i]);
             }
-            return erg / poly.pointLinks.Count;
+            return erg / Math.Max(1, poly.pointLinks.Count - 1);
         }
 
         public float getDistance2D(int p1, int p2)
