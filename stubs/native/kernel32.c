@@ -3,7 +3,7 @@
 #include <stdint.h>
 #include <string.h>
 
-typedef struct { int64_t v[5]; } CommTimeOuts; /* as Sensor.CommTimeOuts declares it: 5 x long */
+typedef struct { uint32_t v[5]; } CommTimeOuts; /* COMMTIMEOUTS: five DWORDs, as Windows reads it */
 
 static struct { intptr_t h; CommTimeOuts t; } tab[64];
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Core.Profiles;
@@ -43,6 +44,7 @@ public class RF60xTests
             Sensor s = new Sensor();
             s.sensorConnected += (ok, e) => seen.Add("connected " + ok);
             s.sensorNotTested += e => seen.Add("not tested");
+            Assert.False(s.tryConnect("", 9600, 1));
             Assert.True(s.tryConnect("COM1", 9600, 1));
             Assert.Equal(new ushort[] { 1234, 30, 50 }, new[] { s.ha.wDeviceMaxDistance, s.ha.wDeviceRange, s.ha.wDeviceSerial });
             Assert.Equal(60, s.ha.bDeviceType);
@@ -222,6 +224,10 @@ public class RF60xTests
         Assert.Equal(1500, Sensor2.Compare(a, b));
         Assert.Equal(2000, Sensor2.Compare(none, b));
         Assert.Equal(1000, Sensor2.Compare(a, none));
+        var dark = new Sensor.RF60x_UDP_VALUE2 { wMeasure = 1000, wExpos = 50000 };
+        b.wExpos = 10000;
+        Assert.Equal(1052, Sensor2.Compare(b, dark));
+        Assert.Equal(1052, Sensor2.Compare(dark, b));
         a.wMeasure = b.wMeasure = 65000;
         Assert.Equal(64000, Sensor2.Compare(a, b));
 
@@ -232,10 +238,17 @@ public class RF60xTests
         Marshal.FreeHGlobal(buf);
     }
 
+    // COMMTIMEOUTS as Windows lays it out: five DWORDs.
+    [DllImport("libkernel32.so")]
+    static extern bool GetCommTimeouts(IntPtr port, uint[] timeOuts);
+
     [Fact]
     public void ParametersRoundTripAndRestore()
     {
         Sensor s = Connect();
+        var timeOuts = new uint[5];
+        Assert.True(GetCommTimeouts((IntPtr)typeof(Sensor).GetField("hRF60x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s), timeOuts));
+        Assert.Equal(new uint[] { 100, 200, 0, 0, 0 }, timeOuts);
         s.restoreFromFlash();
         s.readParametersStructure();
         Assert.Equal(new object[] { "192.168.0.255", "255.255.255.0", 500000u, (ushort)100, 200u },
@@ -257,11 +270,11 @@ public class RF60xTests
         Sensor r = Connect();
         r.readParametersStructure();
         foreach (var f in typeof(Sensor).GetFields())
-            if (f.Name.StartsWith("p") && f.Name != "parameters" || f.Name == "samplingPeriod" || f.Name == "lockTimeResult" || f.Name == "averagedMode" || f.Name == "conALMode")
+            if (f.Name.StartsWith("p") && f.Name != "parameters" || f.Name == "samplingPeriod" || f.Name == "lockTimeResult" || f.Name == "averagedMode" || f.Name == "conALMode" || f.Name == "sampleSync")
                 Assert.Equal(f.GetValue(s), f.GetValue(r));
         r.restoreFromFlash();
         r.readParametersStructure();
-        Assert.Equal(new object[] { "192.168.0.3", 500000u, (ushort)0, 200u }, new object[] { r.pLAN_Source_IP_Addr, r.pCANBR, r.averagedMode, r.samplingPeriod });
+        Assert.Equal(new object[] { "192.168.0.3", 500000u, (ushort)0, 200u, false }, new object[] { r.pLAN_Source_IP_Addr, r.pCANBR, r.averagedMode, r.samplingPeriod, r.sampleSync });
         r.close();
         s.close();
     }

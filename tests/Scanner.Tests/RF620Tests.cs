@@ -49,6 +49,7 @@ public class RF620Tests
         Assert.All(seen, q => Assert.InRange(q.Y - 40 - Math.Tan(4 * Math.PI / 180) * q.X - (Math.Abs(q.X) < 6 ? 8 : 0), -0.02, 0.02));
         c.Disconnect(620100, "127.0.0.1");
         Assert.Null(s.GetProfile());
+        Assert.False(s.ReadParameters());
         c.ConnectUDP(620100, "127.0.0.1");
         Assert.True(s.connected);
         Profile udp = s.GetProfileUDP("");

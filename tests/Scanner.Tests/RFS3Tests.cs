@@ -180,5 +180,12 @@ public class RFS3Tests
         Assert.Equal("Rail M 1 A", d.name + " " + d.masterProfile.name + " " + d.masterProfile.points[0].Y + " " + d.profiles.Single().name);
         Assert.Equal(new[] { 1.5f, 2.25f, 3, -4 }, d.profiles[0].points.SelectMany(p => new[] { p.X, p.Y }));
         Assert.Equal("W 2 100 5 6", string.Join(" ", d.windows.Select(w => w.name + " " + w.functionCode + " " + w.size.Width + " " + w.position.X + " " + w.position.Y)));
+
+        c.masterProfile = null;
+        FileDialog(f, c.Save);
+        FileDialog(f, d.Load);
+        File.Delete(f);
+        Assert.Null(d.masterProfile);
+        Assert.Equal("A", d.profiles.Single().name);
     }
 }

@@ -168,6 +168,7 @@ namespace Scanner.Collection
                 {
                     profiles.Clear();
                     windows.Clear();
+                    this.masterProfile = null;
                     Profile currentProfile = null;
                     Profile masterProfile = null;
                     Point2D currentPoint = null;
@@ -402,7 +403,7 @@ namespace Scanner.Collection
                             }
                         }
                     }
-                    if (newProfileAdd != null)
+                    if (newProfileAdd != null && profiles.Count > 0)
                     {
                         newProfileAdd(profiles[profiles.Count - 1], new EventArgs());
                     }
@@ -428,7 +429,7 @@ namespace Scanner.Collection
                         }
                     }
 
-                    if (newProfileAdd != null)
+                    if (newProfileAdd != null && profiles.Count > 0)
                     {
                         newProfileAdd(profiles[profiles.Count - 1], new EventArgs());
                     }
@@ -627,9 +628,10 @@ namespace Scanner.Collection
                                 arr.Add(sensor.GetProfile());
                                 arr.Add(sensor.GetProfile());
                             }
+                            arr.RemoveAll(x => x == null);
                             Profile p = new Profile();
                             p.LoadAverage(arr);
-                            if (p != null)
+                            if (p.points.Count > 0)
                             {
                                 p.name = DateTime.Now.ToString();
                                 profiles.Add(p);

@@ -253,6 +253,8 @@ namespace Scanner
                         }
                         return bytesHello;
                     }
+                    Scanner.RFS3_Driver_Disconnect(ptr);
+                    ptr = IntPtr.Zero;
                 }
                 return bytesHello;
             }
@@ -274,7 +276,7 @@ namespace Scanner
             try
             {
                 isConnected = false;
-                if (!ptr.Equals(null))
+                if (ptr != IntPtr.Zero)
                     return Scanner.RFS3_Driver_Disconnect(ptr);
                 else return true;
             }
@@ -417,8 +419,7 @@ namespace Scanner
             }
             else
             {
-                previousStatus = true;
-                return true;
+                return false;
             }
             return false;
         }

@@ -47,8 +47,10 @@ namespace Scanner
             UInt32 sock = RF620_UDP_Connect(6003);
             IntPtr buffer = Marshal.AllocHGlobal(2 * 4096);
             float[] data = new float[2048];
-            RF620_GetResult(sock, buffer);
+            RF620_UDP_GetResult(sock, buffer);
             Marshal.Copy(buffer, data, 0, 4);
+            Marshal.FreeHGlobal(buffer);
+            RF620_UDP_Disconnect(sock);
 
         }
         
@@ -107,7 +109,11 @@ namespace Scanner
         public bool ReadParameters()
         {
             IntPtr p = Marshal.AllocHGlobal(0x200);
-            RF620_ReadParams(socket, p);
+            if (!RF620_ReadParams(socket, p))
+            {
+                Marshal.FreeHGlobal(p);
+                return false;
+            }
             Marshal.Copy(p, paramArr, 0, 0x200);
             Marshal.FreeHGlobal(p);
             parameters.level = paramArr[0];
@@ -242,9 +248,9 @@ namespace Scanner
             paramArr[32] = parameters.ComboBoxUDPFrequency;
             IntPtr p = Marshal.AllocHGlobal(0x200);
             Marshal.Copy(paramArr, 0, p, 0x200);
-            RF620_WriteParams(socket, p);
+            bool b = RF620_WriteParams(socket, p);
             Marshal.FreeHGlobal(p);
-            return true;
+            return b;
         }
 
         public bool FlushParameters()

@@ -361,12 +361,13 @@ namespace Scanner
         public bool writeSettings()
         {
             IntPtr hIsContL = new IntPtr();
-            hIsContL = Marshal.AllocHGlobal(hIsContL);
+            hIsContL = Marshal.AllocHGlobal(1);
             Marshal.WriteByte(hIsContL, 0);
 
             uint lpdwValue = (uint)(0xC);
             RF65x_WriteParameter(RF650.Instance.hRF65x, address, 262, lpdwValue);
             int isContL = hIsContL.ToInt32();
+            Marshal.FreeHGlobal(hIsContL);
 
 
             IntPtr hIsContL2 = new IntPtr();

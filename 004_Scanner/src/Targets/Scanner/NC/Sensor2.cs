@@ -69,7 +69,7 @@ namespace Scanner
             else
             {
                 diff = -difference / 100;
-                returnValue = (ushort)((value1.wMeasure + diff * veight1 + (value2.wMeasure - diff * veight2)) / 2);
+                returnValue = (ushort)((value1.wMeasure - diff * veight1 + (value2.wMeasure + diff * veight2)) / 2);
             }
             if (returnValue > 64000)
                 returnValue = 64000;

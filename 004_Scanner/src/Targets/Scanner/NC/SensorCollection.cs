@@ -143,6 +143,7 @@ namespace Scanner
                 bool was2 = false;
                 bool was3 = false;
                 bool first = true;
+                IntPtr ptr1 = IntPtr.Zero;
 
                 while (this.isEthernetMeasureThread)
                 {
@@ -219,7 +220,6 @@ namespace Scanner
                             }
                             this.baseDistance = rf602.wDeviceBaseDistance;
                             this.measurementRange = rf602.wDeviceMeasureRange;
-                            IntPtr ptr1 = new IntPtr();
                             ptr1 = Marshal.AllocHGlobal(3);
                             for (int jourt = 0; jourt < 504; jourt++)
                             {
@@ -276,6 +276,7 @@ namespace Scanner
                                 }
                             }
                             Marshal.FreeHGlobal(ptr1);
+                            ptr1 = IntPtr.Zero;
                             if (isWriteThread)
                             {
                                 profile.SaveSpecial();
@@ -285,6 +286,8 @@ namespace Scanner
                     }
                     catch (Exception)
                     {
+                        Marshal.FreeHGlobal(ptr1);
+                        ptr1 = IntPtr.Zero;
                         jogt++;
                         if (jogt > 50)
                         {

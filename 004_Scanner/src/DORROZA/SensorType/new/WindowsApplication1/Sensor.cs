@@ -707,8 +707,8 @@ namespace Scanner
                     {
                         UInt16 xx =(UInt16) p.value;
 
-                        if ((xx & 1) == 0) sampleSync = true;
-                        if ((xx & 1) == 1) sampleSync = false;
+                        if ((xx & 1) == 0) sampleSync = false;
+                        if ((xx & 1) == 1) sampleSync = true;
 
                     }
                     if (p.name == "pCon_AL_Out")
@@ -1285,10 +1285,11 @@ namespace Scanner
 
 
 
-                        ptr = Marshal.AllocHGlobal(ptr);
+                        ptr = Marshal.AllocHGlobal(2);
 
                         Marshal.WriteInt16(ptr, (Int16)y);
                         bool n = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, ptr);
+                        Marshal.FreeHGlobal(ptr);
 
                         return n;
                     }
@@ -1322,7 +1323,7 @@ namespace Scanner
 
 
 
-                    ptr2 = Marshal.AllocHGlobal(ptr2);
+                    ptr2 = Marshal.AllocHGlobal(2);
 
                     Int16 base2;
 
@@ -1335,6 +1336,7 @@ namespace Scanner
 
                     Marshal.WriteInt16(ptr2, base2);
                     b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, ptr2);
+                    Marshal.FreeHGlobal(ptr2);
                     b = RF60x_ReadCustomParameter(hRF60x, address, (byte)par.address, par.length, ref x);
 
 
@@ -1360,7 +1362,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            val = Marshal.AllocHGlobal(val);
+            val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
             z = (UInt16)value;
@@ -1378,6 +1380,7 @@ namespace Scanner
 
             Marshal.WriteInt16(val, x);
             bool b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, val);
+            Marshal.FreeHGlobal(val);
             return b;
         }
 
@@ -1387,7 +1390,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            val = Marshal.AllocHGlobal(val);
+            val = Marshal.AllocHGlobal(4);
 
             UInt16 z;
             z = (UInt16)value;
@@ -1405,6 +1408,7 @@ namespace Scanner
 
             Marshal.WriteInt32(val, x);
             bool b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, val);
+            Marshal.FreeHGlobal(val);
             return b;
         }
 
@@ -1415,7 +1419,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            val = Marshal.AllocHGlobal(val);
+            val = Marshal.AllocHGlobal(4);
 
             UInt32 z;
             z = (UInt32)value;
@@ -1426,6 +1430,7 @@ namespace Scanner
 
             Marshal.WriteInt32(val, x);
             bool b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, val);
+            Marshal.FreeHGlobal(val);
             return b;
         }
 
@@ -1437,7 +1442,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            val = Marshal.AllocHGlobal(val);
+            val = Marshal.AllocHGlobal(4);
 
             int z;
             z = (int)value;
@@ -1455,6 +1460,7 @@ namespace Scanner
 
             Marshal.WriteInt32(val, x);
             bool b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, val);
+            Marshal.FreeHGlobal(val);
             return b;
         }
 
@@ -1463,7 +1469,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            val = Marshal.AllocHGlobal(val);
+            val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
             z = (UInt16)value;
@@ -1481,6 +1487,7 @@ namespace Scanner
 
             Marshal.WriteInt16(val, x);
             bool b = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, val);
+            Marshal.FreeHGlobal(val);
             return b;
         }
 
@@ -1650,7 +1657,7 @@ namespace Scanner
             {
                 RF60x_ClosePort(hRF60x);
                 Thread.Sleep(10);
-                response = RF60x_OpenPort(port, speed, ref hRF60x);
+                response = RF60x_OpenPort(port_, speed_, ref hRF60x);
             }
 
 
@@ -1704,7 +1711,7 @@ namespace Scanner
         {
             CommTimeOuts commT = new CommTimeOuts();
             GetCommTimeouts(hRF60x, ref commT);
-            commT.ReadIntervalTimeout = ppp_;
+            commT.ReadIntervalTimeout = (uint)ppp_;
             if (commT.ReadIntervalTimeout == 0)
                 commT.ReadIntervalTimeout = 1;
             commT.ReadTotalTimeoutMultiplier = 2 * commT.ReadIntervalTimeout;
@@ -1775,13 +1782,13 @@ namespace Scanner
                             if ((ha.wDeviceSerial == ha.wDeviceRange) && (ha.wDeviceSerial == ha.wDeviceMaxDistance))
                             {
                                 isConnected = false;
-
+                                response = false;
                             }
                             else
                             {
-                                response = true;
+                                response = isConnected;
                             }
-                            if ((ha.bDeviceType < 60) && (ha.bDeviceType > 65))
+                            if ((ha.bDeviceType < 60) || (ha.bDeviceType > 65))
                             {
                                 RF60x_ClosePort(hRF60x);
                                 response = RF60x_OpenPort("\\\\.\\" + port, speed, ref hRF60x);
@@ -1805,7 +1812,7 @@ namespace Scanner
                                         isConnected = true;
 
                                     }
-                                    if ((ha.bDeviceType < 60) && (ha.bDeviceType > 65))
+                                    if ((ha.bDeviceType < 60) || (ha.bDeviceType > 65))
                                     {
                                         isConnected = false;
 
@@ -2649,11 +2656,11 @@ namespace Scanner
 
         public struct CommTimeOuts
         {
-            public long ReadIntervalTimeout;
-            public long ReadTotalTimeoutMultiplier;
-            public long ReadTotalTimeoutConstant;
-            public long WriteTotalTimeoutMultiplier;
-            public long WriteTotalTimeoutConstant; 
+            public uint ReadIntervalTimeout;
+            public uint ReadTotalTimeoutMultiplier;
+            public uint ReadTotalTimeoutConstant;
+            public uint WriteTotalTimeoutMultiplier;
+            public uint WriteTotalTimeoutConstant; 
         } 
 
 
