@@ -117,7 +117,7 @@ namespace LannoVel
                                 {
                                     Thread.Sleep(100);
                                 }
-                                if (SensorCollection.Instance.currentSensor.connect())
+                                if ((SensorCollection.Instance.currentSensor != null) && SensorCollection.Instance.currentSensor.connect())
                                 {
                                     this.connectBtn.Text = RFLanguage.Instance.sensor_lang.DeviceDisconnect;
                                     this.tlbSensorData.Enabled = true;
@@ -175,7 +175,10 @@ namespace LannoVel
                     return;
                 }
                 item.port = this.comPort.Text;
-                item.address = byte.Parse(this.ca2.Text);
+                if (!byte.TryParse(this.ca2.Text, out item.address))
+                {
+                    return;
+                }
                 if (item.connect())
                 {
                     this.connectBtn.Text = RFLanguage.Instance.sensor_lang.DeviceDisconnect;
@@ -286,21 +289,24 @@ namespace LannoVel
         {
             if (SensorCollection.Instance.currentSensor != null)
             {
+                SensorCollection.Instance.currentSensor.sensorConnected -= new Sensor.SensorConnected(this.s_sensorConnected);
+                SensorCollection.Instance.currentSensor.sensorNotTested -= new Sensor.SensorNotTested(this.s_sensorNotTested);
                 SensorCollection.Instance.currentSensor.sensorConnected += new Sensor.SensorConnected(this.s_sensorConnected);
                 SensorCollection.Instance.currentSensor.sensorNotTested += new Sensor.SensorNotTested(this.s_sensorNotTested);
-                if (SensorCollection.Instance.currentSensor.isConnected)
+                uint baud;
+                if (SensorCollection.Instance.currentSensor.isConnected && uint.TryParse(this.baudRate.Text.Trim(), out baud))
                 {
                     Sensor.Parameter60x px = new Sensor.Parameter60x();
                     px.address = 4;
                     px.length = 1;
                     ushort num = 0;
-                    if (uint.Parse(this.baudRate.Text.Trim()) == 0xe1000)
+                    if (baud == 0xe1000)
                     {
                         num = 0x80;
                     }
                     else
                     {
-                        num = (ushort)(uint.Parse(this.baudRate.Text.Trim()) / 0x960);
+                        num = (ushort)(baud / 0x960);
                     }
                     object obj2 = num;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
@@ -357,14 +363,16 @@ namespace LannoVel
         {
             if (SensorCollection.Instance.currentSensor != null)
             {
+                SensorCollection.Instance.currentSensor.sensorConnected -= new Sensor.SensorConnected(this.s_sensorConnected);
+                SensorCollection.Instance.currentSensor.sensorNotTested -= new Sensor.SensorNotTested(this.s_sensorNotTested);
                 SensorCollection.Instance.currentSensor.sensorConnected += new Sensor.SensorConnected(this.s_sensorConnected);
                 SensorCollection.Instance.currentSensor.sensorNotTested += new Sensor.SensorNotTested(this.s_sensorNotTested);
-                if (SensorCollection.Instance.currentSensor.isConnected)
+                ushort num;
+                if (SensorCollection.Instance.currentSensor.isConnected && ushort.TryParse(this.comAddress.Text.Trim(), out num))
                 {
                     Sensor.Parameter60x px = new Sensor.Parameter60x();
                     px.address = 3;
                     px.length = 1;
-                    ushort num = ushort.Parse(this.comAddress.Text.Trim());
                     object obj2 = num;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
                     SensorCollection.Instance.currentSensor.close();
@@ -501,9 +509,10 @@ namespace LannoVel
                 SensorCollection.Instance.writeCurrentParameters();
                 SensorCollection.Instance.readCurrentParameters();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 SensorCollection.Instance.readCurrentParameters();
+                this.statusLbl.Text = "Parameters are not written: " + ex.Message;
             }
         }
 

@@ -177,12 +177,12 @@ namespace LannoVel
 		        this.wEnd.Text = "";
 		        return;
 	        }
-            if (SensorCollection.Instance.currentSensor.pModeTransferData == 1)
+            if (sensor.pModeTransferData == 1)
                 this.mainStreamCombo.Text = RFLanguage.Instance.sensor_lang.ICPRSMODTByStream;
             else
                 this.mainStreamCombo.Text = RFLanguage.Instance.sensor_lang.ICPRSMODTBySingle;
 
-            if (!sensor.sampleSync)
+            if (sensor.sampleSync)
                 this.samplingMode.Text = RFLanguage.Instance.sensor_lang.CPSMTrigger;
             else
                 this.samplingMode.Text = RFLanguage.Instance.sensor_lang.CPSMTime;
@@ -309,6 +309,8 @@ namespace LannoVel
 	        if(SensorCollection.Instance.currentSensor != null) 
                 if (SensorCollection.Instance.currentSensor.isConnected)
 			        SensorCollection.Instance.readCurrentParameters();
+	        if(SensorCollection.Instance.currentSensor == null)
+		        return;
 			
 	        if(SensorCollection.Instance.currentSensor.zero > 0)
 				this.cpnt = (ushort)SensorCollection.Instance.currentSensor.zero;
@@ -549,7 +551,11 @@ namespace LannoVel
 	        SensorCollection.Instance.sensorsList.Clear();
 	        SensorCollection.Instance.currentSensor = null;
 	        SensorCollection.Instance.addSensor(sensor);
-	        if(sensor.tryConnect(this.comPort.Text, Convert.ToInt32(this.baudRate.Text), Convert.ToByte(this.comAddress.Text)))
+	        int speed;
+	        byte address;
+	        if(!int.TryParse(this.baudRate.Text, out speed) || !byte.TryParse(this.comAddress.Text, out address))
+		        return false;
+	        if(sensor.tryConnect(this.comPort.Text, speed, address))
 	        {
 		        sensor.readParametersStructure();
 		        sensor.close();

@@ -16,7 +16,7 @@ namespace LannoVel
         private void okBtn_Click(object sender, EventArgs e)
         {
             string name = nameBox.Text.Trim();
-            if (name == "")
+            if (name == "" || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
                 return;
             SensorCollection.Instance.currentSensor.Name = name;
             XmlSerializer serializer = new XmlSerializer(typeof(Sensor));

@@ -123,6 +123,20 @@ public class SensorForm3FileTests
             Assert.Equal(9600, sensor.speed);
             Assert.Equal("200", Get<TextBox>(form, "samplingPeriod").Text);
 
+            // A name that is no file name is refused: the dialog stays open and nothing is written outside SettingSets.
+            File.Delete("p11 out.setting");
+            int tries = 0;
+            Answer(d =>
+            {
+                if (tries++ > 0)
+                    return false;
+                Get<TextBox>(d, "nameBox").Text = "../p11 out";
+                Get<Button>(d, "okBtn").PerformClick();
+                return true;
+            }, () => Click(form, "saveSettingsToolStripMenuItem"));
+            Assert.Equal(2, tries);
+            Assert.False(File.Exists("p11 out.setting"));
+
             sensor.close();
             SensorCollection.Instance.currentSensor = null;
             Assert.Equal("Please, connect to sensor to write parameters.", Answer(d => false, () => write.PerformClick()));
@@ -227,5 +241,18 @@ public class SensorForm3FileTests
             Assert.Equal("700", Get<TextBox>(form, "capacityText").Text);
             Assert.Equal("/dev/ttyS0", Get<ComboBox>(form, "comPort").Text);
         }
+
+        // A negative capacity typed in does not keep the close from stopping the stream and saving.
+        using (SensorForm3 form = Connected())
+        {
+            Call(form, "startMeasureThreadBtn_Click");
+            Pump(300);
+            Get<TextBox>(form, "capacityText").Text = "-1";
+            form.Height = 700;
+            Click(form, "closeToolStripMenuItem");
+            Assert.False(SensorCollection.Instance.currentSensor.isInMeasureThreadNow());
+        }
+        s.Reload();
+        Assert.Equal(new object[] { 0u, 700 }, new[] { "capacity", "height" }.Select(n => s[n]));
     }
 }

@@ -106,6 +106,18 @@ public class SensorForm3SensorTests
             Assert.False(SensorCollection.Instance.currentSensor.isConnected);
             Assert.Equal(L.DeviceIdentification, T(form, "connectBtn"));
             Assert.False(Get<Button>(form, "getSingleMeasureBtn").Enabled || Get<GroupBox>(form, "groupBox").Enabled);
+
+            // With no current sensor, a sensor carrying the window's handler connects and shows its own modes.
+            SensorCollection.Instance.currentSensor = null;
+            Sensor other = new Sensor { port = "/dev/ttyS0" };
+            other.sensorConnected += form.s_sensorConnected;
+            Assert.True(other.connect());
+            other.readParametersStructure();
+            other.pModeTransferData = 1;
+            other.sampleSync = true;
+            form.setSettings(other);
+            other.close();
+            Assert.Equal(new[] { L.ICPRSMODTByStream, L.CPSMTrigger }, new[] { T(form, "mainStreamCombo"), T(form, "samplingMode") });
         }
         finally { Done(form); }
     }
@@ -137,6 +149,12 @@ public class SensorForm3SensorTests
                 Assert.Equal("DiscoverForm", opened);
                 Assert.Null(SensorCollection.Instance.currentSensor);
             }
+            // An empty address or baud rate is not a sensor, and no crash.
+            Set(form, "ca2", "");
+            Call(form, "connectBtn_Click");
+            Assert.False(SensorCollection.Instance.currentSensor.isConnected);
+            Set(form, "baudRate", "");
+            Assert.False(form.check());
         }
         finally { Done(form); }
     }
@@ -293,6 +311,17 @@ public class SensorForm3SensorTests
             Assert.Equal(100, Points(form));
             Call(form, "clearBtn_Click");
             Assert.Equal(0, Points(form));
+
+            // Measures that come faster than the window draws them keep their own values (the sensor reuses its buffer).
+            Action<string, object[]> raise = (h, a) => form.GetType().GetMethod(h, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, a);
+            var buffer = new Core.Profiles.Profile.RF60x_STREAM_VALUE[] { new Core.Profiles.Profile.RF60x_STREAM_VALUE { wMeasure = 4096 }, new Core.Profiles.Profile.RF60x_STREAM_VALUE { wMeasure = 8192 } };
+            raise("currentSensor_sensorMeasureThreadBuffer", new object[] { 2u, buffer, EventArgs.Empty });
+            buffer[0].wMeasure = 12288;
+            raise("currentSensor_sensorMeasureThreadBuffer", new object[] { 1u, buffer, EventArgs.Empty });
+            raise("SensorCollection_sensorMeasureThread", new object[] { 20.0, EventArgs.Empty });
+            raise("SensorCollection_sensorMeasureThread", new object[] { 21.0, EventArgs.Empty });
+            Pump(300);
+            Assert.Equal(new[] { 12.5f, 25f, 37.5f, 20f, 21f }, SensorForm3.profile.points.Select(p => p.Y));
         }
         finally { Done(form); }
     }

@@ -108,6 +108,20 @@ public class UCSensorListTests
                 new[] { Text(list, "ucSettings", "averagedValNum"), Text(list, "ucCan", "sIndent"), Text(list, "ucAnalog", "wBegin") });
             Assert.Equal("127.0.0.2", SensorCollection.Instance.currentSensor.pLAN_Destination_IP_Addr);
 
+            // A value a box cannot hold is left out of the write; the others reach the sensor.
+            Set(list, "ucSettings", "averagedValNum", "5");
+            Set(list, "ucSettings", "lockRes", "x");
+            Click(list, "writeBtn");
+            Assert.Equal(new[] { "5", "0" }, new[] { Text(list, "ucSettings", "averagedValNum"), Text(list, "ucSettings", "lockRes") });
+
+            // The sampling mode shown is the one written back: sync on is "Trigger".
+            UCSettings ucSettings = (UCSettings)F(list, "ucSettings");
+            Sensor sync = new Sensor { sampleSync = true };
+            ucSettings.setSettings(sync);
+            ucSettings.updateSensorInfo(sync);
+            Assert.True(sync.sampleSync);
+            Assert.Equal("Trigger", Text(list, "ucSettings", "samplingMode"));
+
             Click(list, "flushBtn");
             Click(list, "restoreBtn");
             Assert.Equal("1", Text(list, "ucSettings", "averagedValNum"));
@@ -144,6 +158,10 @@ public class UCSensorListTests
             Set(list, "ucConnect", "comAddress", "99");
             Click(list, "connectBtn");
             Assert.Equal("Current sensor: NOT DETECTED", Text(list, "toolStripStatusLabel"));
+            Assert.Null(SensorCollection.Instance.currentSensor);
+            Set(list, "ucConnect", "baudRate", "");
+            Set(list, "ucConnect", "comAddress", "1");
+            Click(list, "connectBtn");
             Assert.Null(SensorCollection.Instance.currentSensor);
         });
     }

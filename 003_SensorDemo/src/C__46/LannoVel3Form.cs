@@ -40,9 +40,10 @@ namespace LannoVel
                         {
                             RF603Set rs = new RF603Set();
                             rs.name = xmlTextReader.GetAttribute("name");
-                            rs.speed = int.Parse(xmlTextReader.GetAttribute("speed"));
+                            if (!int.TryParse(xmlTextReader.GetAttribute("speed"), out rs.speed)
+                                || !int.TryParse(xmlTextReader.GetAttribute("address"), out rs.address))
+                                continue;
                             rs.port = xmlTextReader.GetAttribute("port");
-                            rs.address = int.Parse(xmlTextReader.GetAttribute("address"));
                             this.setList.Add(rs);
                         }
 
@@ -81,7 +82,7 @@ namespace LannoVel
             {
                 if (!File.Exists("addons.xml"))
                 {
-                    File.Create("addons.xml");
+                    File.Create("addons.xml").Close();
                     using (XmlWriter xmlTextWriter = XmlWriter.Create("addons.xml"))
                     {
                         xmlTextWriter.WriteStartElement("LannoVels");
@@ -105,9 +106,10 @@ namespace LannoVel
                             {
                                 RF603Set rs = new RF603Set();
                                 rs.name = xmlTextReader.GetAttribute("name");
-                                rs.speed = int.Parse(xmlTextReader.GetAttribute("speed"));
+                                if (!int.TryParse(xmlTextReader.GetAttribute("speed"), out rs.speed)
+                                    || !int.TryParse(xmlTextReader.GetAttribute("address"), out rs.address))
+                                    continue;
                                 rs.port = xmlTextReader.GetAttribute("port");
-                                rs.address = int.Parse(xmlTextReader.GetAttribute("address"));
                                 this.setList.Add(rs);
                             }
 
@@ -167,9 +169,14 @@ namespace LannoVel
             Sensor sensor;
             XmlSerializer xs = new XmlSerializer(typeof(Sensor));
             FileStream fs = new FileStream(dict[m.Text], FileMode.Open);
-
-            sensor = (Sensor)xs.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                sensor = (Sensor)xs.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
             
             SensorCollection.Instance.currentSensor.analogOut = sensor.analogOut;			
             SensorCollection.Instance.currentSensor.averagedMode = sensor.averagedMode;	
@@ -235,9 +242,14 @@ namespace LannoVel
             Sensor sensor;
             XmlSerializer xs = new XmlSerializer(typeof(Sensor));
             FileStream fs = new FileStream(dict[m.Text], FileMode.Open);
-
-            sensor = (Sensor)xs.Deserialize(fs);
-            fs.Close();
+            try
+            {
+                sensor = (Sensor)xs.Deserialize(fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
             SensorCollection.Instance.currentSensor.analogOut = sensor.analogOut;
             SensorCollection.Instance.currentSensor.averagedMode = sensor.averagedMode;
             SensorCollection.Instance.currentSensor.averagedValue = sensor.averagedValue;
@@ -367,8 +379,8 @@ namespace LannoVel
         {
             this.capacityText.Text = capacityText.Text.Replace(".", "");
             this.capacityText.Text = capacityText.Text.Replace(",", "");
-            int val = 0;
-            if (!int.TryParse(capacityText.Text, out val)) this.capacityText.Text = "0";
+            uint val = 0;
+            if (!uint.TryParse(capacityText.Text, out val)) this.capacityText.Text = "0";
         }
 
         private void wBegin_TextChanged(object sender, EventArgs e)
@@ -566,7 +578,15 @@ namespace LannoVel
                 MessageBox.Show("Current is sensor not set.", "Error");
                 return;
             }
-            updateSensorInfo();
+            try
+            {
+                updateSensorInfo();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error");
+                return;
+            }
 
             SetSettingsName form = new SetSettingsName();
             form.ShowDialog(this);

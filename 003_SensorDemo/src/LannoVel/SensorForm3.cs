@@ -260,9 +260,20 @@ namespace LannoVel
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(Sensor));
                         FileStream stream = new FileStream(s, FileMode.Open);
-                        Sensor sensor = (Sensor)serializer.Deserialize(stream);
-                        stream.Close();
-                        dict.Add(sensor.Name, s);
+                        Sensor sensor;
+                        try
+                        {
+                            sensor = (Sensor)serializer.Deserialize(stream);
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            continue;
+                        }
+                        finally
+                        {
+                            stream.Close();
+                        }
+                        dict[sensor.Name] = s;
                     }
                 }
 

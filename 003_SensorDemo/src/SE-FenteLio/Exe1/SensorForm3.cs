@@ -197,22 +197,22 @@ namespace LannoVel
 
                     if (profile != null)
                         profile.AddPoint(new Point2D((float)valx2 + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
-                    tRes2 = (float)values[0].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
+                    tRes2 = (float)values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
+                }
 
-                    if (ccnt == 0)
-                        measureLbl.Text = " - " + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
-                    else
-                    {
-                        if (digitCapacity == 5)
-                            measureLbl.Text = tRes2.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
-                        if (digitCapacity == 4)
-                            measureLbl.Text = tRes2.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
-                        if (digitCapacity == 3)
-                            measureLbl.Text = tRes2.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
-                        if (digitCapacity == 2)
-                            measureLbl.Text = tRes2.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                if (ccnt == 0)
+                    measureLbl.Text = " - " + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                else
+                {
+                    if (digitCapacity == 5)
+                        measureLbl.Text = tRes2.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                    if (digitCapacity == 4)
+                        measureLbl.Text = tRes2.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                    if (digitCapacity == 3)
+                        measureLbl.Text = tRes2.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                    if (digitCapacity == 2)
+                        measureLbl.Text = tRes2.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
 
-                    }
                 }
                 measureLbl.Refresh();
                 zedGraph.Invalidate();
@@ -337,10 +337,13 @@ namespace LannoVel
 
         void SensorCollection_sensorMeasureThreadSN(int res, ushort range_, EventArgs args)
         {
-            if (res == 0)
-                statusLbl.Text = "Current sensor: " + SensorCollection.Instance.sensorID + " via Ethernet ";
-            else
-                statusLbl.Text = "Current sensor: " + res + " via Ethernet ";
+            this.BeginInvoke(new InvokeDelegate(delegate
+            {
+                if (res == 0)
+                    statusLbl.Text = "Current sensor: " + SensorCollection.Instance.sensorID + " via Ethernet ";
+                else
+                    statusLbl.Text = "Current sensor: " + res + " via Ethernet ";
+            }));
             range = range_;
             this.BeginInvoke(new InvokeDelegate(setDG));
         }
@@ -351,13 +354,11 @@ namespace LannoVel
             {
                 if (res == 191919d)
                 {
-                    tRes2 = 191919d;
-                    this.BeginInvoke(new InvokeDelegate(setRes));
+                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = 191919d; setRes(); }));
                 }
                 else
                 {
-                    tRes2 = res;
-                    this.BeginInvoke(new InvokeDelegate(setRes));
+                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = res; setRes(); }));
                 }
             }
             catch (Exception) { }
@@ -370,13 +371,11 @@ namespace LannoVel
                 this.BeginInvoke(new InvokeDelegate(setTriggerMode));
                 if (res == 191919d)
                 {
-                    tRes2 = 191919d;
-                    this.BeginInvoke(new InvokeDelegate(setRes));
+                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = 191919d; setRes(); }));
                 }
                 else
                 {
-                    tRes2 = res;
-                    this.BeginInvoke(new InvokeDelegate(setRes));
+                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = res; setRes(); }));
                 }
             }
             catch (Exception) { }
@@ -389,14 +388,12 @@ namespace LannoVel
                 this.BeginInvoke(new InvokeDelegate(setTriggerMode));
                 if (cnt == 0)
                 {
-                    ccnt = 0;
-                    this.BeginInvoke(new InvokeDelegate(setResBuffer));
+                    this.BeginInvoke(new InvokeDelegate(delegate { ccnt = 0; setResBuffer(); }));
                 }
                 else
                 {
-                    values = values_;
-                    ccnt = cnt;
-                    this.BeginInvoke(new InvokeDelegate(setResBuffer));
+                    Core.Profiles.Profile.RF60x_STREAM_VALUE[] copy = (Core.Profiles.Profile.RF60x_STREAM_VALUE[])values_.Clone();
+                    this.BeginInvoke(new InvokeDelegate(delegate { values = copy; ccnt = cnt; setResBuffer(); }));
                 }
             }
             catch (Exception) { }

@@ -27,10 +27,13 @@ namespace LannoVel.UC
 
         public void updateSensorInfo(Scanner.Sensor sensor)
         {
+            ushort us;
             sensor.pAnalog_Output_On_Off = (ushort)(this.outOnOff.SelectedIndex == 1 ? 1 : 0);
             sensor.pAnalog_Window_Con = (ushort)(this.wControl.SelectedIndex == 0 ? 0 : 1);
-            sensor.pAnalog_Window_Beg = ushort.Parse(this.wBegin.Text);
-            sensor.pAnalog_Window_End = ushort.Parse(this.wEnd.Text);
+            if (ushort.TryParse(this.wBegin.Text, out us))
+                sensor.pAnalog_Window_Beg = us;
+            if (ushort.TryParse(this.wEnd.Text, out us))
+                sensor.pAnalog_Window_End = us;
         }
 
         private void InitializeComponent()

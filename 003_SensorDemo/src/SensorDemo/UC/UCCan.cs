@@ -32,11 +32,17 @@ namespace LannoVel.UC
 
         public void updateSensorInfo(Scanner.Sensor sensor)
         {
+            uint u;
+            ushort us;
             sensor.pCANOnOff = this.CANOnOff.SelectedIndex == 1;
-            sensor.pCANBR = uint.Parse(this.bRate.Text);
-            sensor.pCAN_Standard_Ident = ushort.Parse(this.sIndent.Text, NumberStyles.HexNumber);
-            sensor.pCAN_Extended_Ident = uint.Parse(this.eIdent.Text, NumberStyles.HexNumber);
-            sensor.pCAN_Ident = ushort.Parse(this.iIdent.Text);
+            if (uint.TryParse(this.bRate.Text, out u))
+                sensor.pCANBR = u;
+            if (ushort.TryParse(this.sIndent.Text, NumberStyles.HexNumber, null, out us))
+                sensor.pCAN_Standard_Ident = us;
+            if (uint.TryParse(this.eIdent.Text, NumberStyles.HexNumber, null, out u))
+                sensor.pCAN_Extended_Ident = u;
+            if (ushort.TryParse(this.iIdent.Text, out us))
+                sensor.pCAN_Ident = us;
             sensor.pCAN_Mode = (ushort)(this.remInterface.SelectedIndex == 1 ? 1 : 0);
         }
 

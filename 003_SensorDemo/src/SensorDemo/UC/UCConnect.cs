@@ -30,11 +30,16 @@ namespace LannoVel.UC
             this.comAddress.Text = sensor.address.ToString();
         }
 
-        public void updateSensorInfo(Sensor sensor)
+        public bool updateSensorInfo(Sensor sensor)
         {
+            int speed;
+            byte address;
             sensor.port = this.comPort.Text.Trim();
-            sensor.speed = int.Parse(this.baudRate.Text);
-            sensor.address = byte.Parse(this.comAddress.Text);
+            if (!int.TryParse(this.baudRate.Text, out speed) || !byte.TryParse(this.comAddress.Text, out address))
+                return false;
+            sensor.speed = speed;
+            sensor.address = address;
+            return true;
         }
 
         public void savePositions()
@@ -57,8 +62,7 @@ namespace LannoVel.UC
         public bool check()
         {
             Sensor s = SensorCollection.Instance.currentSensor;
-            updateSensorInfo(s);
-            if (s.connect())
+            if (updateSensorInfo(s) && s.connect())
             {
                 SensorCollection.Instance.readCurrentParameters();
                 return true;
@@ -81,7 +85,8 @@ namespace LannoVel.UC
             if (s == null)
             {
                 s = new Sensor();
-                updateSensorInfo(s);
+                if (!updateSensorInfo(s))
+                    return;
                 SensorCollection.Instance.addSensor(s);
             }
             check();

@@ -24,7 +24,7 @@ namespace LannoVel.UC
                 return;
             }
             this.mainStreamCombo.SelectedIndex = sensor.pModeTransferData == 1 ? 1 : 0;
-            this.samplingMode.SelectedIndex = sensor.sampleSync ? 0 : 1;
+            this.samplingMode.SelectedIndex = sensor.sampleSync ? 1 : 0;
             this.samplingPeriod.Text = sensor.samplingPeriod.ToString();
             this.averageMethod.SelectedIndex = sensor.averagedMode == 1 ? 1 : 0;
             this.averagedValNum.Text = sensor.averagedValue.ToString();
@@ -35,15 +35,21 @@ namespace LannoVel.UC
 
         public void updateSensorInfo(Scanner.Sensor sensor)
         {
+            uint u;
+            ushort us;
             sensor.pModeTransferData = (ushort)(this.mainStreamCombo.SelectedIndex == 1 ? 1 : 0);
             sensor.sampleSync = this.samplingMode.SelectedIndex == 1;
-            sensor.samplingPeriod = uint.Parse(this.samplingPeriod.Text);
+            if (uint.TryParse(this.samplingPeriod.Text, out u))
+                sensor.samplingPeriod = u;
             if (!sensor.sampleSync && sensor.samplingPeriod < 100)
                 sensor.samplingPeriod = 100;
             sensor.averagedMode = (ushort)(this.averageMethod.SelectedIndex == 1 ? 1 : 0);
-            sensor.averagedValue = ushort.Parse(this.averagedValNum.Text);
-            sensor.lockTimeResult = ushort.Parse(this.lockRes.Text);
-            sensor.maxIntegrationTime = uint.Parse(this.integrationLimit.Text);
+            if (ushort.TryParse(this.averagedValNum.Text, out us))
+                sensor.averagedValue = us;
+            if (ushort.TryParse(this.lockRes.Text, out us))
+                sensor.lockTimeResult = us;
+            if (uint.TryParse(this.integrationLimit.Text, out u))
+                sensor.maxIntegrationTime = u;
             if (this.ALMode.SelectedIndex >= 0)
                 sensor.conALMode = (ushort)this.ALMode.SelectedIndex;
         }
