@@ -55,6 +55,8 @@ public class ChartTests
             float fit = graph.zoomFactor;
             graph.zoom(120);
             Assert.Equal(fit + 12, graph.zoomFactor);
+            graph.zoom(5);
+            Assert.Equal(fit + 12 + 0.5f, graph.zoomFactor);
             graph.zoom(0);
             Assert.Equal(fit, graph.zoomFactor);
             foreach (string m in new[] { "OnMouseDown", "OnMouseMove" })

@@ -45,7 +45,8 @@ public class MeshTests
     {
         WriteTetrahedronStl("k4.stl");
         Mesh3D mesh = new Mesh3D();
-        ioSTL.OpenMesh(ref mesh, "k4.stl");
+        using (File.OpenRead("k4.stl")) // a file that refuses writing still opens
+            ioSTL.OpenMesh(ref mesh, "k4.stl");
         Assert.Equal(4, mesh.faces.Count);
         Assert.Equal(new[] { 1.5f, 2.5f, 3.25f }, new[] { mesh.box.xsize, mesh.box.ysize, mesh.box.zsize });
         Assert.Equal(-1f, mesh.faces[0].normal.Z);
@@ -96,7 +97,8 @@ public class MeshTests
                     w.Write(10f + p);
                 }
         Mesh3D rf = new Mesh3D();
-        iorf620.OpenMesh(ref rf, "k4.rf620", 100, 1f, 2f);
+        using (File.OpenRead("k4.rf620"))
+            iorf620.OpenMesh(ref rf, "k4.rf620", 100, 1f, 2f);
         Assert.Equal(408, rf.faces.Count);
         Assert.Equal(new[] { 102f, 4f, 2f }, new[] { rf.box.xsize, rf.box.ysize, rf.box.zsize });
 
@@ -104,6 +106,7 @@ public class MeshTests
         Mesh3D stl = new Mesh3D();
         ioManager.Instance.loadMeshTmp(ref stl, "k4.stl", 0, 0, 0);
         Assert.Equal(4, stl.vertices.Count);
+        Assert.StartsWith("Error", Answer(d => false, () => ioManager.Instance.loadMeshTmp(ref stl, "k4none.stl", 0, 0, 0)));
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public class ProfileTests
     [Fact]
     public void TextProfilesReadTheSameInAnyCulture()
     {
-        File.WriteAllText("k1.txt", "0.5\t12.25\n1,5\t-3.5\n-34\t7\n");
+        File.WriteAllText("k1.txt", "0.5\t12.25\n1,5\t-3.5\n-34\t7\n\n");
         CultureInfo before = Thread.CurrentThread.CurrentCulture;
         try
         {
@@ -123,6 +123,9 @@ public class ProfileTests
         Profile q = new Profile();
         FileDialog(prof, q.Load);
         Assert.Equal(new[] { 0f, 1.5f, 3f }, Ys(q));
+        File.WriteAllText("k1dialog.txt", "1\t2\n\n");
+        FileDialog("k1dialog.txt", q.Load);
+        Assert.Equal(new[] { 2f }, Ys(q));
     }
 
     [Fact]
@@ -175,8 +178,9 @@ public class ProfileTests
         Profile down = Build(1, 9, 1, x => 10 - x);
         Assert.Equal(7.5f, down.getYValueForX(2.5f));
         Profile avg = new Profile();
-        avg.LoadAverage(new List<Profile> { down, Build(1, 9, 1, x => 14 - x) });
-        Assert.Equal(new[] { 11f, 10f, 9f, 8f, 7f, 6f, 5f, 4f, 3f }, Ys(avg));
+        avg.LoadAverage(new List<Profile> { down, Build(1, 9, 1, x => 14 - x), Build(1, 9, 1, x => 18 - x) });
+        Assert.Equal(new[] { 13f, 12f, 11f, 10f, 9f, 8f, 7f, 6f, 5f }, Ys(avg));
+        Assert.Equal(new[] { 9f, 8f, 7f, 6f, 5f, 4f, 3f, 2f, 1f }, Ys(down));
     }
 
     [Fact]
@@ -190,6 +194,11 @@ public class ProfileTests
         Assert.Equal(new[] { 59f, 139f }, s.derivationLine.Where(d => d.zFactor == -10).Select(d => d.X));
         s.secondDerivation();
         Assert.NotEmpty(s.derivationLine);
+        Profile few = Build(0, 4, 1, x => x);
+        few.derivation();
+        Assert.Empty(few.derivationLine);
+        few.secondDerivation();
+        Assert.Empty(few.derivationLine);
     }
 
     [Fact]

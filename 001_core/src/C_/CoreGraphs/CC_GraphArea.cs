@@ -87,8 +87,8 @@ namespace CoreGraphs
             }
             else
             {
-                if ((zoomFactor + delta / 10) < 0) return;
-                zoomFactor = zoomFactor + delta / 10;
+                if ((zoomFactor + delta / 10f) <= 0) return;
+                zoomFactor = zoomFactor + delta / 10f;
             }
             Invalidate();
         }
@@ -330,8 +330,8 @@ namespace CoreGraphs
         }
         protected void drawZones(System.Drawing.Graphics g)
         {
-            Pen p1 = new Pen(Color.FromArgb(20, 20, 230), 2);
             if (zones == null) return;
+            Pen p1 = new Pen(Color.FromArgb(20, 20, 230), 2);
             foreach (float z in zones)
             {
                 float p = (float)z;
@@ -365,7 +365,10 @@ namespace CoreGraphs
                     }
 
                 }
+                p11.Dispose();
+                b1.Dispose();
             }
+            p1.Dispose(); myBrush.Dispose(); myBrush1.Dispose(); sfmt.Dispose(); fnt.Dispose();
         }
         public void setSize(float sx, float sy,float minPoint)
         {
@@ -419,6 +422,7 @@ namespace CoreGraphs
             {
                 g.DrawEllipse(p1, getX(profile.points[i].X), getY(profile.points[i].Y), 2, 2);
             }
+            p1.Dispose();
             if(profile.derivationLine!=null)
                 drawDerivationLines(g);
         }
@@ -571,12 +575,14 @@ namespace CoreGraphs
                     g.DrawString(i.ToString(), fnt, myBrush1, 16, getY(i), sfmt);
                 }
             }
+            p1.Dispose(); myBrush.Dispose(); myBrush1.Dispose(); sfmt.Dispose(); fnt.Dispose();
         }
         protected void drawMinMax(System.Drawing.Graphics g, float l)
         {
             SolidBrush b1 = new SolidBrush(Color.DarkMagenta);
             Pen p1 = new Pen(b1);
             g.DrawLine(p1, getX(-1000), getY(l), getX(1000), getY(l));
+            p1.Dispose(); b1.Dispose();
         }
         protected void drawDerivationLines(System.Drawing.Graphics g)
         {
@@ -605,8 +611,10 @@ namespace CoreGraphs
                     g.DrawString(l.ToString("0.00"), fnt, myBrush1, getX(profile.derivationLine[i].X), getY(profile.getSizeY()/2)+10, sfmt);
                     posB = !posB;
                 }
-
+                p11.Dispose();
+                b1.Dispose();
             }
+            p1.Dispose(); myBrush.Dispose(); myBrush1.Dispose(); sfmt.Dispose(); fnt.Dispose();
         }
         protected void drawLineDash(System.Drawing.Graphics g, Core.Structure.Line l)
         {
@@ -627,12 +635,14 @@ namespace CoreGraphs
             SolidBrush b1 = new SolidBrush(Color.DarkMagenta);
             Pen p11 = new Pen(b1);
             g.DrawLine(p11, getX(this.profile.getMinX()), getY(l.k * this.profile.getMinX() + l.b), getX(this.profile.getMaxX()), getY(l.k * this.profile.getMaxX() + l.b));
+            p11.Dispose(); b1.Dispose();
         }
         protected void drawCircle(System.Drawing.Graphics g, Core.Structure.Circle c)
         {
             SolidBrush b1 = new SolidBrush(Color.DarkMagenta);
             Pen p11 = new Pen(b1);
             g.DrawEllipse(p11, getX(c.center.X - c.R), getY(c.center.Y + c.R), c.R * 2 * zoomFactor, c.R * 2 * zoomFactor);
+            p11.Dispose(); b1.Dispose();
         }
         protected void drawf650Windows(System.Drawing.Graphics g)
         {
@@ -763,6 +773,8 @@ namespace CoreGraphs
                         break;
                 }
             }
+            p1.Dispose(); b1.Dispose(); myBrush.Dispose(); sfmt.Dispose(); fnt.Dispose(); fnt1.Dispose();
+            p11.Dispose(); b2.Dispose(); p12.Dispose();
         }
         protected void drawAnchors(System.Drawing.Graphics g)
         {
@@ -846,6 +858,7 @@ namespace CoreGraphs
             {
                 g.DrawLine(p1, 0, getY(i), this.Width, getY(i));
             }
+            p1.Dispose();
         }
         protected override void OnResize(EventArgs e)
         {

@@ -88,18 +88,21 @@ namespace Core.Profiles
         {
             if (pr.Count < 1)
                 return;
+            List<Point2D> average = new List<Point2D>();
             for (int i = 0; i < pr[0].points.Count; i++)
             {
+                float sum = pr[0].points[i].Y;
                 for (int j = 1; j < pr.Count; j++)
                 {
-                    pr[0].points[i].Y = (pr[0].points[i].Y + pr[j].getYValueForX(pr[0].points[i].X)) / 2;
+                    sum += pr[j].getYValueForX(pr[0].points[i].X);
                 }
+                average.Add(new Point2D(pr[0].points[i].X, sum / pr.Count, pr[0].points[i].zFactor));
             }
 
             this.points.Clear();
-            for (int i = 0; i < pr[0].points.Count; i++)
+            for (int i = 0; i < average.Count; i++)
             {
-                this.points.Add(pr[0].points[i]);
+                this.points.Add(average[i]);
             }
         }
 
@@ -154,7 +157,7 @@ namespace Core.Profiles
                         {
                             float dx = xVal - points[i].X;
                             if (dx < 0) dx *= -1;
-                            if (minDelatX > dx)
+                            if (Math.Abs(minDelatX) > dx)
                             {
                                 minDelatX = xVal - points[i].X;
                                 forX = i;
@@ -262,7 +265,7 @@ namespace Core.Profiles
 
                 if ((x2 - x1) < 0.000001f)
                 {
-                    return ((y2 - y1) / 2);
+                    return ((y2 + y1) / 2);
                 }
 
                 yOut = ((xVal - x1) / (x2 - x1) * (y2 - y1) + y1);
@@ -320,7 +323,7 @@ namespace Core.Profiles
                     maxPoint.Y = (float)getMaxY();
                     addMin = false;
                 }
-                if (points[0].Y == (float)minPoint.Y)
+                else if (points[0].Y == (float)minPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
@@ -436,7 +439,7 @@ namespace Core.Profiles
                     maxPoint.Y = (float)getMaxY();
                     addMin = false;
                 }
-                if (points[0].Y == (float)minPoint.Y)
+                else if (points[0].Y == (float)minPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
@@ -484,6 +487,8 @@ namespace Core.Profiles
             foreach (string lin in lines)
             {
                 string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+                if (line.Trim().Length == 0)
+                    continue;
                 float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
 
                 AddPoint(new Point2D(capacity, y, 0));
@@ -513,6 +518,8 @@ namespace Core.Profiles
             foreach (string lin in lines)
             {
                 string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+                if (line.Trim().Length == 0)
+                    continue;
                 float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
 
                 AddPoint(new Point2D(((float)capacity)*mul2, y*mul / 16384, 0));
@@ -592,6 +599,8 @@ namespace Core.Profiles
                         foreach (string lin in lines)
                         {
                             string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+                            if (line.IndexOf('\t') < 0)
+                                continue;
 
                             float x = float.Parse(line.Substring(0, line.IndexOf('\t')));
                             float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
@@ -604,7 +613,7 @@ namespace Core.Profiles
                     }
                     else if (open.FileName.EndsWith("profile", true, null))
                     {
-                        BinaryReader reader = new BinaryReader(File.Open(open.FileName, FileMode.Open));
+                        BinaryReader reader = new BinaryReader(File.OpenRead(open.FileName));
                         try
                         {
                             float valx = 0, valy = 0;
@@ -636,7 +645,7 @@ namespace Core.Profiles
                     }
                     else if (open.FileName.EndsWith("prd", true, null))
                     {
-                        BinaryReader reader = new BinaryReader(File.Open(open.FileName, FileMode.Open));
+                        BinaryReader reader = new BinaryReader(File.OpenRead(open.FileName));
                         try
                         {
                             float xx = 0, yy = 0;
@@ -698,6 +707,8 @@ namespace Core.Profiles
                     foreach (string lin in lines)
                     {
                         string line = lin.Replace(",", ".").Replace(".", NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+                        if (line.IndexOf('\t') < 0)
+                            continue;
 
                         float x = float.Parse(line.Substring(0, line.IndexOf('\t')));
                         float y = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
@@ -713,7 +724,7 @@ namespace Core.Profiles
                     float xx, yy;
                     if (profileName.EndsWith("profile", true, null))
                     {
-                        BinaryReader reader = new BinaryReader(File.Open(profileName, FileMode.Open));
+                        BinaryReader reader = new BinaryReader(File.OpenRead(profileName));
                         try
                         {
                             xx = 0;
@@ -746,7 +757,7 @@ namespace Core.Profiles
                     }
                     else if (profileName.EndsWith("prd", true, null))
                     {
-                        BinaryReader reader = new BinaryReader(File.Open(profileName, FileMode.Open));
+                        BinaryReader reader = new BinaryReader(File.OpenRead(profileName));
                         try
                         {
                             xx = 0;
@@ -910,6 +921,8 @@ namespace Core.Profiles
             int N = 7;
             Line2DP sec = new Line2DP();
             derivationLine = new Line2DP();
+            if (points.Count < N * 4)
+                return;
 
             float A = 0;
             float B = 0;
@@ -1028,6 +1041,8 @@ namespace Core.Profiles
             points.Sort();
             int N = 3;
             derivationLine = new Line2DP();
+            if (points.Count < N * 2)
+                return;
 
             float A = 0;
             float B = 0;
@@ -1053,12 +1068,13 @@ namespace Core.Profiles
             if (size == 0)
                 size = 5;
             this.shrink();
-            for (int i = size; i < points.Count - size - 1; i++)
+            List<float> ys = points.ConvertAll(p => p.Y);
+            for (int i = size; i < points.Count - size; i++)
             {
                 float value = 0;
-                for (int j = -size; j < size; j++)
-                    value += points[i + j].Y;
-                points[i].Y = value / (2 * size);
+                for (int j = -size; j <= size; j++)
+                    value += ys[i + j];
+                points[i].Y = value / (2 * size + 1);
             }
         }
 

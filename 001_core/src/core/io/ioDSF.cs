@@ -67,7 +67,7 @@ namespace Core.io
             if (File.Exists(fileName))
             {
 
-                BinaryReader reader = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader reader = new BinaryReader(File.OpenRead(fileName));
 
                 try
                 {
@@ -75,6 +75,8 @@ namespace Core.io
                     {
                        
                         arr = reader.ReadBytes(6);
+                        if (arr.Length < 6)
+                            break;
                         if ((arr[4] & 2) == 2)
                         {
                             lineValid = true;
@@ -118,9 +120,6 @@ namespace Core.io
                 {
                     return cl;
                 }
-                catch (Exception notgood)
-                {
-                }
                 finally
                 {
                     reader.Close();
@@ -128,7 +127,7 @@ namespace Core.io
             
                 
             }
-            if (cl.r.Count == 0)
+            if (cl.r.Count == 0 || (!lastLineValid && l.Count > 1))
             {
                 cl.r.Add(l);
             }
@@ -153,14 +152,16 @@ namespace Core.io
             if (File.Exists(fileName))
             {
 
-                BinaryReader reader = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader reader = new BinaryReader(File.OpenRead(fileName));
 
                 try
                 {
-                    while (true)
+                    while (cl.r.Count < linesCount)
                     {
 
                         arr = reader.ReadBytes(6);
+                        if (arr.Length < 6)
+                            break;
                         if ((arr[4] & 2) == 2)
                         {
                             lineValid = true;
@@ -206,9 +207,6 @@ namespace Core.io
                 {
                     return cl;
                 }
-                catch (Exception notgood)
-                {
-                }
                 finally
                 {
                     reader.Close();
@@ -217,7 +215,7 @@ namespace Core.io
 
             }
 
-            if (cl.r.Count == 0)
+            if (cl.r.Count == 0 || (!lastLineValid && l.Count > 1))
             {
                 cl.r.Add(l);
             }

@@ -17,7 +17,7 @@ namespace Core.io
             if (File.Exists(fileName))
             {
 
-                BinaryReader reader = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader reader = new BinaryReader(File.OpenRead(fileName));
                 Profile p;
                 List<Profile> pl = new List<Profile>();
                 int i;

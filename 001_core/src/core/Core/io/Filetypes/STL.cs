@@ -28,7 +28,7 @@ namespace Core.io
             long tLength = 0;
             if (File.Exists(fileName))
             {
-                BinaryReader tBR = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader tBR = new BinaryReader(File.OpenRead(fileName));
 
                 try
                 {
@@ -58,7 +58,7 @@ namespace Core.io
             int tNoOfFacets = 0;
             if (File.Exists(fileName))
             {
-                BinaryReader tBR = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader tBR = new BinaryReader(File.OpenRead(fileName));
                 try
                 {
                     tBR.ReadBytes(80);
@@ -123,18 +123,14 @@ namespace Core.io
             mesh = new Mesh3D();
             ArrayList mList = new ArrayList();
 
-            try
+            using (StreamReader sr = new StreamReader(fileName))
             {
-                using (StreamReader sr = new StreamReader(fileName))
+                String line;
+                while ((line = sr.ReadLine()) != null)
                 {
-                    String line;
-                    while ((line = sr.ReadLine()) != null)
-                    {
-                        mList.Add(line);
-                    }
+                    mList.Add(line);
                 }
             }
-            catch(Exception){ }
             String anord;
             String ds = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
             Normal n = null;
@@ -146,7 +142,7 @@ namespace Core.io
             {
                 anord = (String)mList[i];
                 if ((!anord.Contains("solid")) && (anord.Contains("facet")) &&
-                    (i + 5 <= mList.Count))
+                    (i + 6 < mList.Count))
                 {
                     Match m = Regex.Match(anord, @"^(?:\s*\w+\s+\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                     float _v1 = 0;
@@ -325,7 +321,8 @@ namespace Core.io
                           File.Open(fileName, System.IO.FileMode.Append)))
             {
                 short attribute = 0;
-                
+                if (bw.BaseStream.Length == 0)
+                    bw.Write(new byte[84]);
                 for (int i = 0; i < mesh.faces.Count; i++)
                 {
                     bw.Write(mesh.faces[i].normal.X);
