@@ -25,7 +25,7 @@ namespace Core.io
             if (File.Exists(fileName))
             {
 
-                BinaryReader reader = new BinaryReader(File.Open(fileName, FileMode.Open));
+                BinaryReader reader = new BinaryReader(File.OpenRead(fileName));
 
                 StructuredCloud3D cl = new StructuredCloud3D();
 
