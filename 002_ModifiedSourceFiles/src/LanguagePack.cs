@@ -136,7 +136,7 @@ namespace LanguagePack
 
 
 
-        private static volatile RFLanguage scanner;
+        private static volatile RFLanguage instance;
 
         private static readonly object sync = new object();
 
@@ -144,7 +144,7 @@ namespace LanguagePack
         {
             get
             {
-                if (scanner == null)
+                if (instance == null)
                 {
                     lock (sync)
                     {
@@ -152,16 +152,16 @@ namespace LanguagePack
                         // thread waiting on the lock, and sneaking in and initializing
                         // the instance, in between the check outside the lock and
                         // the acquisition of the lock itself
-                        if (scanner == null)
+                        if (instance == null)
                         {
                             // Finally create the Singleton instance
-                            scanner = new RFLanguage();
+                            instance = new RFLanguage();
                         }
                     }
                 }
 
                 // Return the instance
-                return scanner;
+                return instance;
             }
         }
 
