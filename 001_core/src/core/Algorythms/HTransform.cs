@@ -11,17 +11,17 @@ namespace Core.Algorythms {
       }
 
       private static readonly Object sync = new Object();
-      private static volatile HTransform scanner;
+      private static volatile HTransform instance;
       public static HTransform Instance {
          get {
-            if (scanner == null) {
+            if (instance == null) {
                lock(sync) {
-                  if (scanner == null) {
-                     scanner = new HTransform();
+                  if (instance == null) {
+                     instance = new HTransform();
                   }
                }
             }
-            return scanner;
+            return instance;
          }
       } 
       

@@ -8,7 +8,7 @@ namespace Core.io
     public class ioDSF
     {
         private static readonly object sync = new object();
-        private static volatile ioDSF scanner = null;
+        private static volatile ioDSF instance = null;
 
         private ioDSF()
         {
@@ -18,17 +18,17 @@ namespace Core.io
         {
             get
             {
-                if (scanner == null)
+                if (instance == null)
                 {
                     lock (sync)
                     {
-                        if (scanner == null)
+                        if (instance == null)
                         {
-                            scanner = new ioDSF();
+                            instance = new ioDSF();
                         }
                     }
                 }
-                return scanner;
+                return instance;
             }
         }
         //----------------------------------------------------------------------------
