@@ -25,7 +25,7 @@ namespace Core.Profiles
         public string profileType = "Points";
         public string error = "No error";
         
-        private ProfileUpdated o;
+        private ProfileUpdated profileUpdatedHandlers;
 
         public string name
         {
@@ -65,12 +65,12 @@ namespace Core.Profiles
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.o += value;
+                this.profileUpdatedHandlers += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.o -= value;
+                this.profileUpdatedHandlers -= value;
             }
         }
         #endregion
@@ -345,8 +345,8 @@ namespace Core.Profiles
                     maxPoint = p;
                 list.Add(p.X, p.Y);
             }
-            if (o != null)
-                o(new System.EventArgs());
+            if (profileUpdatedHandlers != null)
+                profileUpdatedHandlers(new System.EventArgs());
         }
 
         public Point2D NextPoint(float fw)
@@ -412,8 +412,8 @@ namespace Core.Profiles
             if (p.Y > maxPoint.Y)
                 maxPoint = p;
             list.Insert(0, p.X, p.Y);
-            if (o != null)
-                o(new System.EventArgs());
+            if (profileUpdatedHandlers != null)
+                profileUpdatedHandlers(new System.EventArgs());
         }
 
         public void AddPoint(Point2D p)
@@ -461,8 +461,8 @@ namespace Core.Profiles
                     maxPoint = p;
                 list.Add(p.X, p.Y);
             }
-            if (o != null)
-                o(new System.EventArgs());
+            if (profileUpdatedHandlers != null)
+                profileUpdatedHandlers(new System.EventArgs());
         }
 
         public void LoadTxt(string file)
