@@ -131,7 +131,7 @@ namespace Core.io
                     mList.Add(line);
                 }
             }
-            String anord;
+            String currentLine;
             String ds = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
             Normal n = null;
             Vertex3D V1 = null;
@@ -140,11 +140,11 @@ namespace Core.io
 
             for (int i = 0; i < mList.Count; i++)
             {
-                anord = (String)mList[i];
-                if ((!anord.Contains("solid")) && (anord.Contains("facet")) &&
+                currentLine = (String)mList[i];
+                if ((!currentLine.Contains("solid")) && (currentLine.Contains("facet")) &&
                     (i + 6 < mList.Count))
                 {
-                    Match m = Regex.Match(anord, @"^(?:\s*\w+\s+\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
+                    Match m = Regex.Match(currentLine, @"^(?:\s*\w+\s+\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                     float _v1 = 0;
                     float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                     float _v2 = 0;
@@ -167,16 +167,16 @@ namespace Core.io
 
                     n = new Normal(_v1, _v2, _v3);
                     i++;
-                    anord = (String)mList[i];
-                    if (anord.Contains("outer loop"))
+                    currentLine = (String)mList[i];
+                    if (currentLine.Contains("outer loop"))
                     {
                         i++;
-                        anord = (String)mList[i];
+                        currentLine = (String)mList[i];
 
                     }
-                    if (anord.Contains("vertex"))
+                    if (currentLine.Contains("vertex"))
                     {
-                        m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
+                        m = Regex.Match(currentLine, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                          _v1 = 0;
                         float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                          _v2 = 0;
@@ -199,9 +199,9 @@ namespace Core.io
                         V1 = new Vertex3D(_v1, _v2, _v3);
 
                         i++;
-                        anord = (String)mList[i];
+                        currentLine = (String)mList[i];
 
-                        m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
+                        m = Regex.Match(currentLine, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                         _v1 = 0;
 
                         float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
@@ -226,9 +226,9 @@ namespace Core.io
                         V2 = new Vertex3D(_v1, _v2, _v3);
 
                         i++;
-                        anord = (String)mList[i];
+                        currentLine = (String)mList[i];
 
-                        m = Regex.Match(anord, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
+                        m = Regex.Match(currentLine, @"^(?:\s*\w+\s+)(?'v1'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e1'[-+]?\d*\s+)(?'v2'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e2'[-+]?\d*\s+)(?'v3'[-+]?\d+(?:\.\d+)?)(?:\D?)(?'e3'[-+]?\d*\s*)$");
                         _v1 = 0;
                         float.TryParse(m.Groups["v1"].Value.Replace(".", ds), out _v1);
                         _v2 = 0;
@@ -250,17 +250,17 @@ namespace Core.io
 
                         V3 = new Vertex3D(_v1, _v2, _v3);
                         i++;
-                        anord = (String)mList[i];
+                        currentLine = (String)mList[i];
 
                     }
-                    if (anord.Contains("endloop"))
+                    if (currentLine.Contains("endloop"))
                     {
                         i++;
-                        anord = (String)mList[i];
+                        currentLine = (String)mList[i];
 
                     }
 
-                    if (anord.Contains("endfacet"))
+                    if (currentLine.Contains("endfacet"))
                     {
                         mesh.addFace(V1, V2, V3, n);
                     }
