@@ -28,10 +28,10 @@ namespace Core.Algorythms {
       public void createMesh(Mesh3D mesh) {
          int nx = mesh.vertices.Count;
          float[][] x = new float[nx][];
-         int iasd = 0;
+         int index = 0;
          foreach (Vertex3D v in mesh.vertices ) {
-            x[iasd] = new float[3] {v.X, v.Y, v.Z};
-            iasd++;
+            x[index] = new float[3] {v.X, v.Y, v.Z};
+            index++;
          }
          int ny0 = Math.Min(1000, nx);
          const int mx = 3;
