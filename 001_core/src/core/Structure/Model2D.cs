@@ -61,29 +61,28 @@ namespace Core.Structure
         {
             PointCloud2D cloud = new PointCloud2D();
             ArrayList line = new ArrayList();
-            String lastFile = fileName;
             ArrayList pLines = new ArrayList();
-            using (StreamReader sr = File.OpenText(lastFile))
+            using (StreamReader sr = File.OpenText(fileName))
             {
                 string s = "";
-                Vertex3D test;
+                Vertex3D vertex;
                 Vertex3D lastVertex = null;
                 line = new ArrayList();
                 while ((s = sr.ReadLine()) != null)
                 {
-                    test = parseVertex(s);
+                    vertex = parseVertex(s);
                     if ((object)lastVertex == null)
-                        lastVertex = test;
-                    if (test.Y == lastVertex.Y)
-                        line.Add(test);
+                        lastVertex = vertex;
+                    if (vertex.Y == lastVertex.Y)
+                        line.Add(vertex);
                     else
                     {
                         add2DPoints(ref cloud, line);
                         pLines.Add(line);
                         line = new ArrayList();
-                        line.Add(test);
+                        line.Add(vertex);
                     }
-                    lastVertex = test;
+                    lastVertex = vertex;
                 }
                 add2DPoints(ref cloud, line);
                 pLines.Add(line);
@@ -144,17 +143,17 @@ namespace Core.Structure
                 sr.WriteLine("SECTION");
                 sr.WriteLine("2");
                 sr.WriteLine("ENTITIES");
-                int angleIndex = 20;
+                int handle = 20;
                 foreach (PolyLineLine2D pl in polyLines)
                 {
                     PolyLineLine2D current = pl;
                     if (isCircle(ref current))
                     {
-                        angleIndex++;
+                        handle++;
                         sr.WriteLine("  0");
                         sr.WriteLine("CIRCLE");
                         sr.WriteLine("5");
-                        sr.WriteLine(angleIndex.ToString("X"));
+                        sr.WriteLine(handle.ToString("X"));
                         sr.WriteLine("8");
                         sr.WriteLine("0");
                         sr.WriteLine("10");
@@ -172,8 +171,8 @@ namespace Core.Structure
                         sr.WriteLine("0");
                         sr.WriteLine("POLYLINE");
                         sr.WriteLine("5");
-                        angleIndex++;
-                        sr.WriteLine(angleIndex.ToString("X"));
+                        handle++;
+                        sr.WriteLine(handle.ToString("X"));
                         if (isClosed(ref current))
                         {
                             sr.WriteLine("70");
@@ -192,11 +191,11 @@ namespace Core.Structure
 
                         foreach (int i in current.pointLinks)
                         {
-                            angleIndex++;
+                            handle++;
                             sr.WriteLine("0");
                             sr.WriteLine("VERTEX");
                             sr.WriteLine("5");
-                            sr.WriteLine(angleIndex.ToString("X"));
+                            sr.WriteLine(handle.ToString("X"));
                             sr.WriteLine("8");
                             sr.WriteLine("0");
                             sr.WriteLine("10");
@@ -209,13 +208,13 @@ namespace Core.Structure
                         sr.WriteLine("0");
                         sr.WriteLine("SEQEND");
                         sr.WriteLine("5");
-                        angleIndex++;
-                        sr.WriteLine(angleIndex.ToString("X"));
+                        handle++;
+                        sr.WriteLine(handle.ToString("X"));
                         sr.WriteLine("8");
                         sr.WriteLine("0");
                     }
                 }
-                angleIndex++;
+                handle++;
                 sr.WriteLine("0");
                 sr.WriteLine("ENDSEC");
                 sr.WriteLine("0");
