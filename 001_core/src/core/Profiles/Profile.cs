@@ -173,22 +173,22 @@ namespace Core.Profiles
 
 
                 if (forX == 0 || forX == 1023)
-                    return (float)(points[forX].Y);
+                    return points[forX].Y;
 
                 if (minDelatX > 0)
                 {
-                    x1 = (float)(points[forX].X);
-                    y1 = (float)(points[forX].Y);
+                    x1 = points[forX].X;
+                    y1 = points[forX].Y;
 
                     if (forX + 1 >= points.Count)
                     {
-                        x2 = (float)(points[forX].X);
-                        y2 = (float)(points[forX].Y);
+                        x2 = points[forX].X;
+                        y2 = points[forX].Y;
                     }
                     else
                     {
-                        x2 = (float)(points[forX + 1].X);
-                        y2 = (float)(points[forX + 1].Y);
+                        x2 = points[forX + 1].X;
+                        y2 = points[forX + 1].Y;
                     }
                 }
 
@@ -196,16 +196,16 @@ namespace Core.Profiles
                 {
                     if (forX - 1 <= 0)
                     {
-                        x1 = (float)(points[forX].X);
-                        y1 = (float)(points[forX].Y);
+                        x1 = points[forX].X;
+                        y1 = points[forX].Y;
                     }
                     else
                     {
-                        x1 = (float)(points[forX - 1].X);
-                        y1 = (float)(points[forX - 1].Y);
+                        x1 = points[forX - 1].X;
+                        y1 = points[forX - 1].Y;
                     }
-                    x2 = (float)(points[forX].X);
-                    y2 = (float)(points[forX].Y);
+                    x2 = points[forX].X;
+                    y2 = points[forX].Y;
                 }
 
                 if (x1 == 0f && y1 == 0f)
@@ -218,8 +218,8 @@ namespace Core.Profiles
                             {
                                 if (points[i].X != 0f)
                                 {
-                                    x1 = (float)(points[i].X);
-                                    y1 = (float)(points[i].Y);
+                                    x1 = points[i].X;
+                                    y1 = points[i].Y;
                                 }
                             }
                             catch (Exception e)
@@ -243,8 +243,8 @@ namespace Core.Profiles
                             {
                                 if (points[i].X != 0f)
                                 {
-                                    x2 = (float)points[i].X;
-                                    y2 = (float)points[i].Y;
+                                    x2 = points[i].X;
+                                    y2 = points[i].Y;
                                 }
                             }
                         }
@@ -315,19 +315,19 @@ namespace Core.Profiles
                     minPoint = p;
 
                 addMin = true;
-                if (points[0].Y == (float)maxPoint.Y)
+                if (points[0].Y == maxPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
 
-                    maxPoint.Y = (float)getMaxY();
+                    maxPoint.Y = getMaxY();
                     addMin = false;
                 }
-                else if (points[0].Y == (float)minPoint.Y)
+                else if (points[0].Y == minPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
-                    minPoint.Y = (float)getMinY();
+                    minPoint.Y = getMinY();
                     addMin = false;
                 }
                 if (addMin)
@@ -431,19 +431,19 @@ namespace Core.Profiles
                     minPoint = p;
 
                 addMin = true;
-                if (points[0].Y == (float)maxPoint.Y)
+                if (points[0].Y == maxPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
                    
-                    maxPoint.Y = (float)getMaxY();
+                    maxPoint.Y = getMaxY();
                     addMin = false;
                 }
-                else if (points[0].Y == (float)minPoint.Y)
+                else if (points[0].Y == minPoint.Y)
                 {
                     points.RemoveAt(0);
                     list.RemoveAt(0);
-                    minPoint.Y = (float)getMinY();
+                    minPoint.Y = getMinY();
                     addMin = false;
                 }
                 if (addMin)
@@ -1848,18 +1848,18 @@ namespace Core.Profiles
             {
                 foreach (Point2D p in points)
                 {
-                    if (p.X != (float)float.NegativeInfinity && p.Y != (float)float.NegativeInfinity)
+                    if (p.X != float.NegativeInfinity && p.Y != float.NegativeInfinity)
                     {
-                        res = (float)p.Y;
+                        res = p.Y;
                         break;
                     }
                 }
 
                 foreach (Point2D p in points)
                 {
-                    if (p.Y != (float)float.NegativeInfinity && p.Y > -20000000000 && p.Y < res)
+                    if (p.Y != float.NegativeInfinity && p.Y > -20000000000 && p.Y < res)
                     {
-                        res = (float)p.Y;
+                        res = p.Y;
                     }
                 }
             }
@@ -1877,18 +1877,18 @@ namespace Core.Profiles
             {
                 foreach (Point2D p in points)
                 {
-                    if (p.X != (float)float.NegativeInfinity && p.Y != (float)float.NegativeInfinity)
+                    if (p.X != float.NegativeInfinity && p.Y != float.NegativeInfinity)
                     {
-                        res = (float)p.X;
+                        res = p.X;
                         break;
                     }
                 }
 
                 foreach (Point2D p in points)
                 {
-                    if (p.X != (float)float.NegativeInfinity && p.X < res)
+                    if (p.X != float.NegativeInfinity && p.X < res)
                     {
-                        res = (float)p.X;
+                        res = p.X;
                     }
                 }
             }
@@ -1905,16 +1905,16 @@ namespace Core.Profiles
             try
             {
                 foreach (Point2D p in points)
-                    if (p.X != (float)float.NegativeInfinity && p.Y != (float)float.NegativeInfinity)
+                    if (p.X != float.NegativeInfinity && p.Y != float.NegativeInfinity)
                     {
-                        max = (float)p.Y;
+                        max = p.Y;
                         break;
                     }
 
                 foreach (Point2D p in points)
                 {
                     if (p.Y > max)
-                        max = (float)p.Y;
+                        max = p.Y;
                 }
             }
             catch (Exception e)
@@ -1930,16 +1930,16 @@ namespace Core.Profiles
             try
             {
                 foreach (Point2D p in points)
-                    if (p.X != (float)float.NegativeInfinity && p.Y != (float)float.NegativeInfinity)
+                    if (p.X != float.NegativeInfinity && p.Y != float.NegativeInfinity)
                     {
-                        max = (float)p.X;
+                        max = p.X;
                         break;
                     }
 
                 foreach (Point2D p in points)
                 {
                     if (p.X > max)
-                        max = (float)p.X;
+                        max = p.X;
                 }
             }
             catch (Exception e)
