@@ -334,8 +334,7 @@ namespace CoreGraphs
             Pen p1 = new Pen(Color.FromArgb(20, 20, 230), 2);
             foreach (float z in zones)
             {
-                float p = (float)z;
-                g.DrawLine(p1, getX(p), 0, getX(p), this.Height);
+                g.DrawLine(p1, getX(z), 0, getX(z), this.Height);
             }
             RectangleF rect1 = g.ClipBounds;
             System.Drawing.Drawing2D.LinearGradientBrush myBrush = new LinearGradientBrush(rect1, Color.FromArgb(130, 255, 23, 23), Color.FromArgb(255, 23, 23, 255), LinearGradientMode.Horizontal);
@@ -748,7 +747,7 @@ namespace CoreGraphs
                             Core.Profiles.Profile profile1 = new Core.Profiles.Profile();
                             profile1.points = prof;
                             float max = float.MinValue;
-                            for (float x = (float)profile1.getMinX(); x < profile1.getMaxX(); x += profile1.getSizeX() / profile1.points.Count)
+                            for (float x = profile1.getMinX(); x < profile1.getMaxX(); x += profile1.getSizeX() / profile1.points.Count)
                             {
                                 Core.Structure.Point2D next = profile1.NextPoint(x);
                                 Core.Structure.Point2D prev = profile1.PreviousPoint(x);

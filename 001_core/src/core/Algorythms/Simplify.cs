@@ -70,9 +70,7 @@ namespace Core.Algorythms
         {
             //x - original point set, nx - number of points in x, mx - number of fenatures in every point (3 in out case)
             //y - simplified point set, ny - number of points in y, mx - number of fenatures in every point (3 in out case)
-            int index;
-            index = simplificationMethodIndex;
-            switch (index)
+            switch (simplificationMethodIndex)
             {
                 case 1:
                     {
