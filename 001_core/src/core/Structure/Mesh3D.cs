@@ -9,7 +9,6 @@ namespace Core.Structure {
    /// представление 3-х мерной сетки
    /// </summary>
    public class Mesh3D : IDisposable {
-      private Int32 cnt_tmp;
       public List<Vertex3D> vertices;
       public List<Edge3D> edges;
       public List<Face3D> faces;
@@ -58,7 +57,7 @@ namespace Core.Structure {
       public void clearDublicated() {
          vertices.Sort((a, b) => a.X != b.X ? a.X.CompareTo(b.X) : a.Y != b.Y ? a.Y.CompareTo(b.Y) : a.Z.CompareTo(b.Z));
          for(Int32 i = 0; i < vertices.Count - 1; i++)
-            for(Int32 j = 1; j < vertices.Count-i; j--, j++) {
+            for(Int32 j = 1; j < vertices.Count-i; ) {
                if(!(vertices[i] == vertices[i + j])) {
                   break;
                } else {

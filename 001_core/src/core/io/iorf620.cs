@@ -57,7 +57,7 @@ namespace Core.io
 
                 StructuredCloud3D cloud = new StructuredCloud3D();
 
-                ArrayList l  = new ArrayList(); ;
+                ArrayList l  = new ArrayList();
                 for (int j = 0; j < pl.Count; j++)
                 {
                     l = new ArrayList();
