@@ -44,10 +44,10 @@ namespace Core.Algorythms {
          voronoyDiagramBuilding(x, nx, mx, ref y, ny0, ref knotForPoint, ref pointsForKnot, ref powerOfVoronoyCellForKnot);
          List<PairOfIntNumbers> edge = new List<PairOfIntNumbers>();
          int numberOfEdges = 0;
-         bool[][] edgeForNot = new bool[ny1][];
+         bool[][] edgeForKnot = new bool[ny1][];
          int[][] adjasentKnotsForKnot = new int[ny1][];
          int[] numberOfAdjasentKnotsForKnot = new int[ny2];
-         edgeBuilding(x, nx, mx, ref y, ny0, knotForPoint, pointsForKnot, powerOfVoronoyCellForKnot, ref edge, ref numberOfEdges, ref edgeForNot, ref adjasentKnotsForKnot, ref numberOfAdjasentKnotsForKnot);
+         edgeBuilding(x, nx, mx, ref y, ny0, knotForPoint, pointsForKnot, powerOfVoronoyCellForKnot, ref edge, ref numberOfEdges, ref edgeForKnot, ref adjasentKnotsForKnot, ref numberOfAdjasentKnotsForKnot);
       }
 
       public  void voronoyDiagramBuilding(float[][] x, int nx, int mx, ref float[][] y, int ny, ref int[] knotForPoint, ref int[][] pointsForKnot, ref int[] powerOfVoronoyCellForKnot) {
@@ -73,11 +73,11 @@ namespace Core.Algorythms {
          }
       }
 
-      public void edgeBuilding(float[][] x, int nx, int mx, ref float[][] y, int ny, int[] knotForPoint, int[][] pointsForKnot, int[] powerOfVoronoyCellForKnot, ref List<PairOfIntNumbers> edge, ref int numberOfEdges, ref bool[][] edgeForNot, ref int[][] adjacentKnotsForKnot, ref int[] numberOfAdjacentKnotsForKnot) {
+      public void edgeBuilding(float[][] x, int nx, int mx, ref float[][] y, int ny, int[] knotForPoint, int[][] pointsForKnot, int[] powerOfVoronoyCellForKnot, ref List<PairOfIntNumbers> edge, ref int numberOfEdges, ref bool[][] edgeForKnot, ref int[][] adjacentKnotsForKnot, ref int[] numberOfAdjacentKnotsForKnot) {
          int i, j, k, l;
          for (i = 0; i <= ny - 1; i++) {
             numberOfAdjacentKnotsForKnot[i] = 0;
-            edgeForNot[i] = new bool[ny];
+            edgeForKnot[i] = new bool[ny];
             adjacentKnotsForKnot[i] = new int[ny];
          }
          float min = Single.MaxValue;
@@ -92,9 +92,9 @@ namespace Core.Algorythms {
             for (j = i + 1; j <= ny - 1; j++)
                for (k = 0; k <= powerOfVoronoyCellForKnot[i] - 1; k++)
                   for (l = 0; l <= powerOfVoronoyCellForKnot[j] - 1; l++) {
-                     if (!edgeForNot[i][j] && eDistance(x[pointsForKnot[i][k]], x[pointsForKnot[j][l]], mx) < min / 2) {
-                        edgeForNot[i][j] = true;
-                        edgeForNot[j][i] = true;
+                     if (!edgeForKnot[i][j] && eDistance(x[pointsForKnot[i][k]], x[pointsForKnot[j][l]], mx) < min / 2) {
+                        edgeForKnot[i][j] = true;
+                        edgeForKnot[j][i] = true;
                         edge.Add(new PairOfIntNumbers(0,0));
                         edge[numberOfEdges].i1 = i;
                         edge[numberOfEdges].i2 = j;
@@ -104,9 +104,9 @@ namespace Core.Algorythms {
                         numberOfAdjacentKnotsForKnot[i]++;
                         numberOfAdjacentKnotsForKnot[j]++;
                      }
-                     else if (!edgeForNot[i][j]) {
-                        edgeForNot[i][j] = false;
-                        edgeForNot[j][i] = false;
+                     else if (!edgeForKnot[i][j]) {
+                        edgeForKnot[i][j] = false;
+                        edgeForKnot[j][i] = false;
                      }
                   }
       }
