@@ -79,7 +79,7 @@ namespace Core.Structure {
          faces.Clear();
          edges.Clear();
          Single x1, y1, z1, x2, y2, z2, x3, y3, z3, x4, y4, z4,
-                      nx1, nx2, ny1, ny2, nz1, nz2, tmp;
+                      nx1, nx2, ny1, ny2, nz1, nz2, length;
          if(cloud.r.Count == 1) {
 //            нет поверхности. Только границы для вывода. Сдесь не будет нормолей
             for(Int32 i = 0; i < ((ArrayList) cloud.r[0]).Count; i++) {
@@ -106,18 +106,18 @@ namespace Core.Structure {
                nx1 = (y4 - y2) * (z1 - z2) - (y1 - y2) * (z4 - z2);
                ny1 = (x1 - x2) * (z4 - z2) - (x4 - x2) * (z1 - z2);
                nz1 = (x4 - x2) * (y1 - y2) - (x1 - x2) * (y4 - y2);
-               tmp = (Single) Math.Sqrt(Math.Pow(nx1, 2) + Math.Pow(ny1, 2) + Math.Pow(nz1, 2));
-               nx1 /= tmp;
-               ny1 /= tmp;
-               nz1 /= tmp;
+               length = (Single) Math.Sqrt(Math.Pow(nx1, 2) + Math.Pow(ny1, 2) + Math.Pow(nz1, 2));
+               nx1 /= length;
+               ny1 /= length;
+               nz1 /= length;
                // нормаль 2-ой грани
                nx2 = (y2 - y4) * (z3 - z4) - (y3 - y4) * (z2 - z4);
                ny2 = (x3 - x4) * (z2 - z4) - (x2 - x4) * (z3 - z4);
                nz2 = (x2 - x4) * (y3 - y4) - (x3 - x4) * (y2 - y4);
-               tmp = (Single) Math.Sqrt(Math.Pow(nx2, 2) + Math.Pow(ny2, 2) + Math.Pow(nz2, 2));
-               nx2 /= tmp;
-               ny2 /= tmp;
-               nz2 /= tmp;
+               length = (Single) Math.Sqrt(Math.Pow(nx2, 2) + Math.Pow(ny2, 2) + Math.Pow(nz2, 2));
+               nx2 /= length;
+               ny2 /= length;
+               nz2 /= length;
                Normal nn1 = new Normal(nx1, ny1, nz1);
                Normal nn2 = new Normal(nx2, ny2, nz2);
                //////////////////////////////// создание точек //////////////////////////
