@@ -1188,7 +1188,7 @@ namespace Core.Profiles
         private float getDistance(Line l, Point2D p)
         {
             float dist = 0f;
-            dist = (float)Math.Abs(l.k * p.X - p.Y + l.b) / (float)Math.Sqrt(l.k * l.k + 1);
+            dist = Math.Abs(l.k * p.X - p.Y + l.b) / (float)Math.Sqrt(l.k * l.k + 1);
             return dist;
         }
 
