@@ -37,7 +37,7 @@ namespace Scanner
         private static extern bool RF620_CalcAngle(UInt32 bn, IntPtr fl);
         public UDP_DEVINFOBLOCK_PC devInfoBlock;
         
-        public void haha()
+        public void testUDP()
         {
             IntPtr lp = RF_Search(620, 2000);
             try
@@ -355,7 +355,7 @@ namespace Scanner
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr RF_Search(UInt16 b1, UInt16 b2);
 
-        private static volatile RF620Collection scanner = null;
+        private static volatile RF620Collection instance = null;
         private static object sync = new Object();
         
         public List<RF620> sensors = new List<RF620>();
@@ -368,18 +368,18 @@ namespace Scanner
         {
             get
             {
-                if (scanner == null)
+                if (instance == null)
                 {
                     lock (sync)
                     {
-                        if (scanner == null)
+                        if (instance == null)
                         {
-                            scanner = new RF620Collection();
+                            instance = new RF620Collection();
                         }
                     }
                 }
 
-                return scanner;
+                return instance;
             }
         }
                 

@@ -10,7 +10,7 @@ namespace Scanner
 {
     public class SensorCollection
     {
-        private static volatile SensorCollection sensors;
+        private static volatile SensorCollection instance;
         private static readonly object sync = new object();
 
         public Thread dicoverThread;
@@ -68,14 +68,14 @@ namespace Scanner
         {
             get 
             {
-                if (sensors == null) {
+                if (instance == null) {
                     lock (sync) {
-                        if (sensors == null) {
-                            sensors = new SensorCollection();
+                        if (instance == null) {
+                            instance = new SensorCollection();
                         }
                     }
                 }
-                return sensors;
+                return instance;
             }
         }
         public Sensor getSensor(string num)
