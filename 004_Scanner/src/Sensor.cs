@@ -1935,9 +1935,9 @@ namespace Scanner
 
 
 
-        public void setMeasThr(bool thrbekwhbc)
+        public void setMeasThr(bool write)
         {
-            isWriteThread = thrbekwhbc;
+            isWriteThread = write;
         }
 
 

@@ -100,20 +100,20 @@ namespace Scanner
         [STAThread]
         public unsafe void scanEthernetMeasureThread()
         {
-            bool gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
-            if (!gwrt)
+            bool opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+            if (!opened)
             {
                 System.Threading.Thread.Sleep(10);
-                gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+                opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
             }
-            if (!gwrt)
+            if (!opened)
             {
-                gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+                opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
             }
-            if (gwrt)
+            if (opened)
             {
                 Sensor.RF60x_UDP_PACKET rf602 = new Sensor.RF60x_UDP_PACKET();
-                int jogt = 0;
+                int failures = 0;
                 byte[] bytes = new byte[504];
                 long it1 = 0;
                 long it2 = 0;
@@ -133,7 +133,7 @@ namespace Scanner
                     }
                 }
                 uint bytesCounter=0;
-                uint port = 0;
+                uint goodpointsTotal = 0;
                 float res;
                 float speed;
                 uint goodpoints = 0;
@@ -149,8 +149,8 @@ namespace Scanner
                 {
                     try
                     {
-                        bool ge60Msr = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref rf602);
-                        if (ge60Msr)
+                        bool received = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref rf602);
+                        if (received)
                         {
                             if (this.sensorID == 0)
                             {
@@ -181,12 +181,12 @@ namespace Scanner
                             DateTime dt2 = DateTime.Now;
                             it2 = dt2.ToFileTimeUtc();
                             bytesCounter += 504 / 3;
-                            port += goodpoints;
+                            goodpointsTotal += goodpoints;
                             // таймер 1с
                             if ((it2 - it1) > 10 * 1000 * 1000)
                             {
                                 speed = (bytesCounter / (float)(it2 - it1)) * 10000;
-                                res = (port / (float)(it2 - it1)) * 10000;
+                                res = (goodpointsTotal / (float)(it2 - it1)) * 10000;
                                 if (sensorMeasureThreadTime != null)
                                 {
                                     this.sensorMeasureThreadTime.Invoke(speed, new EventArgs());
@@ -215,20 +215,20 @@ namespace Scanner
                                     }
                                 }
                                 bytesCounter = 0;
-                                port = 0;
+                                goodpointsTotal = 0;
                                 it1 = it2;
                             }
                             this.baseDistance = rf602.wDeviceBaseDistance;
                             this.measurementRange = rf602.wDeviceMeasureRange;
                             ptr1 = Marshal.AllocHGlobal(3);
-                            for (int jourt = 0; jourt < 504; jourt++)
+                            for (int k = 0; k < 504; k++)
                             {
-                                bytes[jourt] = rf602.rf60xValArrayB[jourt];
+                                bytes[k] = rf602.rf60xValArrayB[k];
                             }
                             goodpoints = 0;
-                            for (int jourt = 0; jourt < 504 / 3; jourt++)
+                            for (int k = 0; k < 504 / 3; k++)
                             {
-                                Marshal.Copy(bytes, jourt * 3, ptr1, 3);
+                                Marshal.Copy(bytes, k * 3, ptr1, 3);
                                 Sensor.RF60x_UDP_VALUE value = (Sensor.RF60x_UDP_VALUE)Marshal.PtrToStructure(ptr1, typeof(Sensor.RF60x_UDP_VALUE));
                                 if ((value.wMeasure > 0) && (value.bStatus > 0))
                                     goodpoints++;
@@ -238,7 +238,7 @@ namespace Scanner
                                     {
                                         if (was3)
                                         {
-                                            if (jourt == 0)
+                                            if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
                                                     this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
@@ -246,7 +246,7 @@ namespace Scanner
                                         }
                                         else
                                         {
-                                            if (jourt == 0)
+                                            if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
                                                     this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
@@ -255,7 +255,7 @@ namespace Scanner
                                     }
                                     else
                                     {
-                                        if (jourt == 0)
+                                        if (k == 0)
                                             if (sensorMeasureThread != null)
                                             {
                                                 this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
@@ -264,7 +264,7 @@ namespace Scanner
                                 }
                                 else
                                 {
-                                    if (jourt == 0)
+                                    if (k == 0)
                                         if (this.sensorMeasureThread != null)
                                         {
                                             this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
@@ -288,8 +288,8 @@ namespace Scanner
                     {
                         Marshal.FreeHGlobal(ptr1);
                         ptr1 = IntPtr.Zero;
-                        jogt++;
-                        if (jogt > 50)
+                        failures++;
+                        if (failures > 50)
                         {
                             this.isEthernetMeasureThread = false;
                         }
@@ -592,9 +592,9 @@ namespace Scanner
                 sensorDef(new EventArgs());
             }
         }
-        public void setMeasThr(bool thrbekwhbc)
+        public void setMeasThr(bool write)
         {
-            isWriteThread = thrbekwhbc;
+            isWriteThread = write;
         }
     }
 }
