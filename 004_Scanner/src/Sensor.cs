@@ -288,11 +288,11 @@ namespace Scanner
 
         RF60x_Ethernet_OpenPort(ref lh);
 
-        uint eplence = RF3_TH(lh,ScanH);
+        uint result = RF3_TH(lh,ScanH);
 
         RF60x_Ethernet_ClosePort(lh);
         
-        return eplence;
+        return result;
         }
 
 
@@ -1707,11 +1707,11 @@ namespace Scanner
         }
 
 
-        public void setTimeOuts(long ppp_)
+        public void setTimeOuts(long timeout)
         {
             CommTimeOuts commT = new CommTimeOuts();
             GetCommTimeouts(hRF60x, ref commT);
-            commT.ReadIntervalTimeout = (uint)ppp_;
+            commT.ReadIntervalTimeout = (uint)timeout;
             if (commT.ReadIntervalTimeout == 0)
                 commT.ReadIntervalTimeout = 1;
             commT.ReadTotalTimeoutMultiplier = 2 * commT.ReadIntervalTimeout;
@@ -1978,9 +1978,9 @@ namespace Scanner
             Core.Profiles.Profile.RF60x_STREAM_VALUE[] valstrArray=new Core.Profiles.Profile.RF60x_STREAM_VALUE[3000];
 
 
-            UInt32 bcvbcvb=0;
-            UInt16 downSpeedCount=0;
-            byte[] sucka=new byte[9000];
+            UInt32 slowReadCount=0;
+            UInt16 validCount=0;
+            byte[] streamBytes=new byte[9000];
 
 
             if (isWriteThread == false)
@@ -2013,8 +2013,8 @@ namespace Scanner
 
 
                     UInt32 dwMeasureReady = 0;
-                    UInt32 cas0 = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref cas0);
+                    UInt32 errorCount = 0;
+                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2023,18 +2023,18 @@ namespace Scanner
 
 
                     speedInThread += dwMeasureReady;
-                    speedInThreadR +=  downSpeedCount;
+                    speedInThreadR +=  validCount;
 
                     if (ticks2 - ticks1 > 10000000)
                     {
 
-                        Int64 fff = ticks2 - ticks1;
-                        currentSpeedInThread = (float)speedInThread / (float)fff * 10000;
+                        Int64 elapsed = ticks2 - ticks1;
+                        currentSpeedInThread = (float)speedInThread / (float)elapsed * 10000;
 
                         if (speedInThreadR != 0)
                         {
 
-                            currentRealSpeedInThread = (float)speedInThreadR / (float)fff * 10000;
+                            currentRealSpeedInThread = (float)speedInThreadR / (float)elapsed * 10000;
 
                         }
 
@@ -2084,7 +2084,7 @@ namespace Scanner
                     {
 
 
-                        Marshal.Copy(lpHandle1, sucka, 0, 9000);
+                        Marshal.Copy(lpHandle1, streamBytes, 0, 9000);
 
 
 
@@ -2110,12 +2110,12 @@ namespace Scanner
                                 int i, j;
                                 i = 0;
                                 j = 0;
-                                downSpeedCount = 0;
+                                validCount = 0;
 
                                 for (i = 0; i < (int)dwMeasureReady; i++)
                                 {
 
-                                    Marshal.Copy(sucka, i * 3, lpHandle, 3);
+                                    Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
                                     Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
                                     sum += ha.wDeviceSerial * (float)value.wMeasure / (float)16384;
@@ -2123,7 +2123,7 @@ namespace Scanner
 
                                     if ((value.wMeasure>0)&&(value.bStatus>0))
                                     {
-                                        downSpeedCount ++;
+                                        validCount ++;
                                     }
 
                                     j++;
@@ -2158,18 +2158,18 @@ namespace Scanner
                             i = 0;
                             j = 0;
 
-                            downSpeedCount = 0;
+                            validCount = 0;
 
                             for (i = 0; i < (int)dwMeasureReady; i++)
                             {
 
-                                Marshal.Copy(sucka, i * 3, lpHandle, 3);
+                                Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
                                 valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                                 if ((valstrArray[i].wMeasure>0)&&(valstrArray[i].bStatus>0))
                                 {
-                                    downSpeedCount ++;
+                                    validCount ++;
                                 }
 
 
@@ -2192,10 +2192,10 @@ namespace Scanner
                             
 
 
-                            if ((bcvbcvb > 1) && (dwMeasureReady > 0) && (this.sensorMeasureThreadBuffer != null))
+                            if ((slowReadCount > 1) && (dwMeasureReady > 0) && (this.sensorMeasureThreadBuffer != null))
                             {
 
-                                downSpeedCount = 0;
+                                validCount = 0;
                                 for (j = 0; j < (int)dwMeasureReady; j++)
                                 {
                                     
@@ -2204,7 +2204,7 @@ namespace Scanner
 
                                     if ((valstrArray[j].wMeasure>0)&&(valstrArray[j].bStatus>0))
                                     {
-                                        downSpeedCount ++;
+                                        validCount ++;
                                     }
 
                                     if (y!=y)
@@ -2220,10 +2220,10 @@ namespace Scanner
                             if (currentSpeedInThread != 0)
                                 if (currentSpeedInThread <= 0.5)
                                 {
-                                    if (bcvbcvb <= 2)
+                                    if (slowReadCount <= 2)
                                         if (dwMeasureReady > 0)
                                        {
-                                               bcvbcvb++;
+                                               slowReadCount++;
                                             }
                                 }
                         }
@@ -2245,19 +2245,19 @@ namespace Scanner
             else
             {
 
-                Core.Profiles.Profile kkkk = new Core.Profiles.Profile();
-                kkkk.setCapacity(UInt32.MaxValue);
-                kkkk.PrepareSave();
+                Core.Profiles.Profile fileProfile = new Core.Profiles.Profile();
+                fileProfile.setCapacity(UInt32.MaxValue);
+                fileProfile.PrepareSave();
 
 
-                Monitor.Enter(kkkk); 
+                Monitor.Enter(fileProfile); 
                 try
                 {
                 }
                 finally
                 {
 
-                    Monitor.Exit(kkkk);
+                    Monitor.Exit(fileProfile);
 
                 }
 
@@ -2295,8 +2295,8 @@ namespace Scanner
 
 
                     UInt32 dwMeasureReady = 0;
-                    UInt32 cas0 = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref cas0);
+                    UInt32 errorCount = 0;
+                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2305,18 +2305,18 @@ namespace Scanner
 
 
                     speedInThread += dwMeasureReady;
-                    speedInThreadR += downSpeedCount;
+                    speedInThreadR += validCount;
 
                     if (ticks2 - ticks1 > 10000000)
                     {
 
-                        Int64 fff = ticks2 - ticks1;
-                        currentSpeedInThread = (float)speedInThread / (float)fff * 10000;
+                        Int64 elapsed = ticks2 - ticks1;
+                        currentSpeedInThread = (float)speedInThread / (float)elapsed * 10000;
 
                         if (speedInThreadR != 0)
                         {
 
-                            currentRealSpeedInThread = (float)speedInThreadR / (float)fff * 10000;
+                            currentRealSpeedInThread = (float)speedInThreadR / (float)elapsed * 10000;
 
                         }
 
@@ -2365,7 +2365,7 @@ namespace Scanner
                     else
                     {
 
-                        Marshal.Copy(lpHandle1, sucka, 0, 9000);
+                        Marshal.Copy(lpHandle1, streamBytes, 0, 9000);
 
 
 
@@ -2375,34 +2375,34 @@ namespace Scanner
 
 
 
-                        downSpeedCount = 0;
+                        validCount = 0;
 
                         for (int i = 0; i < (int)dwMeasureReady; i++)
                         {
 
                         
 
-                            Marshal.Copy(sucka, i * 3, lpHandle, 3);
+                            Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
                         
 
                             valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                         
-                            float yyy = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
+                            float distance = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
 
 
-                            kkkk.AddPoint(new Point2D((float)kkkk.points.Count, yyy, 0));
+                            fileProfile.AddPoint(new Point2D((float)fileProfile.points.Count, distance, 0));
 
                             if (this.isIntTriggerMode == false)
                             {
                                 if (i == 0)
                                 {
-                                    if (yyy == yyy)
+                                    if (distance == distance)
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(yyy, new EventArgs());
+                                        this.sensorMeasureThread(distance, new EventArgs());
 
                                     }
 
@@ -2413,11 +2413,11 @@ namespace Scanner
                            {
                                 if ((i.ToString().Contains("0") || i.ToString().Contains("5")))
                                 {
-                                    if (yyy == yyy)
+                                    if (distance == distance)
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(yyy, new EventArgs());
+                                        this.sensorMeasureThread(distance, new EventArgs());
 
                                     }
                                 }
@@ -2429,7 +2429,7 @@ namespace Scanner
 
                         }
 
-                        kkkk.SaveSpecial();
+                        fileProfile.SaveSpecial();
 
 
 
@@ -2442,10 +2442,10 @@ namespace Scanner
                         if (currentSpeedInThread != 0)
                             if (currentSpeedInThread <= 0.5)
                             {
-                                if (bcvbcvb <= 2)
+                                if (slowReadCount <= 2)
                                     if (dwMeasureReady > 0)
                                     {
-                                        bcvbcvb++;
+                                        slowReadCount++;
                                     }
                             }
                     }
@@ -2546,8 +2546,8 @@ namespace Scanner
 
                 if (ticks2 - ticks1 > 10000000)
                 {
-                    Int64 fff = ticks2 - ticks1;
-                    currentSpeedInThread = speedInThread * (float)10000000 / fff;
+                    Int64 elapsed = ticks2 - ticks1;
+                    currentSpeedInThread = speedInThread * (float)10000000 / elapsed;
                     if (this.sensorMeasureThreadTime != null)
                     {
 
