@@ -170,19 +170,19 @@ namespace Scanner
         }
 
         public delegate void ScanReady(EventArgs e);
-        private ScanReady ar;
+        private ScanReady scanReadyHandler;
 
         public event ScanReady scanReady
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                ar = (ScanReady)Delegate.Combine(ar, value);
+                scanReadyHandler = (ScanReady)Delegate.Combine(scanReadyHandler, value);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                ar = (ScanReady)Delegate.Remove(ar, value);
+                scanReadyHandler = (ScanReady)Delegate.Remove(scanReadyHandler, value);
             }
         }
 
@@ -197,12 +197,12 @@ namespace Scanner
 
             ushort up = 0;
             uint itter = 0;
-            uint itter2 = 0;
-            uint itterK = 0;
+            uint failures = 0;
+            uint restarts = 0;
             p1 = new Core.Profiles.Profile();
             p2 = new Core.Profiles.Profile();
 
-            bool flag = true;
+            bool toFirst = true;
 
             RF65x_StopStream(RF650.Instance.hRF65x, address);
             System.Threading.Thread.Sleep(200);
@@ -218,34 +218,34 @@ namespace Scanner
                 {
                     if (RF65x_GetStreamMeasure(RF650.Instance.hRF65x, ref up) == true)
                     {
-                        if (flag)
+                        if (toFirst)
                             p1.AddPoint(new Core.Structure.Point2D(p1.points.Count * 0.025f, (float)(RF650.Instance.ha.wDeviceRange * (float)up / 8192), 0));
                         else
                             p2.AddPoint(new Core.Structure.Point2D(p2.points.Count * 0.025f, (float)(RF650.Instance.ha.wDeviceRange * (float)up / 8192), 0));
 
-                        flag = !flag;
+                        toFirst = !toFirst;
                     }
                     else
                     {
-                        if (flag)
+                        if (toFirst)
                             p1.AddPoint(new Core.Structure.Point2D(p1.points.Count * 0.025f, 0, 0));
                         else
                             p2.AddPoint(new Core.Structure.Point2D(p2.points.Count * 0.025f, 0, 0));
 
-                        flag = !flag;
-                        itter2++;
+                        toFirst = !toFirst;
+                        failures++;
                     }
 
                     itter++;
                     if (itter >= 100000) isMeasureThread = false;
-                    if (itter2 > 5)
+                    if (failures > 5)
                     {
                         RF65x_StopStream(RF650.Instance.hRF65x, address);
                         RF65x_StartStream(RF650.Instance.hRF65x, address);
-                        itter2 = 0;
-                        itterK++;
+                        failures = 0;
+                        restarts++;
                     }
-                    if (itterK > 3) isMeasureThread = false;
+                    if (restarts > 3) isMeasureThread = false;
                 }
                 RF65x_StopStream(RF650.Instance.hRF65x, address);
             }
@@ -259,7 +259,7 @@ namespace Scanner
             
             RF650.Instance.moveBack();
 
-            if (ar != null) ar.Invoke(new EventArgs());
+            if (scanReadyHandler != null) scanReadyHandler.Invoke(new EventArgs());
         }
 
         public void removePipka()
