@@ -294,7 +294,7 @@ namespace Scanner.Collection
                     tmpFile = ioDSF.Instance.createTmpFile();
                 }
                 uint length = 32000;
-                var aa = new byte[length];
+                var buffer = new byte[length];
 
                 uint filled;
 
@@ -315,21 +315,21 @@ namespace Scanner.Collection
                         flag = true;
                     }
 
-                    bool bb = Scanner.Instance.readScanData(aa, length, out filled);
-                    if (!bb)
+                    bool read = Scanner.Instance.readScanData(buffer, length, out filled);
+                    if (!read)
                     {
                         flag = true;
                     }
-                    if (bb)
+                    if (read)
                     {
                         currentReceivedData += filled;
                     }
 
-                    if (bb && tmpFile != null)
+                    if (read && tmpFile != null)
                     {
                         lock (tmpFile)
                         {
-                            ioDSF.Instance.appendDataToFile(tmpFile, filled, aa);
+                            ioDSF.Instance.appendDataToFile(tmpFile, filled, buffer);
                             total += filled;
                         }
                     }
@@ -548,10 +548,10 @@ namespace Scanner.Collection
                 }
                 if (typeLoading == "Visualize")
                 {
-                    bool tflg = false;
+                    bool switchedToTcp = false;
                     if (sensor.socket == 0)
                     {
-                        tflg = true;
+                        switchedToTcp = true;
                         sensor.DisconnectUDP();
                         sensor.Connect();
                     }
@@ -568,7 +568,7 @@ namespace Scanner.Collection
                         }
                         Thread.Sleep((int)(1000 / loadingParameter));
                     }
-                    if (tflg)
+                    if (switchedToTcp)
                     {
                         sensor.Disconnect();
                         sensor.ConnectUDP();
@@ -704,10 +704,10 @@ namespace Scanner.Collection
                 }
                 if (typeLoading == "Visualize")
                 {
-                    bool tflg = false;
+                    bool switchedToTcp = false;
                     if(sensor.socket == 0)
                     {
-                        tflg = true;
+                        switchedToTcp = true;
                         sensor.DisconnectUDP();
                         sensor.Connect();
                     }
@@ -724,7 +724,7 @@ namespace Scanner.Collection
                         }
                         Thread.Sleep((int)(1000 / loadingParameter));
                     }
-                    if (tflg)
+                    if (switchedToTcp)
                     {
                         sensor.Disconnect();
                         sensor.ConnectUDP();
@@ -748,12 +748,12 @@ namespace Scanner.Collection
                 else if (typeLoading == "Group")
                 {
                     int k = 0;
-                    bool flg1=false,flg2=false;
+                    bool switchedToUdp=false,wasConnected=false;
                     
                     if (sensor.socket_UDP == 0)
                     {
-                        flg1 = true;
-                        flg2 = sensor.connected;
+                        switchedToUdp = true;
+                        wasConnected = sensor.connected;
                         sensor.Disconnect();
                         sensor.ConnectUDP();
                     }
@@ -795,10 +795,10 @@ namespace Scanner.Collection
                             }
                         }
                     }
-                    if (flg1)
+                    if (switchedToUdp)
                     {
                         sensor.DisconnectUDP();
-                        if (flg2)
+                        if (wasConnected)
                         {
                             sensor.Connect();
                         }
