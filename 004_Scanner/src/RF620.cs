@@ -43,7 +43,7 @@ namespace Scanner
             try
             {
                  UDP_DEVINFOBLOCK_PC dev = (UDP_DEVINFOBLOCK_PC)Marshal.PtrToStructure(lp, typeof(UDP_DEVINFOBLOCK_PC));
-            }catch(Exception e){}
+            }catch(Exception){}
             UInt32 sock = RF620_UDP_Connect(6003);
             IntPtr buffer = Marshal.AllocHGlobal(2 * 4096);
             float[] data = new float[2048];
@@ -441,7 +441,7 @@ namespace Scanner
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { }
             return (UInt32)sensors.Count;
         }
         

@@ -258,7 +258,7 @@ namespace Scanner
                 }
                 return bytesHello;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return new RFS3_HELLO();
             }
@@ -280,7 +280,7 @@ namespace Scanner
                     return Scanner.RFS3_Driver_Disconnect(ptr);
                 else return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }

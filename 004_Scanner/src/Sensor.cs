@@ -1347,7 +1347,7 @@ namespace Scanner
 
                 return true;
             }
-            catch (Exception dd)
+            catch (Exception)
             {
                 return false;
             }
@@ -1516,7 +1516,7 @@ namespace Scanner
                         }
 
                     }
-                    catch (System.ExecutionEngineException gg)
+                    catch (System.ExecutionEngineException)
                     {
                         par.value = 0;
                     }
@@ -1543,12 +1543,12 @@ namespace Scanner
 
                 return true;
             }
-            catch (System.ExecutionEngineException dd)
+            catch (System.ExecutionEngineException)
             {
                 return false;
             }
 
-            catch (Exception d)
+            catch (Exception)
             {
                 return false;
 
@@ -1849,7 +1849,7 @@ namespace Scanner
                         RF60x_ClosePort(hRF60x);
 
                     }
-                    catch (Exception ff)
+                    catch (Exception)
                     {
                         this.isConnected = false;
                         RF60x_ClosePort(hRF60x);
@@ -1862,7 +1862,7 @@ namespace Scanner
                 }
                  RF60x_ClosePort(hRF60x);
             }
-            catch (Exception gg)
+            catch (Exception)
             {
 
             }
@@ -1887,7 +1887,7 @@ namespace Scanner
                 return x;
 
             }
-            catch (Exception ff)
+            catch (Exception)
             {
             }
 
@@ -2501,7 +2501,7 @@ namespace Scanner
                     profile.Clear();
                 }
             }
-            catch (Exception kk)
+            catch (Exception)
             {
 
             }
