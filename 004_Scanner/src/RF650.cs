@@ -360,8 +360,7 @@ namespace Scanner
 
         public bool writeSettings()
         {
-            IntPtr hIsContL = new IntPtr();
-            hIsContL = Marshal.AllocHGlobal(1);
+            IntPtr hIsContL = Marshal.AllocHGlobal(1);
             Marshal.WriteByte(hIsContL, 0);
 
             uint lpdwValue = (uint)(0xC);

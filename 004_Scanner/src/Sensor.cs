@@ -617,7 +617,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            bool b = RF60x_ReadCustomParameter(hRF60x, address, Convert.ToByte(0x17),Convert.ToByte(2), ref val);
+            bool b = RF60x_ReadCustomParameter(hRF60x, address, 0x17, 2, ref val);
 
             if (!b)
             {
@@ -1280,7 +1280,6 @@ namespace Scanner
                         UInt16 y = (UInt16)value;//0
 
                         IntPtr ptr;
-                        ptr = new IntPtr();
 
 
 
@@ -1317,7 +1316,6 @@ namespace Scanner
 
 
                     IntPtr ptr2;
-                    ptr2 = new IntPtr();
 
 
 
@@ -1361,7 +1359,6 @@ namespace Scanner
         public bool writeParameterUshort(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
@@ -1389,7 +1386,6 @@ namespace Scanner
         public bool writeParameterUInt16(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             UInt16 z;
@@ -1418,7 +1414,6 @@ namespace Scanner
         public bool writeParameterUInt32(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             UInt32 z;
@@ -1441,7 +1436,6 @@ namespace Scanner
         public bool writeParameterInt(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             int z;
@@ -1468,7 +1462,6 @@ namespace Scanner
         public bool writeParameterBool(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
@@ -2008,7 +2001,6 @@ namespace Scanner
                     }
 
                     IntPtr lpHandle1;
-                    lpHandle1 = new IntPtr();
                     lpHandle1 = Marshal.AllocHGlobal(9000);
 
 
@@ -2104,7 +2096,6 @@ namespace Scanner
 
 
                                 IntPtr lpHandle;
-                                lpHandle = new IntPtr();
                                 lpHandle = Marshal.AllocHGlobal(3);
 
                                 int i, j;
@@ -2151,7 +2142,6 @@ namespace Scanner
                         {
 
                             IntPtr lpHandle;
-                            lpHandle = new IntPtr();
                             lpHandle = Marshal.AllocHGlobal(3);
 
                             int i, j;
@@ -2288,7 +2278,6 @@ namespace Scanner
                     }
 
                     IntPtr lpHandle1;
-                    lpHandle1 = new IntPtr();
                     lpHandle1 = Marshal.AllocHGlobal(9000);
 
 
@@ -2370,7 +2359,6 @@ namespace Scanner
 
 
                         IntPtr lpHandle;
-                        lpHandle = new IntPtr();
                         lpHandle = Marshal.AllocHGlobal(3);
 
 
