@@ -118,14 +118,14 @@ namespace Scanner
             Marshal.FreeHGlobal(p);
             parameters.level = paramArr[0];
             parameters.integration = paramArr[2];
-            parameters.integration <<= (byte)0x8;
+            parameters.integration <<= 0x8;
             parameters.integration |= paramArr[1];
             parameters.integration &= 65535;
             parameters.leftBorder = paramArr[5];
             parameters.widthWindow = paramArr[6];
             parameters.upBorder = paramArr[7];
             parameters.heightWindow = paramArr[8];
-            parameters.angle = (short)((int)(paramArr[11] << 0x8) | (int)paramArr[10]);
+            parameters.angle = (short)(paramArr[11] << 0x8 | paramArr[10]);
             if ((paramArr[12] & 1) == 1)
             {
                 parameters.ResultSyncEnable = true;
@@ -197,7 +197,7 @@ namespace Scanner
             parameters.EditUDPIP3 = paramArr[26];
             parameters.EditUDPPort = (ushort)(paramArr[31] << 8 | paramArr[30]);
             parameters.ComboBoxUDPFrequency = paramArr[32];
-            parameters.fCurrAngle = (float)(parameters.angle * 60) / 32767f;
+            parameters.fCurrAngle = parameters.angle * 60 / 32767f;
             return true;
         }
 

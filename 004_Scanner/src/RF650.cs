@@ -219,9 +219,9 @@ namespace Scanner
                     if (RF65x_GetStreamMeasure(RF650.Instance.hRF65x, ref up) == true)
                     {
                         if (toFirst)
-                            p1.AddPoint(new Core.Structure.Point2D(p1.points.Count * 0.025f, (float)(RF650.Instance.ha.wDeviceRange * (float)up / 8192), 0));
+                            p1.AddPoint(new Core.Structure.Point2D(p1.points.Count * 0.025f, RF650.Instance.ha.wDeviceRange * (float)up / 8192, 0));
                         else
-                            p2.AddPoint(new Core.Structure.Point2D(p2.points.Count * 0.025f, (float)(RF650.Instance.ha.wDeviceRange * (float)up / 8192), 0));
+                            p2.AddPoint(new Core.Structure.Point2D(p2.points.Count * 0.025f, RF650.Instance.ha.wDeviceRange * (float)up / 8192, 0));
 
                         toFirst = !toFirst;
                     }
@@ -363,7 +363,7 @@ namespace Scanner
             IntPtr hIsContL = Marshal.AllocHGlobal(1);
             Marshal.WriteByte(hIsContL, 0);
 
-            uint lpdwValue = (uint)(0xC);
+            uint lpdwValue = 0xC;
             RF65x_WriteParameter(RF650.Instance.hRF65x, address, 262, lpdwValue);
             int isContL = hIsContL.ToInt32();
             Marshal.FreeHGlobal(hIsContL);

@@ -2109,7 +2109,7 @@ namespace Scanner
                                     Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
                                     Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
-                                    sum += ha.wDeviceSerial * (float)value.wMeasure / (float)16384;
+                                    sum += ha.wDeviceSerial * (float)value.wMeasure / 16384f;
                                 
 
                                     if ((value.wMeasure>0)&&(value.bStatus>0))
@@ -2123,7 +2123,7 @@ namespace Scanner
                                         if (this.sensorMeasureThread != null)
                                         {
 
-                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / (float)16384, new EventArgs());
+                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / 16384f, new EventArgs());
 
                                         }
                                     }
@@ -2171,7 +2171,7 @@ namespace Scanner
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384, new EventArgs());
+                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f, new EventArgs());
 
                                     }
                                 }
@@ -2190,7 +2190,7 @@ namespace Scanner
                                 {
                                     
                                     float y;
-                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / (float)16384;
+                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / 16384f;
 
                                     if ((valstrArray[j].wMeasure>0)&&(valstrArray[j].bStatus>0))
                                     {
@@ -2377,7 +2377,7 @@ namespace Scanner
 
 
                         
-                            float distance = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
+                            float distance = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f;
 
 
                             fileProfile.AddPoint(new Point2D((float)fileProfile.points.Count, distance, 0));
@@ -2535,7 +2535,7 @@ namespace Scanner
                 if (ticks2 - ticks1 > 10000000)
                 {
                     Int64 elapsed = ticks2 - ticks1;
-                    currentSpeedInThread = speedInThread * (float)10000000 / elapsed;
+                    currentSpeedInThread = speedInThread * 10000000f / elapsed;
                     if (this.sensorMeasureThreadTime != null)
                     {
 
@@ -2554,7 +2554,7 @@ namespace Scanner
 
 
 
-                val1 = (float)ha.wDeviceSerial * (float)vall / (float)16384;
+                val1 = ha.wDeviceSerial * (float)vall / 16384f;
 
 
 
