@@ -2000,13 +2000,13 @@ namespace Scanner
                         speedcounter = 0;
                     }
 
-                    IntPtr lpHandle1;
-                    lpHandle1 = Marshal.AllocHGlobal(9000);
+                    IntPtr measuresBuffer;
+                    measuresBuffer = Marshal.AllocHGlobal(9000);
 
 
                     UInt32 dwMeasureReady = 0;
                     UInt32 errorCount = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref errorCount);
+                    RF60x_GetStreamMeasures(hRF60x, measuresBuffer, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2076,7 +2076,7 @@ namespace Scanner
                     {
 
 
-                        Marshal.Copy(lpHandle1, streamBytes, 0, 9000);
+                        Marshal.Copy(measuresBuffer, streamBytes, 0, 9000);
 
 
 
@@ -2095,8 +2095,8 @@ namespace Scanner
 
 
 
-                                IntPtr lpHandle;
-                                lpHandle = Marshal.AllocHGlobal(3);
+                                IntPtr valueBuffer;
+                                valueBuffer = Marshal.AllocHGlobal(3);
 
                                 int i, j;
                                 i = 0;
@@ -2106,8 +2106,8 @@ namespace Scanner
                                 for (i = 0; i < (int)dwMeasureReady; i++)
                                 {
 
-                                    Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
-                                    Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                                    Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
+                                    Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
                                     sum += ha.wDeviceSerial * (float)value.wMeasure / 16384f;
                                 
@@ -2132,7 +2132,7 @@ namespace Scanner
                                 sum = sum / (float)j; //midval
 
 
-                                Marshal.FreeHGlobal(lpHandle);
+                                Marshal.FreeHGlobal(valueBuffer);
                             }
 
 
@@ -2141,8 +2141,8 @@ namespace Scanner
                         else
                         {
 
-                            IntPtr lpHandle;
-                            lpHandle = Marshal.AllocHGlobal(3);
+                            IntPtr valueBuffer;
+                            valueBuffer = Marshal.AllocHGlobal(3);
 
                             int i, j;
                             i = 0;
@@ -2153,8 +2153,8 @@ namespace Scanner
                             for (i = 0; i < (int)dwMeasureReady; i++)
                             {
 
-                                Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
-                                valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                                Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
+                                valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                                 if ((valstrArray[i].wMeasure>0)&&(valstrArray[i].bStatus>0))
@@ -2177,7 +2177,7 @@ namespace Scanner
                                 }
 
                             }
-                            Marshal.FreeHGlobal(lpHandle);
+                            Marshal.FreeHGlobal(valueBuffer);
 
                             
 
@@ -2219,7 +2219,7 @@ namespace Scanner
                         }
                     }
 
-                    Marshal.FreeHGlobal(lpHandle1);
+                    Marshal.FreeHGlobal(measuresBuffer);
 
                 }
 
@@ -2277,15 +2277,15 @@ namespace Scanner
                         speedcounter = 0;
                     }
 
-                    IntPtr lpHandle1;
-                    lpHandle1 = Marshal.AllocHGlobal(9000);
+                    IntPtr measuresBuffer;
+                    measuresBuffer = Marshal.AllocHGlobal(9000);
 
 
 
 
                     UInt32 dwMeasureReady = 0;
                     UInt32 errorCount = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref errorCount);
+                    RF60x_GetStreamMeasures(hRF60x, measuresBuffer, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2354,12 +2354,12 @@ namespace Scanner
                     else
                     {
 
-                        Marshal.Copy(lpHandle1, streamBytes, 0, 9000);
+                        Marshal.Copy(measuresBuffer, streamBytes, 0, 9000);
 
 
 
-                        IntPtr lpHandle;
-                        lpHandle = Marshal.AllocHGlobal(3);
+                        IntPtr valueBuffer;
+                        valueBuffer = Marshal.AllocHGlobal(3);
 
 
 
@@ -2370,10 +2370,10 @@ namespace Scanner
 
                         
 
-                            Marshal.Copy(streamBytes, i * 3, lpHandle, 3);
+                            Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
                         
 
-                            valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                            valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                         
@@ -2424,7 +2424,7 @@ namespace Scanner
 
 
 
-                        Marshal.FreeHGlobal(lpHandle);
+                        Marshal.FreeHGlobal(valueBuffer);
 
 
                         if (currentSpeedInThread != 0)
@@ -2438,7 +2438,7 @@ namespace Scanner
                             }
                     }
 
-                    Marshal.FreeHGlobal(lpHandle1);
+                    Marshal.FreeHGlobal(measuresBuffer);
 
 
 
