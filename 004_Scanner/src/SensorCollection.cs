@@ -112,7 +112,7 @@ namespace Scanner
             }
             if (opened)
             {
-                Sensor.RF60x_UDP_PACKET rf602 = new Sensor.RF60x_UDP_PACKET();
+                Sensor.RF60x_UDP_PACKET packet = new Sensor.RF60x_UDP_PACKET();
                 int failures = 0;
                 byte[] bytes = new byte[504];
                 long it1 = 0;
@@ -149,18 +149,18 @@ namespace Scanner
                 {
                     try
                     {
-                        bool received = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref rf602);
+                        bool received = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref packet);
                         if (received)
                         {
                             if (this.sensorID == 0)
                             {
-                                this.sensorID = rf602.wDeviceSerial;
+                                this.sensorID = packet.wDeviceSerial;
                                 if (sensorMeasureThreadSN != null)
                                 {
-                                    this.sensorMeasureThreadSN.Invoke(this.sensorID, rf602.wDeviceMeasureRange, new EventArgs());
+                                    this.sensorMeasureThreadSN.Invoke(this.sensorID, packet.wDeviceMeasureRange, new EventArgs());
                                 }
                             }
-                            if ((this.sensorID != 0) && (this.sensorID != rf602.wDeviceSerial))
+                            if ((this.sensorID != 0) && (this.sensorID != packet.wDeviceSerial))
                             {
                                 continue;
                             }
@@ -168,7 +168,7 @@ namespace Scanner
                             {
                                 if (sensorMeasureThreadSN != null)
                                 {
-                                    this.sensorMeasureThreadSN.Invoke(0, rf602.wDeviceMeasureRange, new EventArgs());
+                                    this.sensorMeasureThreadSN.Invoke(0, packet.wDeviceMeasureRange, new EventArgs());
                                 }
                                 first = false;
                             }
@@ -218,12 +218,12 @@ namespace Scanner
                                 goodpointsTotal = 0;
                                 it1 = it2;
                             }
-                            this.baseDistance = rf602.wDeviceBaseDistance;
-                            this.measurementRange = rf602.wDeviceMeasureRange;
+                            this.baseDistance = packet.wDeviceBaseDistance;
+                            this.measurementRange = packet.wDeviceMeasureRange;
                             ptr1 = Marshal.AllocHGlobal(3);
                             for (int k = 0; k < 504; k++)
                             {
-                                bytes[k] = rf602.rf60xValArrayB[k];
+                                bytes[k] = packet.rf60xValArrayB[k];
                             }
                             goodpoints = 0;
                             for (int k = 0; k < 504 / 3; k++)
@@ -241,7 +241,7 @@ namespace Scanner
                                             if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
-                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                                 }
                                         }
                                         else
@@ -249,7 +249,7 @@ namespace Scanner
                                             if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
-                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                                 }
                                         }
                                     }
@@ -258,7 +258,7 @@ namespace Scanner
                                         if (k == 0)
                                             if (sensorMeasureThread != null)
                                             {
-                                                this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                             }
                                     }
                                 }
@@ -267,12 +267,12 @@ namespace Scanner
                                     if (k == 0)
                                         if (this.sensorMeasureThread != null)
                                         {
-                                            this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                            this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                         }
                                 }
                                 if (isWriteThread)
                                 {
-                                    profile.AddPoint(new Point2D(profile.points.Count, ((float)value.wMeasure) * (rf602.wDeviceMeasureRange) / 16384.0f, 0));
+                                    profile.AddPoint(new Point2D(profile.points.Count, ((float)value.wMeasure) * (packet.wDeviceMeasureRange) / 16384.0f, 0));
                                 }
                             }
                             Marshal.FreeHGlobal(ptr1);
