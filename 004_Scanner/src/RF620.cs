@@ -37,13 +37,13 @@ namespace Scanner
         private static extern bool RF620_CalcAngle(UInt32 bn, IntPtr fl);
         public UDP_DEVINFOBLOCK_PC devInfoBlock;
         
-        public void haha()
+        public void testUDP()
         {
             IntPtr lp = RF_Search(620, 2000);
             try
             {
                  UDP_DEVINFOBLOCK_PC dev = (UDP_DEVINFOBLOCK_PC)Marshal.PtrToStructure(lp, typeof(UDP_DEVINFOBLOCK_PC));
-            }catch(Exception e){}
+            }catch(Exception){}
             UInt32 sock = RF620_UDP_Connect(6003);
             IntPtr buffer = Marshal.AllocHGlobal(2 * 4096);
             float[] data = new float[2048];
@@ -118,14 +118,14 @@ namespace Scanner
             Marshal.FreeHGlobal(p);
             parameters.level = paramArr[0];
             parameters.integration = paramArr[2];
-            parameters.integration <<= (byte)0x8;
+            parameters.integration <<= 0x8;
             parameters.integration |= paramArr[1];
             parameters.integration &= 65535;
             parameters.leftBorder = paramArr[5];
             parameters.widthWindow = paramArr[6];
             parameters.upBorder = paramArr[7];
             parameters.heightWindow = paramArr[8];
-            parameters.angle = (short)((int)(paramArr[11] << 0x8) | (int)paramArr[10]);
+            parameters.angle = (short)(paramArr[11] << 0x8 | paramArr[10]);
             if ((paramArr[12] & 1) == 1)
             {
                 parameters.ResultSyncEnable = true;
@@ -197,7 +197,7 @@ namespace Scanner
             parameters.EditUDPIP3 = paramArr[26];
             parameters.EditUDPPort = (ushort)(paramArr[31] << 8 | paramArr[30]);
             parameters.ComboBoxUDPFrequency = paramArr[32];
-            parameters.fCurrAngle = (float)(parameters.angle * 60) / 32767f;
+            parameters.fCurrAngle = parameters.angle * 60 / 32767f;
             return true;
         }
 
@@ -355,7 +355,7 @@ namespace Scanner
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr RF_Search(UInt16 b1, UInt16 b2);
 
-        private static volatile RF620Collection scanner = null;
+        private static volatile RF620Collection instance = null;
         private static object sync = new Object();
         
         public List<RF620> sensors = new List<RF620>();
@@ -368,18 +368,18 @@ namespace Scanner
         {
             get
             {
-                if (scanner == null)
+                if (instance == null)
                 {
                     lock (sync)
                     {
-                        if (scanner == null)
+                        if (instance == null)
                         {
-                            scanner = new RF620Collection();
+                            instance = new RF620Collection();
                         }
                     }
                 }
 
-                return scanner;
+                return instance;
             }
         }
                 
@@ -441,7 +441,7 @@ namespace Scanner
                     }
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { }
             return (UInt32)sensors.Count;
         }
         
@@ -624,97 +624,3 @@ namespace Scanner
         }
     };
 };
-
-namespace Scanner.UC620
-{
-public class UCRF620SettingsForm : System.Windows.Forms.Form
-	{
-		private System.ComponentModel.IContainer components;
-		private RFProfiler_UC.UCRF620Settings ucrF620Settings1;
-
-		public UCRF620SettingsForm(RF620 sensor)
-		{
-			InitializeComponent();
-			if (sensor.socket == 0)
-			{
-				sensor.Connect();
-				isConnectedBefore = false;
-			}
-			ucrF620Settings1.setScanner(sensor);
-		}
-
-        void closeForm(object sender, FormClosingEventArgs e)
-        {
-            if (!isConnectedBefore)
-            {
-               ucrF620Settings1.getScanner().Disconnect();
-            }
-        }
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && (components != null))
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
-
-		private void InitializeComponent()
-		{
-			this.ucrF620Settings1 = new RFProfiler_UC.UCRF620Settings();
-			this.SuspendLayout();
-			FormClosing += closeForm;
-			// 
-			// ucrF620Settings1
-			// 
-			this.ucrF620Settings1.AutoSize = true;
-			this.ucrF620Settings1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.ucrF620Settings1.Location = new System.Drawing.Point(0, 0);
-			this.ucrF620Settings1.MaximumSize = new System.Drawing.Size(0, 2500);
-			this.ucrF620Settings1.MinimumSize = new System.Drawing.Size(0, 570);
-			this.ucrF620Settings1.Name = "ucrF620Settings1";
-			this.ucrF620Settings1.Size = new System.Drawing.Size(403, 593);
-			this.ucrF620Settings1.TabIndex = 0;
-			// 
-			// UCRF620SettingsForm
-			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size(403, 593);
-			this.Controls.Add(this.ucrF620Settings1);
-			this.Name = "UCRF620SettingsForm";
-			this.Text = "UCRF620SettingsForm";
-			this.ResumeLayout(false);
-			this.PerformLayout();
-		}
-		private readonly bool isConnectedBefore = true;
-	}
-}
-namespace Scanner
-{
-    public class ScannerSettings
-    {
-        public byte bInfoSystem;
-        public int dwHardwareVersion;
-        public int dwSoftwareVersion;
-        public float fSensorBase;
-        public float fSensorRange;
-        public float fWorkAreaHeight;
-        public int wSerial;
-        public float AverageValue = 1f;
-        public int Divider = 6;
-        public float XSpeed = 15f;
-        public float YSpeed = 5f;
-        public float dxStep = 0.05f;
-        public float dyStep = 0.1f;
-        public float fWorkAreaWidth = 0.01f;
-        public string ipAddr = "203.0.113.104";
-        public float maxZ = 99f;
-        public float minStepX = 0.01f;
-        public float minStepY = 0.01f;
-        public float minZ = 1f;
-        public float xDistance = 100f;
-        public float yDistance = 110f;
-    }
-}

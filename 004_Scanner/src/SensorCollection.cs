@@ -10,7 +10,7 @@ namespace Scanner
 {
     public class SensorCollection
     {
-        private static volatile SensorCollection sensors;
+        private static volatile SensorCollection instance;
         private static readonly object sync = new object();
 
         public Thread dicoverThread;
@@ -68,14 +68,14 @@ namespace Scanner
         {
             get 
             {
-                if (sensors == null) {
+                if (instance == null) {
                     lock (sync) {
-                        if (sensors == null) {
-                            sensors = new SensorCollection();
+                        if (instance == null) {
+                            instance = new SensorCollection();
                         }
                     }
                 }
-                return sensors;
+                return instance;
             }
         }
         public Sensor getSensor(string num)
@@ -100,20 +100,20 @@ namespace Scanner
         [STAThread]
         public unsafe void scanEthernetMeasureThread()
         {
-            bool gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
-            if (!gwrt)
+            bool opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+            if (!opened)
             {
                 System.Threading.Thread.Sleep(10);
-                gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+                opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
             }
-            if (!gwrt)
+            if (!opened)
             {
-                gwrt = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
+                opened = Sensor.RF60x_Ethernet_OpenPort(ref lp60xEth);
             }
-            if (gwrt)
+            if (opened)
             {
-                Sensor.RF60x_UDP_PACKET rf602 = new Sensor.RF60x_UDP_PACKET();
-                int jogt = 0;
+                Sensor.RF60x_UDP_PACKET packet = new Sensor.RF60x_UDP_PACKET();
+                int failures = 0;
                 byte[] bytes = new byte[504];
                 long it1 = 0;
                 long it2 = 0;
@@ -133,7 +133,7 @@ namespace Scanner
                     }
                 }
                 uint bytesCounter=0;
-                uint port = 0;
+                uint goodpointsTotal = 0;
                 float res;
                 float speed;
                 uint goodpoints = 0;
@@ -149,18 +149,18 @@ namespace Scanner
                 {
                     try
                     {
-                        bool ge60Msr = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref rf602);
-                        if (ge60Msr)
+                        bool received = Sensor.RF603_Ethernet_GetStreamMeasure(lp60xEth, ref packet);
+                        if (received)
                         {
                             if (this.sensorID == 0)
                             {
-                                this.sensorID = rf602.wDeviceSerial;
+                                this.sensorID = packet.wDeviceSerial;
                                 if (sensorMeasureThreadSN != null)
                                 {
-                                    this.sensorMeasureThreadSN.Invoke(this.sensorID, rf602.wDeviceMeasureRange, new EventArgs());
+                                    this.sensorMeasureThreadSN.Invoke(this.sensorID, packet.wDeviceMeasureRange, new EventArgs());
                                 }
                             }
-                            if ((this.sensorID != 0) && (this.sensorID != rf602.wDeviceSerial))
+                            if ((this.sensorID != 0) && (this.sensorID != packet.wDeviceSerial))
                             {
                                 continue;
                             }
@@ -168,7 +168,7 @@ namespace Scanner
                             {
                                 if (sensorMeasureThreadSN != null)
                                 {
-                                    this.sensorMeasureThreadSN.Invoke(0, rf602.wDeviceMeasureRange, new EventArgs());
+                                    this.sensorMeasureThreadSN.Invoke(0, packet.wDeviceMeasureRange, new EventArgs());
                                 }
                                 first = false;
                             }
@@ -181,12 +181,12 @@ namespace Scanner
                             DateTime dt2 = DateTime.Now;
                             it2 = dt2.ToFileTimeUtc();
                             bytesCounter += 504 / 3;
-                            port += goodpoints;
+                            goodpointsTotal += goodpoints;
                             // таймер 1с
                             if ((it2 - it1) > 10 * 1000 * 1000)
                             {
                                 speed = (bytesCounter / (float)(it2 - it1)) * 10000;
-                                res = (port / (float)(it2 - it1)) * 10000;
+                                res = (goodpointsTotal / (float)(it2 - it1)) * 10000;
                                 if (sensorMeasureThreadTime != null)
                                 {
                                     this.sensorMeasureThreadTime.Invoke(speed, new EventArgs());
@@ -215,20 +215,20 @@ namespace Scanner
                                     }
                                 }
                                 bytesCounter = 0;
-                                port = 0;
+                                goodpointsTotal = 0;
                                 it1 = it2;
                             }
-                            this.baseDistance = rf602.wDeviceBaseDistance;
-                            this.measurementRange = rf602.wDeviceMeasureRange;
+                            this.baseDistance = packet.wDeviceBaseDistance;
+                            this.measurementRange = packet.wDeviceMeasureRange;
                             ptr1 = Marshal.AllocHGlobal(3);
-                            for (int jourt = 0; jourt < 504; jourt++)
+                            for (int k = 0; k < 504; k++)
                             {
-                                bytes[jourt] = rf602.rf60xValArrayB[jourt];
+                                bytes[k] = packet.rf60xValArrayB[k];
                             }
                             goodpoints = 0;
-                            for (int jourt = 0; jourt < 504 / 3; jourt++)
+                            for (int k = 0; k < 504 / 3; k++)
                             {
-                                Marshal.Copy(bytes, jourt * 3, ptr1, 3);
+                                Marshal.Copy(bytes, k * 3, ptr1, 3);
                                 Sensor.RF60x_UDP_VALUE value = (Sensor.RF60x_UDP_VALUE)Marshal.PtrToStructure(ptr1, typeof(Sensor.RF60x_UDP_VALUE));
                                 if ((value.wMeasure > 0) && (value.bStatus > 0))
                                     goodpoints++;
@@ -238,41 +238,41 @@ namespace Scanner
                                     {
                                         if (was3)
                                         {
-                                            if (jourt == 0)
+                                            if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
-                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                                 }
                                         }
                                         else
                                         {
-                                            if (jourt == 0)
+                                            if (k == 0)
                                                 if (sensorMeasureThread != null)
                                                 {
-                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                    this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                                 }
                                         }
                                     }
                                     else
                                     {
-                                        if (jourt == 0)
+                                        if (k == 0)
                                             if (sensorMeasureThread != null)
                                             {
-                                                this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                                this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                             }
                                     }
                                 }
                                 else
                                 {
-                                    if (jourt == 0)
+                                    if (k == 0)
                                         if (this.sensorMeasureThread != null)
                                         {
-                                            this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (rf602.wDeviceMeasureRange) / 16384.0, new EventArgs());
+                                            this.sensorMeasureThread.Invoke(1.0 * value.wMeasure * (packet.wDeviceMeasureRange) / 16384.0, new EventArgs());
                                         }
                                 }
                                 if (isWriteThread)
                                 {
-                                    profile.AddPoint(new Point2D(profile.points.Count, ((float)value.wMeasure) * (rf602.wDeviceMeasureRange) / 16384.0f, 0));
+                                    profile.AddPoint(new Point2D(profile.points.Count, ((float)value.wMeasure) * (packet.wDeviceMeasureRange) / 16384.0f, 0));
                                 }
                             }
                             Marshal.FreeHGlobal(ptr1);
@@ -288,8 +288,8 @@ namespace Scanner
                     {
                         Marshal.FreeHGlobal(ptr1);
                         ptr1 = IntPtr.Zero;
-                        jogt++;
-                        if (jogt > 50)
+                        failures++;
+                        if (failures > 50)
                         {
                             this.isEthernetMeasureThread = false;
                         }
@@ -592,9 +592,9 @@ namespace Scanner
                 sensorDef(new EventArgs());
             }
         }
-        public void setMeasThr(bool thrbekwhbc)
+        public void setMeasThr(bool write)
         {
-            isWriteThread = thrbekwhbc;
+            isWriteThread = write;
         }
     }
 }

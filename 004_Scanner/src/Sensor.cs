@@ -288,11 +288,11 @@ namespace Scanner
 
         RF60x_Ethernet_OpenPort(ref lh);
 
-        uint eplence = RF3_TH(lh,ScanH);
+        uint result = RF3_TH(lh,ScanH);
 
         RF60x_Ethernet_ClosePort(lh);
         
-        return eplence;
+        return result;
         }
 
 
@@ -617,7 +617,7 @@ namespace Scanner
         {
             IntPtr val;
             val = new IntPtr();
-            bool b = RF60x_ReadCustomParameter(hRF60x, address, Convert.ToByte(0x17),Convert.ToByte(2), ref val);
+            bool b = RF60x_ReadCustomParameter(hRF60x, address, 0x17, 2, ref val);
 
             if (!b)
             {
@@ -1280,7 +1280,6 @@ namespace Scanner
                         UInt16 y = (UInt16)value;//0
 
                         IntPtr ptr;
-                        ptr = new IntPtr();
 
 
 
@@ -1317,7 +1316,6 @@ namespace Scanner
 
 
                     IntPtr ptr2;
-                    ptr2 = new IntPtr();
 
 
 
@@ -1347,7 +1345,7 @@ namespace Scanner
 
                 return true;
             }
-            catch (Exception dd)
+            catch (Exception)
             {
                 return false;
             }
@@ -1361,7 +1359,6 @@ namespace Scanner
         public bool writeParameterUshort(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
@@ -1389,7 +1386,6 @@ namespace Scanner
         public bool writeParameterUInt16(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             UInt16 z;
@@ -1418,7 +1414,6 @@ namespace Scanner
         public bool writeParameterUInt32(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             UInt32 z;
@@ -1441,7 +1436,6 @@ namespace Scanner
         public bool writeParameterInt(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(4);
 
             int z;
@@ -1468,7 +1462,6 @@ namespace Scanner
         public bool writeParameterBool(Parameter60x par, ref object value)
         {
             IntPtr val;
-            val = new IntPtr();
             val = Marshal.AllocHGlobal(2);
 
             UInt16 z;
@@ -1516,7 +1509,7 @@ namespace Scanner
                         }
 
                     }
-                    catch (System.ExecutionEngineException gg)
+                    catch (System.ExecutionEngineException)
                     {
                         par.value = 0;
                     }
@@ -1543,12 +1536,12 @@ namespace Scanner
 
                 return true;
             }
-            catch (System.ExecutionEngineException dd)
+            catch (System.ExecutionEngineException)
             {
                 return false;
             }
 
-            catch (Exception d)
+            catch (Exception)
             {
                 return false;
 
@@ -1707,11 +1700,11 @@ namespace Scanner
         }
 
 
-        public void setTimeOuts(long ppp_)
+        public void setTimeOuts(long timeout)
         {
             CommTimeOuts commT = new CommTimeOuts();
             GetCommTimeouts(hRF60x, ref commT);
-            commT.ReadIntervalTimeout = (uint)ppp_;
+            commT.ReadIntervalTimeout = (uint)timeout;
             if (commT.ReadIntervalTimeout == 0)
                 commT.ReadIntervalTimeout = 1;
             commT.ReadTotalTimeoutMultiplier = 2 * commT.ReadIntervalTimeout;
@@ -1849,7 +1842,7 @@ namespace Scanner
                         RF60x_ClosePort(hRF60x);
 
                     }
-                    catch (Exception ff)
+                    catch (Exception)
                     {
                         this.isConnected = false;
                         RF60x_ClosePort(hRF60x);
@@ -1862,7 +1855,7 @@ namespace Scanner
                 }
                  RF60x_ClosePort(hRF60x);
             }
-            catch (Exception gg)
+            catch (Exception)
             {
 
             }
@@ -1887,7 +1880,7 @@ namespace Scanner
                 return x;
 
             }
-            catch (Exception ff)
+            catch (Exception)
             {
             }
 
@@ -1935,9 +1928,9 @@ namespace Scanner
 
 
 
-        public void setMeasThr(bool thrbekwhbc)
+        public void setMeasThr(bool write)
         {
-            isWriteThread = thrbekwhbc;
+            isWriteThread = write;
         }
 
 
@@ -1978,9 +1971,9 @@ namespace Scanner
             Core.Profiles.Profile.RF60x_STREAM_VALUE[] valstrArray=new Core.Profiles.Profile.RF60x_STREAM_VALUE[3000];
 
 
-            UInt32 bcvbcvb=0;
-            UInt16 downSpeedCount=0;
-            byte[] sucka=new byte[9000];
+            UInt32 slowReadCount=0;
+            UInt16 validCount=0;
+            byte[] streamBytes=new byte[9000];
 
 
             if (isWriteThread == false)
@@ -2007,14 +2000,13 @@ namespace Scanner
                         speedcounter = 0;
                     }
 
-                    IntPtr lpHandle1;
-                    lpHandle1 = new IntPtr();
-                    lpHandle1 = Marshal.AllocHGlobal(9000);
+                    IntPtr measuresBuffer;
+                    measuresBuffer = Marshal.AllocHGlobal(9000);
 
 
                     UInt32 dwMeasureReady = 0;
-                    UInt32 cas0 = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref cas0);
+                    UInt32 errorCount = 0;
+                    RF60x_GetStreamMeasures(hRF60x, measuresBuffer, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2023,18 +2015,18 @@ namespace Scanner
 
 
                     speedInThread += dwMeasureReady;
-                    speedInThreadR +=  downSpeedCount;
+                    speedInThreadR +=  validCount;
 
                     if (ticks2 - ticks1 > 10000000)
                     {
 
-                        Int64 fff = ticks2 - ticks1;
-                        currentSpeedInThread = (float)speedInThread / (float)fff * 10000;
+                        Int64 elapsed = ticks2 - ticks1;
+                        currentSpeedInThread = (float)speedInThread / (float)elapsed * 10000;
 
                         if (speedInThreadR != 0)
                         {
 
-                            currentRealSpeedInThread = (float)speedInThreadR / (float)fff * 10000;
+                            currentRealSpeedInThread = (float)speedInThreadR / (float)elapsed * 10000;
 
                         }
 
@@ -2084,7 +2076,7 @@ namespace Scanner
                     {
 
 
-                        Marshal.Copy(lpHandle1, sucka, 0, 9000);
+                        Marshal.Copy(measuresBuffer, streamBytes, 0, 9000);
 
 
 
@@ -2103,27 +2095,26 @@ namespace Scanner
 
 
 
-                                IntPtr lpHandle;
-                                lpHandle = new IntPtr();
-                                lpHandle = Marshal.AllocHGlobal(3);
+                                IntPtr valueBuffer;
+                                valueBuffer = Marshal.AllocHGlobal(3);
 
                                 int i, j;
                                 i = 0;
                                 j = 0;
-                                downSpeedCount = 0;
+                                validCount = 0;
 
                                 for (i = 0; i < (int)dwMeasureReady; i++)
                                 {
 
-                                    Marshal.Copy(sucka, i * 3, lpHandle, 3);
-                                    Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                                    Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
+                                    Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
-                                    sum += ha.wDeviceSerial * (float)value.wMeasure / (float)16384;
+                                    sum += ha.wDeviceSerial * (float)value.wMeasure / 16384f;
                                 
 
                                     if ((value.wMeasure>0)&&(value.bStatus>0))
                                     {
-                                        downSpeedCount ++;
+                                        validCount ++;
                                     }
 
                                     j++;
@@ -2132,7 +2123,7 @@ namespace Scanner
                                         if (this.sensorMeasureThread != null)
                                         {
 
-                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / (float)16384, new EventArgs());
+                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / 16384f, new EventArgs());
 
                                         }
                                     }
@@ -2141,7 +2132,7 @@ namespace Scanner
                                 sum = sum / (float)j; //midval
 
 
-                                Marshal.FreeHGlobal(lpHandle);
+                                Marshal.FreeHGlobal(valueBuffer);
                             }
 
 
@@ -2150,26 +2141,25 @@ namespace Scanner
                         else
                         {
 
-                            IntPtr lpHandle;
-                            lpHandle = new IntPtr();
-                            lpHandle = Marshal.AllocHGlobal(3);
+                            IntPtr valueBuffer;
+                            valueBuffer = Marshal.AllocHGlobal(3);
 
                             int i, j;
                             i = 0;
                             j = 0;
 
-                            downSpeedCount = 0;
+                            validCount = 0;
 
                             for (i = 0; i < (int)dwMeasureReady; i++)
                             {
 
-                                Marshal.Copy(sucka, i * 3, lpHandle, 3);
-                                valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                                Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
+                                valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                                 if ((valstrArray[i].wMeasure>0)&&(valstrArray[i].bStatus>0))
                                 {
-                                    downSpeedCount ++;
+                                    validCount ++;
                                 }
 
 
@@ -2181,30 +2171,30 @@ namespace Scanner
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384, new EventArgs());
+                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f, new EventArgs());
 
                                     }
                                 }
 
                             }
-                            Marshal.FreeHGlobal(lpHandle);
+                            Marshal.FreeHGlobal(valueBuffer);
 
                             
 
 
-                            if ((bcvbcvb > 1) && (dwMeasureReady > 0) && (this.sensorMeasureThreadBuffer != null))
+                            if ((slowReadCount > 1) && (dwMeasureReady > 0) && (this.sensorMeasureThreadBuffer != null))
                             {
 
-                                downSpeedCount = 0;
+                                validCount = 0;
                                 for (j = 0; j < (int)dwMeasureReady; j++)
                                 {
                                     
                                     float y;
-                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / (float)16384;
+                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / 16384f;
 
                                     if ((valstrArray[j].wMeasure>0)&&(valstrArray[j].bStatus>0))
                                     {
-                                        downSpeedCount ++;
+                                        validCount ++;
                                     }
 
                                     if (y!=y)
@@ -2220,16 +2210,16 @@ namespace Scanner
                             if (currentSpeedInThread != 0)
                                 if (currentSpeedInThread <= 0.5)
                                 {
-                                    if (bcvbcvb <= 2)
+                                    if (slowReadCount <= 2)
                                         if (dwMeasureReady > 0)
                                        {
-                                               bcvbcvb++;
+                                               slowReadCount++;
                                             }
                                 }
                         }
                     }
 
-                    Marshal.FreeHGlobal(lpHandle1);
+                    Marshal.FreeHGlobal(measuresBuffer);
 
                 }
 
@@ -2245,19 +2235,19 @@ namespace Scanner
             else
             {
 
-                Core.Profiles.Profile kkkk = new Core.Profiles.Profile();
-                kkkk.setCapacity(UInt32.MaxValue);
-                kkkk.PrepareSave();
+                Core.Profiles.Profile fileProfile = new Core.Profiles.Profile();
+                fileProfile.setCapacity(UInt32.MaxValue);
+                fileProfile.PrepareSave();
 
 
-                Monitor.Enter(kkkk); 
+                Monitor.Enter(fileProfile); 
                 try
                 {
                 }
                 finally
                 {
 
-                    Monitor.Exit(kkkk);
+                    Monitor.Exit(fileProfile);
 
                 }
 
@@ -2287,16 +2277,15 @@ namespace Scanner
                         speedcounter = 0;
                     }
 
-                    IntPtr lpHandle1;
-                    lpHandle1 = new IntPtr();
-                    lpHandle1 = Marshal.AllocHGlobal(9000);
+                    IntPtr measuresBuffer;
+                    measuresBuffer = Marshal.AllocHGlobal(9000);
 
 
 
 
                     UInt32 dwMeasureReady = 0;
-                    UInt32 cas0 = 0;
-                    RF60x_GetStreamMeasures(hRF60x, lpHandle1, 3000, ref dwMeasureReady, ref cas0);
+                    UInt32 errorCount = 0;
+                    RF60x_GetStreamMeasures(hRF60x, measuresBuffer, 3000, ref dwMeasureReady, ref errorCount);
 
 
 
@@ -2305,18 +2294,18 @@ namespace Scanner
 
 
                     speedInThread += dwMeasureReady;
-                    speedInThreadR += downSpeedCount;
+                    speedInThreadR += validCount;
 
                     if (ticks2 - ticks1 > 10000000)
                     {
 
-                        Int64 fff = ticks2 - ticks1;
-                        currentSpeedInThread = (float)speedInThread / (float)fff * 10000;
+                        Int64 elapsed = ticks2 - ticks1;
+                        currentSpeedInThread = (float)speedInThread / (float)elapsed * 10000;
 
                         if (speedInThreadR != 0)
                         {
 
-                            currentRealSpeedInThread = (float)speedInThreadR / (float)fff * 10000;
+                            currentRealSpeedInThread = (float)speedInThreadR / (float)elapsed * 10000;
 
                         }
 
@@ -2365,44 +2354,43 @@ namespace Scanner
                     else
                     {
 
-                        Marshal.Copy(lpHandle1, sucka, 0, 9000);
+                        Marshal.Copy(measuresBuffer, streamBytes, 0, 9000);
 
 
 
-                        IntPtr lpHandle;
-                        lpHandle = new IntPtr();
-                        lpHandle = Marshal.AllocHGlobal(3);
+                        IntPtr valueBuffer;
+                        valueBuffer = Marshal.AllocHGlobal(3);
 
 
 
-                        downSpeedCount = 0;
+                        validCount = 0;
 
                         for (int i = 0; i < (int)dwMeasureReady; i++)
                         {
 
                         
 
-                            Marshal.Copy(sucka, i * 3, lpHandle, 3);
+                            Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
                         
 
-                            valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(lpHandle, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
+                            valstrArray[i] = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
 
 
                         
-                            float yyy = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / (float)16384;
+                            float distance = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f;
 
 
-                            kkkk.AddPoint(new Point2D((float)kkkk.points.Count, yyy, 0));
+                            fileProfile.AddPoint(new Point2D((float)fileProfile.points.Count, distance, 0));
 
                             if (this.isIntTriggerMode == false)
                             {
                                 if (i == 0)
                                 {
-                                    if (yyy == yyy)
+                                    if (distance == distance)
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(yyy, new EventArgs());
+                                        this.sensorMeasureThread(distance, new EventArgs());
 
                                     }
 
@@ -2413,11 +2401,11 @@ namespace Scanner
                            {
                                 if ((i.ToString().Contains("0") || i.ToString().Contains("5")))
                                 {
-                                    if (yyy == yyy)
+                                    if (distance == distance)
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(yyy, new EventArgs());
+                                        this.sensorMeasureThread(distance, new EventArgs());
 
                                     }
                                 }
@@ -2429,28 +2417,28 @@ namespace Scanner
 
                         }
 
-                        kkkk.SaveSpecial();
+                        fileProfile.SaveSpecial();
 
 
 
 
 
 
-                        Marshal.FreeHGlobal(lpHandle);
+                        Marshal.FreeHGlobal(valueBuffer);
 
 
                         if (currentSpeedInThread != 0)
                             if (currentSpeedInThread <= 0.5)
                             {
-                                if (bcvbcvb <= 2)
+                                if (slowReadCount <= 2)
                                     if (dwMeasureReady > 0)
                                     {
-                                        bcvbcvb++;
+                                        slowReadCount++;
                                     }
                             }
                     }
 
-                    Marshal.FreeHGlobal(lpHandle1);
+                    Marshal.FreeHGlobal(measuresBuffer);
 
 
 
@@ -2501,7 +2489,7 @@ namespace Scanner
                     profile.Clear();
                 }
             }
-            catch (Exception kk)
+            catch (Exception)
             {
 
             }
@@ -2546,8 +2534,8 @@ namespace Scanner
 
                 if (ticks2 - ticks1 > 10000000)
                 {
-                    Int64 fff = ticks2 - ticks1;
-                    currentSpeedInThread = speedInThread * (float)10000000 / fff;
+                    Int64 elapsed = ticks2 - ticks1;
+                    currentSpeedInThread = speedInThread * 10000000f / elapsed;
                     if (this.sensorMeasureThreadTime != null)
                     {
 
@@ -2566,7 +2554,7 @@ namespace Scanner
 
 
 
-                val1 = (float)ha.wDeviceSerial * (float)vall / (float)16384;
+                val1 = ha.wDeviceSerial * (float)vall / 16384f;
 
 
 
