@@ -53,7 +53,7 @@ namespace LannoVel
                 {
                     ToolStripMenuItem m = new ToolStripMenuItem();
                     m.Text = rs.name;
-                    m.Tag = (RF603Set)rs;
+                    m.Tag = rs;
                     m.Click += new EventHandler(this.item__Click);
                     ToolStripMenuItem sm1 = new ToolStripMenuItem();
                     sm1.Text = "Set";
@@ -119,7 +119,7 @@ namespace LannoVel
                     {
                         ToolStripMenuItem m = new ToolStripMenuItem();
                         m.Text = rs.name;
-                        m.Tag = (RF603Set)rs;
+                        m.Tag = rs;
                         m.Click += new EventHandler(this.item__Click);
                         ToolStripMenuItem sm1 = new ToolStripMenuItem();
                         sm1.Text = "Set";
@@ -301,14 +301,14 @@ namespace LannoVel
         {
             
             ToolStripMenuItem m = (ToolStripMenuItem)sender;
-            if ((string)m.Text == "Clear")
+            if (m.Text == "Clear")
             {
                 this.setList.Clear();
                 saveSetList();
                 openSetList();
                 return;
             }
-            if ((string)m.Text == "Delete")
+            if (m.Text == "Delete")
             {
                 RF603Set rs = (RF603Set)m.Tag;
                 for (int i = 0; i < setList.Count; i++)
@@ -327,7 +327,7 @@ namespace LannoVel
                 openSetList();
                 return;
             }
-            if ((string)m.Text == "Set")
+            if (m.Text == "Set")
             {
                 this.detach();
                 RF603Set rs = (RF603Set)m.Tag;
@@ -448,7 +448,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
             if (SensorCollection.Instance.currentSensor != null)
@@ -456,9 +456,9 @@ namespace LannoVel
                 if (SensorCollection.Instance.currentSensor.currentMeasure > 0)
                 {
                     SensorCollection.Instance.measureCurrent();
-                    object ob = (object)SensorCollection.Instance.currentSensor.currentMeasure;
+                    object ob = SensorCollection.Instance.currentSensor.currentMeasure;
                     cpnt = SensorCollection.Instance.currentSensor.currentMeasure;
-                    SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                    SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                     ThreadPool.QueueUserWorkItem(new WaitCallback(measureCurrentThread));
                 }
             }
@@ -471,7 +471,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
         }
@@ -518,7 +518,7 @@ namespace LannoVel
 
         private void clearBtn_Click(object sender, EventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.clearProfileSafe)));
+            this.BeginInvoke(new InvokeDelegate(this.clearProfileSafe));
         }
 
         void changeAM()
@@ -539,7 +539,7 @@ namespace LannoVel
 
         private void autoM_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+            this.BeginInvoke(new InvokeDelegate(this.changeAM));
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -634,7 +634,7 @@ namespace LannoVel
 
         private void checkBox2_CheckedChanged(object sender, EventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+            this.BeginInvoke(new InvokeDelegate(this.changeAM));
             
         }
 
@@ -691,7 +691,7 @@ namespace LannoVel
                 }
                 this.checkBox2.Checked = false;
                 this.checkBox2.Enabled = false;
-                this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+                this.BeginInvoke(new InvokeDelegate(this.changeAM));
             }
             else
             {

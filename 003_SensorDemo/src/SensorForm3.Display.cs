@@ -68,10 +68,10 @@ namespace LannoVel
                 }
                 else
                 {
-                    pane.XAxis.Scale.Min = (double)(profile.points[profile.points.Count - 1].X - visualCapacity);
+                    pane.XAxis.Scale.Min = profile.points[profile.points.Count - 1].X - visualCapacity;
                     if (pane.XAxis.Scale.Min < 0)
                         pane.XAxis.Scale.Min = 0.0;
-                    pane.XAxis.Scale.Max = (float)profile.points[profile.points.Count - 1].X;
+                    pane.XAxis.Scale.Max = profile.points[profile.points.Count - 1].X;
                 }
                 if (automapping || SensorCollection.Instance.isInEthernetMeasureThreadNow())
                 {
@@ -94,7 +94,7 @@ namespace LannoVel
                 }
                 else
                 {
-                    int zeroPoint = (int)(this.cpnt);
+                    int zeroPoint = this.cpnt;
                     if (zeroPoint > 32000) 
                         zeroPoint -= 65536;
                     float zero = ((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)zeroPoint) / 16384.0f;
