@@ -627,8 +627,6 @@ namespace LannoVel
         {
             if (SensorCollection.Instance.currentSensor != null)
             {
-                int speed = SensorCollection.Instance.currentSensor.speed;
-                byte address = SensorCollection.Instance.currentSensor.address;
                 SensorCollection.Instance.restoreCurrent();
                 SensorCollection.Instance.readCurrentParameters();
             }

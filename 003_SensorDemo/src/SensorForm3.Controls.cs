@@ -405,7 +405,7 @@ namespace LannoVel
             {
                 this.sIndent.Text = sIndent.Text.Replace(".", "");
                 this.sIndent.Text = sIndent.Text.Replace(",", "");
-                int val = Int32.Parse(sIndent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(sIndent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {
@@ -419,7 +419,7 @@ namespace LannoVel
             {
                 this.eIdent.Text = eIdent.Text.Replace(".", "");
                 this.eIdent.Text = eIdent.Text.Replace(",", "");
-                int val = Int32.Parse(eIdent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(eIdent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {
@@ -433,7 +433,7 @@ namespace LannoVel
             {
                 this.iIdent.Text = iIdent.Text.Replace(".", "");
                 this.iIdent.Text = iIdent.Text.Replace(",", "");
-                int val = Int32.Parse(iIdent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(iIdent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {

@@ -629,9 +629,7 @@ namespace LannoVel
 
             }
 
-            string filename = "addons.xml";
-
-            using (XmlWriter writer = XmlWriter.Create(filename))
+            using (XmlWriter writer = XmlWriter.Create("addons.xml"))
             {
                 writer.WriteStartElement("LannoVels");
 
