@@ -300,24 +300,24 @@ namespace LannoVel
                     px.address = 4;
                     px.length = 1;
                     ushort num = 0;
-                    if (baud == 0xe1000)
+                    if (baud == 921600)
                     {
-                        num = 0x80;
+                        num = 128;
                     }
                     else
                     {
-                        num = (ushort)(baud / 0x960);
+                        num = (ushort)(baud / 2400);
                     }
                     object obj2 = num;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
                     SensorCollection.Instance.currentSensor.close();
-                    if (num == 0x80)
+                    if (num == 128)
                     {
-                        SensorCollection.Instance.currentSensor.speed = 0xe1000;
+                        SensorCollection.Instance.currentSensor.speed = 921600;
                     }
                     else
                     {
-                        SensorCollection.Instance.currentSensor.speed = num * 0x960;
+                        SensorCollection.Instance.currentSensor.speed = num * 2400;
                     }
                     SensorCollection.Instance.currentSensor.connect();
                 }
@@ -332,24 +332,24 @@ namespace LannoVel
                 px.address = 4;
                 px.length = 1;
                 ushort num = 0;
-                if (SensorCollection.Instance.currentSensor.speed == 0xe1000)
+                if (SensorCollection.Instance.currentSensor.speed == 921600)
                 {
-                    num = 0x80;
+                    num = 128;
                 }
                 else
                 {
-                    num = (ushort)(SensorCollection.Instance.currentSensor.speed / 0x960);
+                    num = (ushort)(SensorCollection.Instance.currentSensor.speed / 2400);
                 }
                 object obj2 = num;
                 SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
                 SensorCollection.Instance.currentSensor.close();
-                if (num == 0x80)
+                if (num == 128)
                 {
-                    SensorCollection.Instance.currentSensor.speed = 0xe1000;
+                    SensorCollection.Instance.currentSensor.speed = 921600;
                 }
                 else
                 {
-                    SensorCollection.Instance.currentSensor.speed = num * 0x960;
+                    SensorCollection.Instance.currentSensor.speed = num * 2400;
                 }
                 SensorCollection.Instance.currentSensor.connect();
             }
@@ -412,23 +412,23 @@ namespace LannoVel
                 px2.address = 4;
                 px2.length = 1;
                 ushort num2 = 0;
-                if (uint.Parse(this.baudRate.Text.Trim()) == 0xe1000)
+                if (uint.Parse(this.baudRate.Text.Trim()) == 921600)
                 {
-                    num2 = 0x80;
+                    num2 = 128;
                 }
                 else
                 {
-                    num2 = (ushort)(uint.Parse(this.baudRate.Text.Trim()) / 0x960);
+                    num2 = (ushort)(uint.Parse(this.baudRate.Text.Trim()) / 2400);
                 }
                 object obj3 = num2;
                 SensorCollection.Instance.currentSensor.writeParameterUshort(px2, ref obj3);
-                if (num2 == 0x80)
+                if (num2 == 128)
                 {
-                    SensorCollection.Instance.currentSensor.speed = 0xe1000;
+                    SensorCollection.Instance.currentSensor.speed = 921600;
                 }
                 else
                 {
-                    SensorCollection.Instance.currentSensor.speed = num2 * 0x960;
+                    SensorCollection.Instance.currentSensor.speed = num2 * 2400;
                 }
                 SensorCollection.Instance.currentSensor.close();
                 SensorCollection.Instance.currentSensor.connect();
@@ -459,7 +459,7 @@ namespace LannoVel
             {
                 this.writeAllParams();
                 SensorCollection.Instance.flushCurrent();
-                Thread.Sleep(0x3e8);
+                Thread.Sleep(1000);
                 SensorCollection.Instance.readCurrentParameters();
             }
         }
@@ -709,7 +709,7 @@ namespace LannoVel
                     }
                     catch (IOException)
                     {
-                        Thread.Sleep(0x3e8);
+                        Thread.Sleep(1000);
                         continue;
                     }
                 }

@@ -346,7 +346,7 @@ namespace LannoVel
             }
             else
             {
-                d =  ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)d) / 0x4000);
+                d =  ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)d) / 16384);
                 if (this.digitCapacity == 5) this.measureLbl.Text = d.ToString(" 0.00000 ") + RFLanguage.Instance.sensor_lang.mm;
                 else if (this.digitCapacity == 4) this.measureLbl.Text = d.ToString(" 0.0000 ") + RFLanguage.Instance.sensor_lang.mm;
                 else if (this.digitCapacity == 3) this.measureLbl.Text = d.ToString(" 0.000 ") + RFLanguage.Instance.sensor_lang.mm;
