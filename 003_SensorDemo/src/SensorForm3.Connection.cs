@@ -16,7 +16,7 @@ namespace LannoVel
         private void connectBtn_Click(object sender, EventArgs e)
         {
             this.currentMeasureLbl.Visible = false;
-            this.valCh = 2;
+            this.connectMode = 2;
             if (((SensorCollection.Instance.currentSensor != null) && SensorCollection.Instance.currentSensor.isConnected) && SensorCollection.Instance.currentSensor.isInMeasureThreadNow())
             {
                 SensorCollection.Instance.currentSensor.scanMeasureStop();
@@ -480,7 +480,7 @@ namespace LannoVel
             }
         }
 
-        public void writeAllParams2()
+        public void writeSensorParams()
         {
             try
             {

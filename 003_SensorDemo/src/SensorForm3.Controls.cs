@@ -54,17 +54,17 @@ namespace LannoVel
                     ToolStripMenuItem m = new ToolStripMenuItem();
                     m.Text = rs.name;
                     m.Tag = rs;
-                    m.Click += new EventHandler(this.item__Click);
+                    m.Click += new EventHandler(this.collectionItem_Click);
                     ToolStripMenuItem sm1 = new ToolStripMenuItem();
                     sm1.Text = "Set";
                     sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.item__Click);
+                    sm1.Click += new EventHandler(this.collectionItem_Click);
 
                     m.DropDownItems.Add(sm1);
                     sm1 = new ToolStripMenuItem();
                     sm1.Text = "Delete";
                     sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.item__Click);
+                    sm1.Click += new EventHandler(this.collectionItem_Click);
 
                     m.DropDownItems.Add(sm1);
 
@@ -75,7 +75,7 @@ namespace LannoVel
 
                 ToolStripMenuItem gc = new ToolStripMenuItem();
                 gc.Text = "Clear";
-                gc.Click += new EventHandler(this.item__Click);
+                gc.Click += new EventHandler(this.collectionItem_Click);
                 this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
             }
             catch (Exception ex)
@@ -120,17 +120,17 @@ namespace LannoVel
                         ToolStripMenuItem m = new ToolStripMenuItem();
                         m.Text = rs.name;
                         m.Tag = rs;
-                        m.Click += new EventHandler(this.item__Click);
+                        m.Click += new EventHandler(this.collectionItem_Click);
                         ToolStripMenuItem sm1 = new ToolStripMenuItem();
                         sm1.Text = "Set";
                         sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.item__Click);
+                        sm1.Click += new EventHandler(this.collectionItem_Click);
 
                         m.DropDownItems.Add(sm1);
                         sm1 = new ToolStripMenuItem();
                         sm1.Text = "Delete";
                         sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.item__Click);
+                        sm1.Click += new EventHandler(this.collectionItem_Click);
 
                         m.DropDownItems.Add(sm1);
 
@@ -141,7 +141,7 @@ namespace LannoVel
 
                     ToolStripMenuItem gc = new ToolStripMenuItem();
                     gc.Text = "Clear";
-                    gc.Click += new EventHandler(this.item__Click);
+                    gc.Click += new EventHandler(this.collectionItem_Click);
                     this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
                 }
                 catch (Exception ex)
@@ -150,7 +150,7 @@ namespace LannoVel
             }
         }
 
-        private void item__write__Click(object sender, EventArgs e)
+        private void writeSettingsItem_Click(object sender, EventArgs e)
         {
             if (SensorCollection.Instance.currentSensor  == null)
             {
@@ -210,7 +210,7 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.sensorEnabled = sensor.sensorEnabled;
             SensorCollection.Instance.currentSensor.zero = sensor.zero;
 
-            writeAllParams2();
+            writeSensorParams();
 
             if (SensorCollection.Instance.currentSensor.speed != sensor.speed)
             {
@@ -224,7 +224,7 @@ namespace LannoVel
             }
         }
 
-        private void item__writef__Click(object sender, EventArgs e)
+        private void flushSettingsItem_Click(object sender, EventArgs e)
         {
             if (SensorCollection.Instance.currentSensor == null)
             {
@@ -282,7 +282,7 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.sensorEnabled = sensor.sensorEnabled;
             SensorCollection.Instance.currentSensor.zero = sensor.zero;
 
-            writeAllParams2();
+            writeSensorParams();
 
             if (SensorCollection.Instance.currentSensor.speed != sensor.speed)
             {
@@ -297,7 +297,7 @@ namespace LannoVel
             SensorCollection.Instance.flushCurrent();
         }
 
-        private void item__Click(object sender, EventArgs e)
+        private void collectionItem_Click(object sender, EventArgs e)
         {
             
             ToolStripMenuItem m = (ToolStripMenuItem)sender;
@@ -521,7 +521,7 @@ namespace LannoVel
             this.BeginInvoke(new InvokeDelegate(this.clearProfileSafe));
         }
 
-        void changeAM()
+        void updateAutomapping()
         {
             this.automapping = !this.checkBox2.Checked;
                 
@@ -539,7 +539,7 @@ namespace LannoVel
 
         private void autoM_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            this.BeginInvoke(new InvokeDelegate(this.changeAM));
+            this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -634,7 +634,7 @@ namespace LannoVel
 
         private void checkBox2_CheckedChanged(object sender, EventArgs e)
         {
-            this.BeginInvoke(new InvokeDelegate(this.changeAM));
+            this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
             
         }
 
@@ -691,7 +691,7 @@ namespace LannoVel
                 }
                 this.checkBox2.Checked = false;
                 this.checkBox2.Enabled = false;
-                this.BeginInvoke(new InvokeDelegate(this.changeAM));
+                this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
             }
             else
             {

@@ -27,13 +27,13 @@ namespace LannoVel
                 pane.XAxis.MinorGrid.IsVisible = true;
                 pane.XAxis.MinorGrid.DashOn = 1f;
                 pane.XAxis.MinorGrid.DashOff = 2f;
-                if (time == 0L)
-                    time = DateTime.Now.ToFileTimeUtc();
-                time2 = DateTime.Now.ToFileTimeUtc();
-                if ((time2 - time) > 30000000)
+                if (refreshTime == 0L)
+                    refreshTime = DateTime.Now.ToFileTimeUtc();
+                currentTime = DateTime.Now.ToFileTimeUtc();
+                if ((currentTime - refreshTime) > 30000000)
                 {
                     this.Refresh();
-                    time = DateTime.Now.ToFileTimeUtc();
+                    refreshTime = DateTime.Now.ToFileTimeUtc();
                 }
                 try
                 {
@@ -47,9 +47,9 @@ namespace LannoVel
                 GraphPane pane = this.zedGraph.GraphPane;
                 double minX = profile.getMinX();
                 double maxX = profile.getMaxX();
-                if (time == 0L)
-                    time = DateTime.Now.ToFileTimeUtc();
-                time2 = DateTime.Now.ToFileTimeUtc();
+                if (refreshTime == 0L)
+                    refreshTime = DateTime.Now.ToFileTimeUtc();
+                currentTime = DateTime.Now.ToFileTimeUtc();
                 calculateStatsBanch();
                 this.minValLbl.Refresh();
                 this.MaxValLbl.Refresh();
@@ -384,10 +384,10 @@ namespace LannoVel
 	        this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " 
 			        + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString()
 			        + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
-	        if(valCh == 1)
+	        if(connectMode == 1)
 		        if(SensorCollection.Instance.currentSensor.isConnected)
 			        SensorCollection.Instance.currentSensor.close();
-	        if(valCh == 2)
+	        if(connectMode == 2)
 	        {
 		        this.connectBtn.Text = RFLanguage.Instance.sensor_lang.DeviceDisconnect;
 		        this.tlbSensorData.Enabled = true;
@@ -516,7 +516,7 @@ namespace LannoVel
 
         private void checkPortBtn_Click(object sender, EventArgs e)
         {
-	        this.valCh = 1;
+	        this.connectMode = 1;
 	        if(this.check())
 	        {
 		        this.tlbSensorData.Enabled = false;

@@ -144,7 +144,7 @@ namespace LannoVel
             else
             {
                 writeAllParams();
-                time = 0;
+                refreshTime = 0;
                 if (samplingMode.Text == LanguagePack.RFLanguage.Instance.sensor_lang.CPSMTrigger)
                 {
                     currentMeasureLbl.Text = "The sensor is waiting for trigger";
@@ -190,14 +190,14 @@ namespace LannoVel
             {
                 for (int i = 0; i < ccnt; i++)
                 {
-                    double valx2 = 0;
+                    double lastX = 0;
 
                     if (profile.points.Count > 0)
-                        valx2 = profile.points[profile.points.Count - 1].X;
+                        lastX = profile.points[profile.points.Count - 1].X;
 
                     if (profile != null)
-                        profile.AddPoint(new Point2D((float)valx2 + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
-                    tRes2 = (float)values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
+                        profile.AddPoint(new Point2D((float)lastX + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
+                    lastMeasure = (float)values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
                 }
 
                 if (ccnt == 0)
@@ -205,13 +205,13 @@ namespace LannoVel
                 else
                 {
                     if (digitCapacity == 5)
-                        measureLbl.Text = tRes2.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 4)
-                        measureLbl.Text = tRes2.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 3)
-                        measureLbl.Text = tRes2.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 2)
-                        measureLbl.Text = tRes2.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
 
                 }
                 measureLbl.Refresh();
@@ -231,22 +231,22 @@ namespace LannoVel
                     valx = (int)profile.points[profile.points.Count - 1].X;
                 }
 
-                profile.AddPoint(new Point2D((float)(valx + 1), (float)tRes2, 0));
+                profile.AddPoint(new Point2D((float)(valx + 1), (float)lastMeasure, 0));
 
-                if (tRes2 == 191919d)
+                if (lastMeasure == 191919d)
                 {
                     measureLbl.Text = " - " + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                 }
                 else
                 {
                     if (digitCapacity == 5)
-                        measureLbl.Text = tRes2.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.00000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 4)
-                        measureLbl.Text = tRes2.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.0000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 3)
-                        measureLbl.Text = tRes2.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.000 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                     if (digitCapacity == 2)
-                        measureLbl.Text = tRes2.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
+                        measureLbl.Text = lastMeasure.ToString(" 0.00 ") + LanguagePack.RFLanguage.Instance.sensor_lang.mm;
                 }
 
                 measureLbl.Refresh();
@@ -318,7 +318,7 @@ namespace LannoVel
             catch (Exception) { }
         }
 
-        private void setDG()
+        private void setDigitCapacity()
         {
             if (dCapacity.Text == "" || dCapacity.SelectedItem == null)
             {
@@ -345,7 +345,7 @@ namespace LannoVel
                     statusLbl.Text = "Current sensor: " + res + " via Ethernet ";
             }));
             range = range_;
-            this.BeginInvoke(new InvokeDelegate(setDG));
+            this.BeginInvoke(new InvokeDelegate(setDigitCapacity));
         }
 
         void SensorCollection_sensorMeasureThread(double res, EventArgs args)
@@ -354,11 +354,11 @@ namespace LannoVel
             {
                 if (res == 191919d)
                 {
-                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = 191919d; setRes(); }));
+                    this.BeginInvoke(new InvokeDelegate(delegate { lastMeasure = 191919d; setRes(); }));
                 }
                 else
                 {
-                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = res; setRes(); }));
+                    this.BeginInvoke(new InvokeDelegate(delegate { lastMeasure = res; setRes(); }));
                 }
             }
             catch (Exception) { }
@@ -371,11 +371,11 @@ namespace LannoVel
                 this.BeginInvoke(new InvokeDelegate(setTriggerMode));
                 if (res == 191919d)
                 {
-                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = 191919d; setRes(); }));
+                    this.BeginInvoke(new InvokeDelegate(delegate { lastMeasure = 191919d; setRes(); }));
                 }
                 else
                 {
-                    this.BeginInvoke(new InvokeDelegate(delegate { tRes2 = res; setRes(); }));
+                    this.BeginInvoke(new InvokeDelegate(delegate { lastMeasure = res; setRes(); }));
                 }
             }
             catch (Exception) { }

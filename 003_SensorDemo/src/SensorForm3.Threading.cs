@@ -8,9 +8,9 @@ namespace LannoVel
     {
         private delegate void InvokeDelegate();
 
-        private long time;
-        private long time2;
-        private double tRes2;
+        private long refreshTime;
+        private long currentTime;
+        private double lastMeasure;
 
         private void measureCurrentThread(object state)
         {

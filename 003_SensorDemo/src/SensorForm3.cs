@@ -214,7 +214,7 @@ namespace LannoVel
 
         private bool streamView;
         private DiscoverForm form_;
-        private int valCh = 0;
+        private int connectMode = 0;
 
 
         private System.ComponentModel.IContainer components;
@@ -283,14 +283,14 @@ namespace LannoVel
                 {
                     ToolStripMenuItem item = new ToolStripMenuItem();
                     item.Text = s.Key;
-                    item.Click += new EventHandler(item__write__Click);
+                    item.Click += new EventHandler(writeSettingsItem_Click);
                     writeSettingsToolStripMenuItem.DropDownItems.Add(item);
                 }
                 foreach (KeyValuePair<string, string> s in dict)
                 {
                     ToolStripMenuItem item = new ToolStripMenuItem();
                     item.Text = s.Key;
-                    item.Click += new EventHandler(item__writef__Click);
+                    item.Click += new EventHandler(flushSettingsItem_Click);
                     flushSettingsToolStripMenuItem.DropDownItems.Add(item);
                 }
                 if (!File.Exists("addons.xml"))
