@@ -87,7 +87,7 @@ namespace LannoVel
                     }
                     else
                     {
-                        MessageForm form2;
+                        MessageForm messageForm;
                         if (this.connectBtn.Text == RFLanguage.Instance.sensor_lang.DeviceDisconnect)
                         {
                             SensorCollection.Instance.currentSensor.close();
@@ -106,9 +106,9 @@ namespace LannoVel
                         else
                         {
                             this.statusLbl.Text = RFLanguage.Instance.sensor_lang.stateLblST2;
-                            form2 = new MessageForm(base.Location.X, base.Location.Y);
-                            form2.ShowDialog(this);
-                            if (form2.result == DialogResult.Yes)
+                            messageForm = new MessageForm(base.Location.X, base.Location.Y);
+                            messageForm.ShowDialog(this);
+                            if (messageForm.result == DialogResult.Yes)
                             {
                                 this.form_ = new DiscoverForm(true, base.Location.X, base.Location.Y);
                                 this.form_.ShowDialog(this);
@@ -160,26 +160,26 @@ namespace LannoVel
             else
             {
                 SensorCollection.Instance.setDefault();
-                Sensor item = new Sensor();
-                item.sensorConnected += new Sensor.SensorConnected(this.s_sensorConnected);
-                item.sensorNotTested += new Sensor.SensorNotTested(this.s_sensorNotTested);
+                Sensor sensor = new Sensor();
+                sensor.sensorConnected += new Sensor.SensorConnected(this.s_sensorConnected);
+                sensor.sensorNotTested += new Sensor.SensorNotTested(this.s_sensorNotTested);
                 SensorCollection.Instance.sensorsList.Clear();
                 SensorCollection.Instance.currentSensor = null;
-                SensorCollection.Instance.addSensor(item);
+                SensorCollection.Instance.addSensor(sensor);
                 try
                 {
-                    item.speed = int.Parse(this.br2.Text);
+                    sensor.speed = int.Parse(this.br2.Text);
                 }
                 catch (Exception)
                 {
                     return;
                 }
-                item.port = this.comPort.Text;
-                if (!byte.TryParse(this.ca2.Text, out item.address))
+                sensor.port = this.comPort.Text;
+                if (!byte.TryParse(this.ca2.Text, out sensor.address))
                 {
                     return;
                 }
-                if (item.connect())
+                if (sensor.connect())
                 {
                     this.connectBtn.Text = RFLanguage.Instance.sensor_lang.DeviceDisconnect;
                     this.tlbSensorData.Enabled = true;
@@ -212,12 +212,12 @@ namespace LannoVel
                         }
                         this.dCapacity.SelectedItem = this.dCapacity.Items[this.digitCapacity - 2];
                     }
-                    SensorCollection.Instance.addSensor(item);
+                    SensorCollection.Instance.addSensor(sensor);
                 }
                 else
                 {
-                    item.sensorConnected -= new Sensor.SensorConnected(this.s_sensorConnected);
-                    item.sensorNotTested -= new Sensor.SensorNotTested(this.s_sensorNotTested);
+                    sensor.sensorConnected -= new Sensor.SensorConnected(this.s_sensorConnected);
+                    sensor.sensorNotTested -= new Sensor.SensorNotTested(this.s_sensorNotTested);
                     SensorCollection.Instance.sensorsList.Clear();
                     SensorCollection.Instance.currentSensor = null;
                     this.statusLbl.Text = RFLanguage.Instance.sensor_lang.stateLblST2;
@@ -299,25 +299,25 @@ namespace LannoVel
                     Sensor.Parameter60x px = new Sensor.Parameter60x();
                     px.address = 4;
                     px.length = 1;
-                    ushort num = 0;
+                    ushort baudCode = 0;
                     if (baud == 921600)
                     {
-                        num = 128;
+                        baudCode = 128;
                     }
                     else
                     {
-                        num = (ushort)(baud / 2400);
+                        baudCode = (ushort)(baud / 2400);
                     }
-                    object obj2 = num;
-                    SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
+                    object value = baudCode;
+                    SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref value);
                     SensorCollection.Instance.currentSensor.close();
-                    if (num == 128)
+                    if (baudCode == 128)
                     {
                         SensorCollection.Instance.currentSensor.speed = 921600;
                     }
                     else
                     {
-                        SensorCollection.Instance.currentSensor.speed = num * 2400;
+                        SensorCollection.Instance.currentSensor.speed = baudCode * 2400;
                     }
                     SensorCollection.Instance.currentSensor.connect();
                 }
@@ -331,25 +331,25 @@ namespace LannoVel
                 Sensor.Parameter60x px = new Sensor.Parameter60x();
                 px.address = 4;
                 px.length = 1;
-                ushort num = 0;
+                ushort baudCode = 0;
                 if (SensorCollection.Instance.currentSensor.speed == 921600)
                 {
-                    num = 128;
+                    baudCode = 128;
                 }
                 else
                 {
-                    num = (ushort)(SensorCollection.Instance.currentSensor.speed / 2400);
+                    baudCode = (ushort)(SensorCollection.Instance.currentSensor.speed / 2400);
                 }
-                object obj2 = num;
-                SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
+                object value = baudCode;
+                SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref value);
                 SensorCollection.Instance.currentSensor.close();
-                if (num == 128)
+                if (baudCode == 128)
                 {
                     SensorCollection.Instance.currentSensor.speed = 921600;
                 }
                 else
                 {
-                    SensorCollection.Instance.currentSensor.speed = num * 2400;
+                    SensorCollection.Instance.currentSensor.speed = baudCode * 2400;
                 }
                 SensorCollection.Instance.currentSensor.connect();
             }
@@ -367,16 +367,16 @@ namespace LannoVel
                 SensorCollection.Instance.currentSensor.sensorNotTested -= new Sensor.SensorNotTested(this.s_sensorNotTested);
                 SensorCollection.Instance.currentSensor.sensorConnected += new Sensor.SensorConnected(this.s_sensorConnected);
                 SensorCollection.Instance.currentSensor.sensorNotTested += new Sensor.SensorNotTested(this.s_sensorNotTested);
-                ushort num;
-                if (SensorCollection.Instance.currentSensor.isConnected && ushort.TryParse(this.comAddress.Text.Trim(), out num))
+                ushort address;
+                if (SensorCollection.Instance.currentSensor.isConnected && ushort.TryParse(this.comAddress.Text.Trim(), out address))
                 {
                     Sensor.Parameter60x px = new Sensor.Parameter60x();
                     px.address = 3;
                     px.length = 1;
-                    object obj2 = num;
-                    SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
+                    object value = address;
+                    SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref value);
                     SensorCollection.Instance.currentSensor.close();
-                    SensorCollection.Instance.currentSensor.address = (byte)num;
+                    SensorCollection.Instance.currentSensor.address = (byte)address;
                     SensorCollection.Instance.currentSensor.connect();
                 }
             }
@@ -388,11 +388,11 @@ namespace LannoVel
                 Sensor.Parameter60x px = new Sensor.Parameter60x();
                 px.address = 3;
                 px.length = 1;
-                ushort num = SensorCollection.Instance.currentSensor.address;
-                object obj2 = num;
-                SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
+                ushort address = SensorCollection.Instance.currentSensor.address;
+                object value = address;
+                SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref value);
                 SensorCollection.Instance.currentSensor.close();
-                SensorCollection.Instance.currentSensor.address = (byte)num;
+                SensorCollection.Instance.currentSensor.address = (byte)address;
                 SensorCollection.Instance.currentSensor.connect();
             }
         }
@@ -400,35 +400,35 @@ namespace LannoVel
         {
             if ((SensorCollection.Instance.currentSensor != null) && SensorCollection.Instance.currentSensor.isConnected)
             {
-                Sensor.Parameter60x px = new Sensor.Parameter60x {
+                Sensor.Parameter60x addressPx = new Sensor.Parameter60x {
                     address = 3,
                     length = 1
                 };
-                ushort num = ushort.Parse(this.comAddress.Text.Trim());
-                object obj2 = num;
-                SensorCollection.Instance.currentSensor.writeParameterUshort(px, ref obj2);
-                SensorCollection.Instance.currentSensor.address = (byte)num;
-                Sensor.Parameter60x px2 = new Sensor.Parameter60x();
-                px2.address = 4;
-                px2.length = 1;
-                ushort num2 = 0;
+                ushort address = ushort.Parse(this.comAddress.Text.Trim());
+                object addressValue = address;
+                SensorCollection.Instance.currentSensor.writeParameterUshort(addressPx, ref addressValue);
+                SensorCollection.Instance.currentSensor.address = (byte)address;
+                Sensor.Parameter60x baudPx = new Sensor.Parameter60x();
+                baudPx.address = 4;
+                baudPx.length = 1;
+                ushort baudCode = 0;
                 if (uint.Parse(this.baudRate.Text.Trim()) == 921600)
                 {
-                    num2 = 128;
+                    baudCode = 128;
                 }
                 else
                 {
-                    num2 = (ushort)(uint.Parse(this.baudRate.Text.Trim()) / 2400);
+                    baudCode = (ushort)(uint.Parse(this.baudRate.Text.Trim()) / 2400);
                 }
-                object obj3 = num2;
-                SensorCollection.Instance.currentSensor.writeParameterUshort(px2, ref obj3);
-                if (num2 == 128)
+                object baudValue = baudCode;
+                SensorCollection.Instance.currentSensor.writeParameterUshort(baudPx, ref baudValue);
+                if (baudCode == 128)
                 {
                     SensorCollection.Instance.currentSensor.speed = 921600;
                 }
                 else
                 {
-                    SensorCollection.Instance.currentSensor.speed = num2 * 2400;
+                    SensorCollection.Instance.currentSensor.speed = baudCode * 2400;
                 }
                 SensorCollection.Instance.currentSensor.close();
                 SensorCollection.Instance.currentSensor.connect();
@@ -447,9 +447,9 @@ namespace LannoVel
         {
             if (SensorCollection.Instance.currentSensor != null)
             {
-                ushort num = 0;
-                object obj2 = num;
-                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref obj2);
+                ushort zero = 0;
+                object value = zero;
+                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref value);
                 SensorCollection.Instance.measureCurrent();
             }
         }
