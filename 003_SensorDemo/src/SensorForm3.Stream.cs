@@ -197,7 +197,7 @@ namespace LannoVel
 
                     if (profile != null)
                         profile.AddPoint(new Point2D((float)lastX + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
-                    lastMeasure = (float)values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
+                    lastMeasure = values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
                 }
 
                 if (ccnt == 0)
@@ -222,16 +222,16 @@ namespace LannoVel
 
         public void setRes()
         {
-            int valx = 0;
+            int lastX = 0;
 
             try
             {
                 if (profile.points.Count > 0)
                 {
-                    valx = (int)profile.points[profile.points.Count - 1].X;
+                    lastX = (int)profile.points[profile.points.Count - 1].X;
                 }
 
-                profile.AddPoint(new Point2D((float)(valx + 1), (float)lastMeasure, 0));
+                profile.AddPoint(new Point2D(lastX + 1, (float)lastMeasure, 0));
 
                 if (lastMeasure == 191919d)
                 {
