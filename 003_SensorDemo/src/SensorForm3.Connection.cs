@@ -110,9 +110,9 @@ namespace LannoVel
                             messageForm.ShowDialog(this);
                             if (messageForm.result == DialogResult.Yes)
                             {
-                                this.form_ = new DiscoverForm(true, base.Location.X, base.Location.Y);
-                                this.form_.ShowDialog(this);
-                                this.form_.Dispose();
+                                this.discoverForm = new DiscoverForm(true, base.Location.X, base.Location.Y);
+                                this.discoverForm.ShowDialog(this);
+                                this.discoverForm.Dispose();
                                 if (((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0)) && ((SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && !SensorCollection.Instance.currentSensor.isConnected))
                                 {
                                     Thread.Sleep(100);
@@ -227,9 +227,9 @@ namespace LannoVel
                     {
                         try
                         {
-                            this.form_ = new DiscoverForm(true, base.Location.X, base.Location.Y);
-                            this.form_.ShowDialog(this);
-                            this.form_.Dispose();
+                            this.discoverForm = new DiscoverForm(true, base.Location.X, base.Location.Y);
+                            this.discoverForm.ShowDialog(this);
+                            this.discoverForm.Dispose();
                         }
                         catch (Exception)
                         {

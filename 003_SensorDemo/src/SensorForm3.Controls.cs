@@ -55,28 +55,28 @@ namespace LannoVel
                     m.Text = rs.name;
                     m.Tag = rs;
                     m.Click += new EventHandler(this.collectionItem_Click);
-                    ToolStripMenuItem sm1 = new ToolStripMenuItem();
-                    sm1.Text = "Set";
-                    sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.collectionItem_Click);
+                    ToolStripMenuItem subItem = new ToolStripMenuItem();
+                    subItem.Text = "Set";
+                    subItem.Tag = rs;
+                    subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                    m.DropDownItems.Add(sm1);
-                    sm1 = new ToolStripMenuItem();
-                    sm1.Text = "Delete";
-                    sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.collectionItem_Click);
+                    m.DropDownItems.Add(subItem);
+                    subItem = new ToolStripMenuItem();
+                    subItem.Text = "Delete";
+                    subItem.Tag = rs;
+                    subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                    m.DropDownItems.Add(sm1);
+                    m.DropDownItems.Add(subItem);
 
                     this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(m);
                 }
                 ToolStripSeparator sep = new ToolStripSeparator();
                 this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(sep);
 
-                ToolStripMenuItem gc = new ToolStripMenuItem();
-                gc.Text = "Clear";
-                gc.Click += new EventHandler(this.collectionItem_Click);
-                this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
+                ToolStripMenuItem clearItem = new ToolStripMenuItem();
+                clearItem.Text = "Clear";
+                clearItem.Click += new EventHandler(this.collectionItem_Click);
+                this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(clearItem);
             }
             catch (Exception ex)
             {
@@ -121,28 +121,28 @@ namespace LannoVel
                         m.Text = rs.name;
                         m.Tag = rs;
                         m.Click += new EventHandler(this.collectionItem_Click);
-                        ToolStripMenuItem sm1 = new ToolStripMenuItem();
-                        sm1.Text = "Set";
-                        sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.collectionItem_Click);
+                        ToolStripMenuItem subItem = new ToolStripMenuItem();
+                        subItem.Text = "Set";
+                        subItem.Tag = rs;
+                        subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                        m.DropDownItems.Add(sm1);
-                        sm1 = new ToolStripMenuItem();
-                        sm1.Text = "Delete";
-                        sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.collectionItem_Click);
+                        m.DropDownItems.Add(subItem);
+                        subItem = new ToolStripMenuItem();
+                        subItem.Text = "Delete";
+                        subItem.Tag = rs;
+                        subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                        m.DropDownItems.Add(sm1);
+                        m.DropDownItems.Add(subItem);
 
                         this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(m);
                     }
                     ToolStripSeparator sep = new ToolStripSeparator();
                     this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(sep);
 
-                    ToolStripMenuItem gc = new ToolStripMenuItem();
-                    gc.Text = "Clear";
-                    gc.Click += new EventHandler(this.collectionItem_Click);
-                    this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
+                    ToolStripMenuItem clearItem = new ToolStripMenuItem();
+                    clearItem.Text = "Clear";
+                    clearItem.Click += new EventHandler(this.collectionItem_Click);
+                    this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(clearItem);
                 }
                 catch (Exception ex)
                 {

@@ -434,9 +434,9 @@ namespace LannoVel
             this.currentMeasureLbl.Visible = false;
             try
             {
-                this.form_ = new DiscoverForm(true, this.Location.X, this.Location.Y);
-                this.form_.ShowDialog(this);
-                this.form_.Dispose();
+                this.discoverForm = new DiscoverForm(true, this.Location.X, this.Location.Y);
+                this.discoverForm.ShowDialog(this);
+                this.discoverForm.Dispose();
 		        if(SensorCollection.Instance.currentSensor != null)
 			        if(SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0 && 
 				        SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0)
@@ -529,9 +529,9 @@ namespace LannoVel
 		        f.ShowDialog(this);
 		        if(f.result == DialogResult.Yes)
 		        {
-			        this.form_ = new DiscoverForm(true, Location.X, Location.Y);
-			        this.form_.ShowDialog(this);
-			        this.form_.Dispose();
+			        this.discoverForm = new DiscoverForm(true, Location.X, Location.Y);
+			        this.discoverForm.ShowDialog(this);
+			        this.discoverForm.Dispose();
 		        }
 	        }
         }

@@ -213,7 +213,7 @@ namespace LannoVel
         private Dictionary<string, string> dict = new Dictionary<string, string>();
 
         private bool streamView;
-        private DiscoverForm form_;
+        private DiscoverForm discoverForm;
         private int connectMode = 0;
 
 
