@@ -324,7 +324,7 @@ namespace LannoVel
             }
         }
 
-        private void setBR2()
+        private void setBRFromSensor()
         {
             if ((SensorCollection.Instance.currentSensor != null) && SensorCollection.Instance.currentSensor.isConnected)
             {
@@ -381,7 +381,7 @@ namespace LannoVel
                 }
             }
         }
-        private void setCA2()
+        private void setCAFromSensor()
         {
             if ((SensorCollection.Instance.currentSensor != null) && SensorCollection.Instance.currentSensor.isConnected)
             {
