@@ -53,30 +53,30 @@ namespace LannoVel
                 {
                     ToolStripMenuItem m = new ToolStripMenuItem();
                     m.Text = rs.name;
-                    m.Tag = (RF603Set)rs;
-                    m.Click += new EventHandler(this.item__Click);
-                    ToolStripMenuItem sm1 = new ToolStripMenuItem();
-                    sm1.Text = "Set";
-                    sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.item__Click);
+                    m.Tag = rs;
+                    m.Click += new EventHandler(this.collectionItem_Click);
+                    ToolStripMenuItem subItem = new ToolStripMenuItem();
+                    subItem.Text = "Set";
+                    subItem.Tag = rs;
+                    subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                    m.DropDownItems.Add(sm1);
-                    sm1 = new ToolStripMenuItem();
-                    sm1.Text = "Delete";
-                    sm1.Tag = rs;
-                    sm1.Click += new EventHandler(this.item__Click);
+                    m.DropDownItems.Add(subItem);
+                    subItem = new ToolStripMenuItem();
+                    subItem.Text = "Delete";
+                    subItem.Tag = rs;
+                    subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                    m.DropDownItems.Add(sm1);
+                    m.DropDownItems.Add(subItem);
 
                     this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(m);
                 }
                 ToolStripSeparator sep = new ToolStripSeparator();
                 this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(sep);
 
-                ToolStripMenuItem gc = new ToolStripMenuItem();
-                gc.Text = "Clear";
-                gc.Click += new EventHandler(this.item__Click);
-                this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
+                ToolStripMenuItem clearItem = new ToolStripMenuItem();
+                clearItem.Text = "Clear";
+                clearItem.Click += new EventHandler(this.collectionItem_Click);
+                this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(clearItem);
             }
             catch (Exception ex)
             {
@@ -119,30 +119,30 @@ namespace LannoVel
                     {
                         ToolStripMenuItem m = new ToolStripMenuItem();
                         m.Text = rs.name;
-                        m.Tag = (RF603Set)rs;
-                        m.Click += new EventHandler(this.item__Click);
-                        ToolStripMenuItem sm1 = new ToolStripMenuItem();
-                        sm1.Text = "Set";
-                        sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.item__Click);
+                        m.Tag = rs;
+                        m.Click += new EventHandler(this.collectionItem_Click);
+                        ToolStripMenuItem subItem = new ToolStripMenuItem();
+                        subItem.Text = "Set";
+                        subItem.Tag = rs;
+                        subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                        m.DropDownItems.Add(sm1);
-                        sm1 = new ToolStripMenuItem();
-                        sm1.Text = "Delete";
-                        sm1.Tag = rs;
-                        sm1.Click += new EventHandler(this.item__Click);
+                        m.DropDownItems.Add(subItem);
+                        subItem = new ToolStripMenuItem();
+                        subItem.Text = "Delete";
+                        subItem.Tag = rs;
+                        subItem.Click += new EventHandler(this.collectionItem_Click);
 
-                        m.DropDownItems.Add(sm1);
+                        m.DropDownItems.Add(subItem);
 
                         this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(m);
                     }
                     ToolStripSeparator sep = new ToolStripSeparator();
                     this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(sep);
 
-                    ToolStripMenuItem gc = new ToolStripMenuItem();
-                    gc.Text = "Clear";
-                    gc.Click += new EventHandler(this.item__Click);
-                    this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(gc);
+                    ToolStripMenuItem clearItem = new ToolStripMenuItem();
+                    clearItem.Text = "Clear";
+                    clearItem.Click += new EventHandler(this.collectionItem_Click);
+                    this.loadFromCollectionToolStripMenuItem.DropDownItems.Add(clearItem);
                 }
                 catch (Exception ex)
                 {
@@ -150,7 +150,7 @@ namespace LannoVel
             }
         }
 
-        private void item__write__Click(object sender, EventArgs e)
+        private void writeSettingsItem_Click(object sender, EventArgs e)
         {
             if (SensorCollection.Instance.currentSensor  == null)
             {
@@ -210,7 +210,7 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.sensorEnabled = sensor.sensorEnabled;
             SensorCollection.Instance.currentSensor.zero = sensor.zero;
 
-            writeAllParams2();
+            writeSensorParams();
 
             if (SensorCollection.Instance.currentSensor.speed != sensor.speed)
             {
@@ -224,7 +224,7 @@ namespace LannoVel
             }
         }
 
-        private void item__writef__Click(object sender, EventArgs e)
+        private void flushSettingsItem_Click(object sender, EventArgs e)
         {
             if (SensorCollection.Instance.currentSensor == null)
             {
@@ -282,7 +282,7 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.sensorEnabled = sensor.sensorEnabled;
             SensorCollection.Instance.currentSensor.zero = sensor.zero;
 
-            writeAllParams2();
+            writeSensorParams();
 
             if (SensorCollection.Instance.currentSensor.speed != sensor.speed)
             {
@@ -297,18 +297,18 @@ namespace LannoVel
             SensorCollection.Instance.flushCurrent();
         }
 
-        private void item__Click(object sender, EventArgs e)
+        private void collectionItem_Click(object sender, EventArgs e)
         {
             
             ToolStripMenuItem m = (ToolStripMenuItem)sender;
-            if ((string)m.Text == "Clear")
+            if (m.Text == "Clear")
             {
                 this.setList.Clear();
                 saveSetList();
                 openSetList();
                 return;
             }
-            if ((string)m.Text == "Delete")
+            if (m.Text == "Delete")
             {
                 RF603Set rs = (RF603Set)m.Tag;
                 for (int i = 0; i < setList.Count; i++)
@@ -327,7 +327,7 @@ namespace LannoVel
                 openSetList();
                 return;
             }
-            if ((string)m.Text == "Set")
+            if (m.Text == "Set")
             {
                 this.detach();
                 RF603Set rs = (RF603Set)m.Tag;
@@ -405,7 +405,7 @@ namespace LannoVel
             {
                 this.sIndent.Text = sIndent.Text.Replace(".", "");
                 this.sIndent.Text = sIndent.Text.Replace(",", "");
-                int val = Int32.Parse(sIndent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(sIndent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {
@@ -419,7 +419,7 @@ namespace LannoVel
             {
                 this.eIdent.Text = eIdent.Text.Replace(".", "");
                 this.eIdent.Text = eIdent.Text.Replace(",", "");
-                int val = Int32.Parse(eIdent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(eIdent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {
@@ -433,7 +433,7 @@ namespace LannoVel
             {
                 this.iIdent.Text = iIdent.Text.Replace(".", "");
                 this.iIdent.Text = iIdent.Text.Replace(",", "");
-                int val = Int32.Parse(iIdent.Text.Trim(), NumberStyles.HexNumber);
+                Int32.Parse(iIdent.Text.Trim(), NumberStyles.HexNumber);
             }
             catch (Exception ex1)
             {
@@ -448,7 +448,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
             if (SensorCollection.Instance.currentSensor != null)
@@ -456,9 +456,9 @@ namespace LannoVel
                 if (SensorCollection.Instance.currentSensor.currentMeasure > 0)
                 {
                     SensorCollection.Instance.measureCurrent();
-                    object ob = (object)SensorCollection.Instance.currentSensor.currentMeasure;
+                    object ob = SensorCollection.Instance.currentSensor.currentMeasure;
                     cpnt = SensorCollection.Instance.currentSensor.currentMeasure;
-                    SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                    SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                     ThreadPool.QueueUserWorkItem(new WaitCallback(measureCurrentThread));
                 }
             }
@@ -471,7 +471,7 @@ namespace LannoVel
                 ushort tzero = 0;
                 object ob = tzero;
                 cpnt = 0;
-                SensorCollection.Instance.currentSensor.writeParameter((Sensor.Parameter60x)SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
+                SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref ob);
                 SensorCollection.Instance.measureCurrent();
             }
         }
@@ -518,10 +518,10 @@ namespace LannoVel
 
         private void clearBtn_Click(object sender, EventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.clearProfileSafe)));
+            this.BeginInvoke(new InvokeDelegate(this.clearProfileSafe));
         }
 
-        void changeAM()
+        void updateAutomapping()
         {
             this.automapping = !this.checkBox2.Checked;
                 
@@ -539,7 +539,7 @@ namespace LannoVel
 
         private void autoM_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+            this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -634,7 +634,7 @@ namespace LannoVel
 
         private void checkBox2_CheckedChanged(object sender, EventArgs e)
         {
-            this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+            this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
             
         }
 
@@ -691,7 +691,7 @@ namespace LannoVel
                 }
                 this.checkBox2.Checked = false;
                 this.checkBox2.Enabled = false;
-                this.BeginInvoke((Delegate)(new InvokeDelegate(this.changeAM)));
+                this.BeginInvoke(new InvokeDelegate(this.updateAutomapping));
             }
             else
             {
