@@ -79,7 +79,7 @@ namespace LannoVel
             {
                 Sensor s = SensorCollection.Instance.sensorsList[0];
                 SensorCollection.Instance.currentSensor = s;
-                resultLbl.Text += " (" + s.ha.wDeviceMaxDistance + " : " + s.port + " : " + s.speed + " : " + s.address + ")";
+                resultLbl.Text += " (" + s.ha.wDeviceSerial + " : " + s.port + " : " + s.speed + " : " + s.address + ")";
             }
             searchBtn.Enabled = true;
             groupBox1.Enabled = true;

@@ -65,25 +65,25 @@ namespace LannoVel
                         this.flushSettingsToolStripMenuItem.Enabled = true;
                         if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                         {
-                            if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                            if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1)
                             {
                                 this.digitCapacity = 5;
                             }
-                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1))
                             {
                                 this.digitCapacity = 4;
                             }
-                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10))
                             {
                                 this.digitCapacity = 3;
                             }
-                            else if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+                            else if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100)
                             {
                                 this.digitCapacity = 2;
                             }
                             this.dCapacity.SelectedItem = this.dCapacity.Items[this.digitCapacity - 2];
                         }
-                        this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
+                        this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
                     }
                     else
                     {
@@ -113,7 +113,7 @@ namespace LannoVel
                                 this.discoverForm = new DiscoverForm(true, base.Location.X, base.Location.Y);
                                 this.discoverForm.ShowDialog(this);
                                 this.discoverForm.Dispose();
-                                if (((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0)) && ((SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && !SensorCollection.Instance.currentSensor.isConnected))
+                                if (((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange > 0)) && ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && !SensorCollection.Instance.currentSensor.isConnected))
                                 {
                                     Thread.Sleep(100);
                                 }
@@ -132,25 +132,25 @@ namespace LannoVel
                                     this.flushSettingsToolStripMenuItem.Enabled = true;
                                     if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                                     {
-                                        if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                                        if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1)
                                         {
                                             this.digitCapacity = 5;
                                         }
-                                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1))
                                         {
                                             this.digitCapacity = 4;
                                         }
-                                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10))
                                         {
                                             this.digitCapacity = 3;
                                         }
-                                        else if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+                                        else if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100)
                                         {
                                             this.digitCapacity = 2;
                                         }
                                         this.dCapacity.SelectedItem = this.dCapacity.Items[this.digitCapacity - 2];
                                     }
-                                    this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
+                                    this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
                                 }
                             }
                         }
@@ -194,19 +194,19 @@ namespace LannoVel
                     this.flushSettingsToolStripMenuItem.Enabled = true;
                     if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                     {
-                        if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                        if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1)
                         {
                             this.digitCapacity = 5;
                         }
-                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1))
                         {
                             this.digitCapacity = 4;
                         }
-                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10))
                         {
                             this.digitCapacity = 3;
                         }
-                        else if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+                        else if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100)
                         {
                             this.digitCapacity = 2;
                         }
@@ -234,7 +234,7 @@ namespace LannoVel
                         catch (Exception)
                         {
                         }
-                        if (((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0)) && ((SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && !SensorCollection.Instance.currentSensor.isConnected))
+                        if (((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange > 0)) && ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && !SensorCollection.Instance.currentSensor.isConnected))
                         {
                             if (SensorCollection.Instance.currentSensor.connect())
                             {
@@ -251,19 +251,19 @@ namespace LannoVel
                                 this.flushSettingsToolStripMenuItem.Enabled = true;
                                 if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                                 {
-                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1)
                                     {
                                         this.digitCapacity = 5;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1))
                                     {
                                         this.digitCapacity = 4;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10))
                                     {
                                         this.digitCapacity = 3;
                                     }
-                                    else if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+                                    else if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100)
                                     {
                                         this.digitCapacity = 2;
                                     }

@@ -90,16 +90,16 @@ namespace LannoVel
                 if (this.cpnt == 0)
                 {
                     pane.YAxis.Scale.Min = 0;
-                    pane.YAxis.Scale.Max = SensorCollection.Instance.currentSensor.ha.wDeviceSerial;
+                    pane.YAxis.Scale.Max = SensorCollection.Instance.currentSensor.ha.wDeviceRange;
                 }
                 else
                 {
                     int zeroPoint = this.cpnt;
                     if (zeroPoint > 32000) 
                         zeroPoint -= 65536;
-                    float zero = ((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)zeroPoint) / 16384.0f;
+                    float zero = ((float)SensorCollection.Instance.currentSensor.ha.wDeviceRange * (float)zeroPoint) / 16384.0f;
                     pane.YAxis.Scale.Min = -zero;
-                    pane.YAxis.Scale.Max = SensorCollection.Instance.currentSensor.ha.wDeviceSerial - zero;
+                    pane.YAxis.Scale.Max = SensorCollection.Instance.currentSensor.ha.wDeviceRange - zero;
                 }
                 if (pane.YAxis.Scale.Min == pane.YAxis.Scale.Max)
                 {
@@ -146,7 +146,7 @@ namespace LannoVel
                 this.clearInfo();
                 return;
             }
-            if (s.ha.wDeviceSerial == 0) 
+            if (s.ha.wDeviceRange == 0) 
             {
                 this.setSettings(null);
                 this.clearInfo();
@@ -257,9 +257,9 @@ namespace LannoVel
         {
             this.deviceType.Text = ha.bDeviceType.ToString();
             this.firmwareRelease.Text = ha.bcDeviceModificaton.ToString();
-            this.serialNum.Text = ha.wDeviceMaxDistance.ToString();
-            this.baseDistance.Text = ha.wDeviceRange.ToString();
-            this.measureRange.Text = ha.wDeviceSerial.ToString();
+            this.serialNum.Text = ha.wDeviceSerial.ToString();
+            this.baseDistance.Text = ha.wDeviceMaxDistance.ToString();
+            this.measureRange.Text = ha.wDeviceRange.ToString();
         }
     
         public void clearInfo()
@@ -317,11 +317,11 @@ namespace LannoVel
 			
 	        if(b)
                 this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " 
-			        + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString()
+			        + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString()
 			        + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
 	        else
                 this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " 
-			        + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString()
+			        + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString()
 			        + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
         }
 
@@ -346,7 +346,7 @@ namespace LannoVel
             }
             else
             {
-                d =  ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)d) / 16384);
+                d =  ((SensorCollection.Instance.currentSensor.ha.wDeviceRange * (float)d) / 16384);
                 if (this.digitCapacity == 5) this.measureLbl.Text = d.ToString(" 0.00000 ") + RFLanguage.Instance.sensor_lang.mm;
                 else if (this.digitCapacity == 4) this.measureLbl.Text = d.ToString(" 0.0000 ") + RFLanguage.Instance.sensor_lang.mm;
                 else if (this.digitCapacity == 3) this.measureLbl.Text = d.ToString(" 0.000 ") + RFLanguage.Instance.sensor_lang.mm;
@@ -369,20 +369,20 @@ namespace LannoVel
                 SensorCollection.Instance.currentSensor.connect();
                 if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                 {
-                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) this.digitCapacity = 5; 
+                    if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1) this.digitCapacity = 5; 
                     else  
-                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)) this.digitCapacity = 4; 
+                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1)) this.digitCapacity = 4; 
                     else  
-                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)) this.digitCapacity = 3; 
+                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10)) this.digitCapacity = 3; 
                     else  
-                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100) this.digitCapacity = 2; 
+                    if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100) this.digitCapacity = 2; 
                     dCapacity.SelectedItem = dCapacity.Items[this.digitCapacity - 2];
                 }
 			}
 	        SensorCollection.Instance.currentSensor.readParametersStructure();
 	        this.setParametersStructure(SensorCollection.Instance.currentSensor);
 	        this.statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " 
-			        + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString()
+			        + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString()
 			        + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
 	        if(connectMode == 1)
 		        if(SensorCollection.Instance.currentSensor.isConnected)
@@ -400,13 +400,13 @@ namespace LannoVel
 		        this.startMeasureThreadBtn.Enabled = true;
                 if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                 {
-                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) this.digitCapacity = 5; 
+                    if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1) this.digitCapacity = 5; 
                     else  
-                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)) this.digitCapacity = 4; 
+                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1)) this.digitCapacity = 4; 
                     else  
-                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)) this.digitCapacity = 3; 
+                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10)) this.digitCapacity = 3; 
                     else  
-                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100) this.digitCapacity = 2; 
+                    if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100) this.digitCapacity = 2; 
                     dCapacity.SelectedItem = dCapacity.Items[this.digitCapacity - 2];
                 }
 	        }
@@ -438,8 +438,8 @@ namespace LannoVel
                 this.discoverForm.ShowDialog(this);
                 this.discoverForm.Dispose();
 		        if(SensorCollection.Instance.currentSensor != null)
-			        if(SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0 && 
-				        SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0)
+			        if(SensorCollection.Instance.currentSensor.ha.wDeviceRange > 0 && 
+				        SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0)
 			        if(!SensorCollection.Instance.currentSensor.isConnected)
 			        {
 				        if(SensorCollection.Instance.currentSensor.connect())
@@ -455,13 +455,13 @@ namespace LannoVel
 					        this.startMeasureThreadBtn.Enabled = true;
                             if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                             {
-                                if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) this.digitCapacity = 5;
+                                if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1) this.digitCapacity = 5;
                                 else
-                                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)) this.digitCapacity = 4; 
+                                    if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1)) this.digitCapacity = 4; 
                                 else
-                                        if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)) this.digitCapacity = 3; 
+                                        if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10)) this.digitCapacity = 3; 
                                 else
-                                            if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100) this.digitCapacity = 2;
+                                            if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100) this.digitCapacity = 2;
                                 dCapacity.SelectedItem = dCapacity.Items[this.digitCapacity - 2];
                             }
 				        }
@@ -478,13 +478,13 @@ namespace LannoVel
 				        this.startMeasureThreadBtn.Enabled = true;
                         if ((this.dCapacity.Text == "") || (this.dCapacity.SelectedItem == null))
                         {
-                            if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) this.digitCapacity = 5; 
+                            if (SensorCollection.Instance.currentSensor.ha.wDeviceRange < 1) this.digitCapacity = 5; 
                             else
-                                if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)) this.digitCapacity = 4;
+                                if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 1)) this.digitCapacity = 4;
                                 else
-                                        if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)) this.digitCapacity = 3;
+                                        if ((SensorCollection.Instance.currentSensor.ha.wDeviceRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 10)) this.digitCapacity = 3;
                                         else
-                                            if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100) this.digitCapacity = 2; 
+                                            if (SensorCollection.Instance.currentSensor.ha.wDeviceRange >= 100) this.digitCapacity = 2; 
                             dCapacity.SelectedItem = dCapacity.Items[this.digitCapacity - 2];
                         }
 			        }

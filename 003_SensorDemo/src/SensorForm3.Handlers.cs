@@ -686,7 +686,7 @@ namespace LannoVel
             {
                 if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.isConnected))
                 {
-                    textEthernet.Text = SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString();
+                    textEthernet.Text = SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString();
                     this.intOnOff.Text = "On";
                 }
                 this.checkBox2.Checked = false;
@@ -697,7 +697,7 @@ namespace LannoVel
             {
                 this.checkBox2.Enabled = true;
                 if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.isConnected))
-                    statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
+                    statusLbl.Text = RFLanguage.Instance.sensor_lang.CurrentSensorStatusString + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed.ToString();
             }
         }
 

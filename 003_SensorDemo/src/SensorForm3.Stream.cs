@@ -196,8 +196,8 @@ namespace LannoVel
                         lastX = profile.points[profile.points.Count - 1].X;
 
                     if (profile != null)
-                        profile.AddPoint(new Point2D((float)lastX + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f, 0));
-                    lastMeasure = values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial / 16384f;
+                        profile.AddPoint(new Point2D((float)lastX + 1, values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceRange / 16384f, 0));
+                    lastMeasure = values[i].wMeasure * (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceRange / 16384f;
                 }
 
                 if (ccnt == 0)
@@ -592,7 +592,7 @@ namespace LannoVel
                 if (SensorCollection.Instance.currentSensor.isConnected)
                 {
                     RF603Set set = new RF603Set();
-                    set.name = SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance + " " + SensorCollection.Instance.currentSensor.port + "-" + SensorCollection.Instance.currentSensor.speed.ToString() + "-" + SensorCollection.Instance.currentSensor.address.ToString();
+                    set.name = SensorCollection.Instance.currentSensor.ha.wDeviceSerial + " " + SensorCollection.Instance.currentSensor.port + "-" + SensorCollection.Instance.currentSensor.speed.ToString() + "-" + SensorCollection.Instance.currentSensor.address.ToString();
                     set.port = SensorCollection.Instance.currentSensor.port;
                     set.speed = SensorCollection.Instance.currentSensor.speed;
                     set.address = SensorCollection.Instance.currentSensor.address;

@@ -45,9 +45,9 @@ namespace Scanner
         {
           public byte bDeviceType; 	// string descr.
           public byte bcDeviceModificaton; // implemented by programmer
+          public ushort wDeviceSerial;// device serial number
           public ushort wDeviceMaxDistance;// max distance in millimeters
           public ushort wDeviceRange; // measurement range in millimeters
-          public ushort wDeviceSerial;// device serial number
         };
 
 
@@ -1664,7 +1664,7 @@ namespace Scanner
                 {
 
 
-                    if ((ha.wDeviceSerial > 0) && (ha.wDeviceMaxDistance > 0))
+                    if ((ha.wDeviceRange > 0) && (ha.wDeviceSerial > 0))
                     {
 
                         port = port_;
@@ -1762,7 +1762,7 @@ namespace Scanner
 
                         if (RF60x_HelloCmd(hRF60x, address, ref ha))
                         {
-                            if (ha.wDeviceSerial > 0)
+                            if (ha.wDeviceRange > 0)
                             {
 
                                 isConnected = true;
@@ -1772,7 +1772,7 @@ namespace Scanner
                             {
                                 response = false;
                             }
-                            if ((ha.wDeviceSerial == ha.wDeviceRange) && (ha.wDeviceSerial == ha.wDeviceMaxDistance))
+                            if ((ha.wDeviceRange == ha.wDeviceMaxDistance) && (ha.wDeviceRange == ha.wDeviceSerial))
                             {
                                 isConnected = false;
                                 response = false;
@@ -1799,7 +1799,7 @@ namespace Scanner
 
                                 if (RF60x_HelloCmd(hRF60x, address, ref ha))
                                 {
-                                    if (ha.wDeviceSerial > 0)
+                                    if (ha.wDeviceRange > 0)
                                     {
 
                                         isConnected = true;
@@ -2109,7 +2109,7 @@ namespace Scanner
                                     Marshal.Copy(streamBytes, i * 3, valueBuffer, 3);
                                     Core.Profiles.Profile.RF60x_STREAM_VALUE value = (Core.Profiles.Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(valueBuffer, typeof(Core.Profiles.Profile.RF60x_STREAM_VALUE));
           
-                                    sum += ha.wDeviceSerial * (float)value.wMeasure / 16384f;
+                                    sum += ha.wDeviceRange * (float)value.wMeasure / 16384f;
                                 
 
                                     if ((value.wMeasure>0)&&(value.bStatus>0))
@@ -2123,7 +2123,7 @@ namespace Scanner
                                         if (this.sensorMeasureThread != null)
                                         {
 
-                                            this.sensorMeasureThread(ha.wDeviceSerial * (float)value.wMeasure / 16384f, new EventArgs());
+                                            this.sensorMeasureThread(ha.wDeviceRange * (float)value.wMeasure / 16384f, new EventArgs());
 
                                         }
                                     }
@@ -2171,7 +2171,7 @@ namespace Scanner
                                     if (this.sensorMeasureThread != null)
                                     {
 
-                                        this.sensorMeasureThread(ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f, new EventArgs());
+                                        this.sensorMeasureThread(ha.wDeviceRange * (float)valstrArray[i].wMeasure / 16384f, new EventArgs());
 
                                     }
                                 }
@@ -2190,7 +2190,7 @@ namespace Scanner
                                 {
                                     
                                     float y;
-                                    y = ha.wDeviceSerial * (float)valstrArray[j].wMeasure / 16384f;
+                                    y = ha.wDeviceRange * (float)valstrArray[j].wMeasure / 16384f;
 
                                     if ((valstrArray[j].wMeasure>0)&&(valstrArray[j].bStatus>0))
                                     {
@@ -2377,7 +2377,7 @@ namespace Scanner
 
 
                         
-                            float distance = ha.wDeviceSerial * (float)valstrArray[i].wMeasure / 16384f;
+                            float distance = ha.wDeviceRange * (float)valstrArray[i].wMeasure / 16384f;
 
 
                             fileProfile.AddPoint(new Point2D((float)fileProfile.points.Count, distance, 0));
@@ -2554,7 +2554,7 @@ namespace Scanner
 
 
 
-                val1 = ha.wDeviceSerial * (float)vall / 16384f;
+                val1 = ha.wDeviceRange * (float)vall / 16384f;
 
 
 

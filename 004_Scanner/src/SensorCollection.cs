@@ -81,7 +81,7 @@ namespace Scanner
         public Sensor getSensor(string num)
         {
             foreach (Sensor s in this.sensorsList)
-                if (s.ha.wDeviceMaxDistance.ToString() == num)
+                if (s.ha.wDeviceSerial.ToString() == num)
                     return s;
             return null;
         }
@@ -354,7 +354,7 @@ namespace Scanner
         public void setCurrent(String str)
         {
             foreach (Sensor s in sensorsList)
-                if (s.ha.wDeviceMaxDistance.ToString() == str)
+                if (s.ha.wDeviceSerial.ToString() == str)
                 {
                     currentSensor = s;
                     if (this.sensorNew != null)

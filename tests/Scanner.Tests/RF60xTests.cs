@@ -46,7 +46,7 @@ public class RF60xTests
             s.sensorNotTested += e => seen.Add("not tested");
             Assert.False(s.tryConnect("", 9600, 1));
             Assert.True(s.tryConnect("COM1", 9600, 1));
-            Assert.Equal(new ushort[] { 1234, 30, 50 }, new[] { s.ha.wDeviceMaxDistance, s.ha.wDeviceRange, s.ha.wDeviceSerial });
+            Assert.Equal(new ushort[] { 1234, 30, 50 }, new[] { s.ha.wDeviceSerial, s.ha.wDeviceMaxDistance, s.ha.wDeviceRange });
             Assert.Equal(60, s.ha.bDeviceType);
             Assert.True(s.testSensor());
 
@@ -68,7 +68,7 @@ public class RF60xTests
             Assert.Null(c.getSensor("50"));
             c.setCurrent("1234");
             c.measureCurrent();
-            AssertMm((float)(measured * s.ha.wDeviceSerial / 16384));
+            AssertMm((float)(measured * s.ha.wDeviceRange / 16384));
             double first = measured;
             Thread.Sleep(200);
             c.measureCurrent();

@@ -54,7 +54,7 @@ namespace LannoVel.UC
         {
             this.sensorsList.Items.Clear();
             foreach (Sensor s in SensorCollection.Instance.sensorsList)
-                this.sensorsList.Items.Add(s.ha.wDeviceMaxDistance + " : " + s.port + " : " + s.speed + " : " + s.address);
+                this.sensorsList.Items.Add(s.ha.wDeviceSerial + " : " + s.port + " : " + s.speed + " : " + s.address);
             if (this.sensorsList.Items.Count > 0)
                 this.sensorsList.SelectedIndex = 0;
         }
